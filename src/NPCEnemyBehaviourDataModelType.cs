@@ -1,0 +1,10 @@
+/// <summary>
+/// NONE is 0, so an unset field reads as NONE.
+/// </summary>
+public enum NPCEnemyBehaviourDataModelType
+{
+	NONE,
+	COMMANDER,
+	TENTACLE,
+	FACE,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Has nothing but an empty constructor.
+/// </summary>
+public class NotificationsManager : Singleton<NotificationsManager>
+{
+	public NotificationsManager ()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SkillComponent : MonoBehaviour {
+	public Skill skill;
+	public virtual void Init() {}
+
+}
