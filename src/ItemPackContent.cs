@@ -1,0 +1,116 @@
+using System;
+using System.Text;
+using Thrift;
+using Thrift.Collections;
+using Thrift.Protocol;
+using Thrift.Transport;
+
+/// <summary>
+/// Struct containing one content of an item pack.
+/// </summary>
+[Serializable]
+public class ItemPackContent : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+  private string _id;
+  private int _amount;
+
+  public Isset __isset;
+  [Serializable]
+  public struct Isset {
+    public bool id;
+    public bool amount;
+  }
+
+  public ItemPackContent() {
+  }
+
+  public string Id {
+    get {
+      return _id;
+    }
+    set {
+      __isset.id = true;
+      this._id = value;
+    }
+  }
+
+  public int Amount {
+    get {
+      return _amount;
+    }
+    set {
+      __isset.amount = true;
+      this._amount = value;
+    }
+  }
+
+
+  public void Read (Thrift.Protocol.TProtocol iprot)
+  {
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+        if (field.Type == Thrift.Protocol.TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == Thrift.Protocol.TType.String) {
+              Id = iprot.ReadString();
+            } else { 
+              Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == Thrift.Protocol.TType.I32) {
+              Amount = iprot.ReadI32();
+            } else { 
+              Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+  }
+
+  public void Write(Thrift.Protocol.TProtocol oprot) {
+    Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("ItemPackContent");
+    oprot.WriteStructBegin(struc);
+    Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+    if (Id != null && __isset.id) {
+      field.Name = "id";
+      field.Type = Thrift.Protocol.TType.String;
+      field.ID = 1;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteString(Id);
+      oprot.WriteFieldEnd();
+    }
+    if (__isset.amount) {
+      field.Name = "amount";
+      field.Type = Thrift.Protocol.TType.I32;
+      field.ID = 2;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI32(Amount);
+      oprot.WriteFieldEnd();
+    }
+    oprot.WriteFieldStop();
+    oprot.WriteStructEnd();
+  }
+
+  public override string ToString() {
+    StringBuilder __sb = new StringBuilder("ItemPackContent(");
+    __sb.Append("Id: ");
+    __sb.Append(Id);
+    __sb.Append(",Amount: ");
+    __sb.Append(Amount);
+    __sb.Append(")");
+    return __sb.ToString();
+  }
+
+}

@@ -1,0 +1,145 @@
+using System;
+using System.Text;
+using Thrift;
+using Thrift.Collections;
+using Thrift.Protocol;
+using Thrift.Transport;
+
+/// <summary>
+/// Struct containing the amount of a skill.
+/// </summary>
+[Serializable]
+public class SkillAmountDataModel : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+{
+  private SkillAmountDataModelType _type;
+  private float _value;
+  private SkillAmountDataModelReference _reference;
+
+  public Isset __isset;
+  [Serializable]
+  public struct Isset {
+    public bool type;
+    public bool value;
+    public bool reference;
+  }
+
+  public SkillAmountDataModel() {
+  }
+
+  public SkillAmountDataModelType Type {
+    get {
+      return _type;
+    }
+    set {
+      __isset.type = true;
+      this._type = value;
+    }
+  }
+
+  public float Value {
+    get {
+      return _value;
+    }
+    set {
+      __isset.value = true;
+      this._value = value;
+    }
+  }
+
+  public SkillAmountDataModelReference Reference {
+    get {
+      return _reference;
+    }
+    set {
+      __isset.reference = true;
+      this._reference = value;
+    }
+  }
+
+
+  public void Read (Thrift.Protocol.TProtocol iprot)
+  {
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+        if (field.Type == Thrift.Protocol.TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == Thrift.Protocol.TType.I32) {
+              Type = (SkillAmountDataModelType)iprot.ReadI32();
+            } else { 
+              Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == Thrift.Protocol.TType.Double) {
+              Value = (float)iprot.ReadDouble();
+            } else { 
+              Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 3:
+            if (field.Type == Thrift.Protocol.TType.I32) {
+              Reference = (SkillAmountDataModelReference)iprot.ReadI32();
+            } else { 
+              Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+  }
+
+  public void Write(Thrift.Protocol.TProtocol oprot) {
+    Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("SkillAmountDataModel");
+    oprot.WriteStructBegin(struc);
+    Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+    if (__isset.type) {
+      field.Name = "type";
+      field.Type = Thrift.Protocol.TType.I32;
+      field.ID = 1;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI32((int)Type);
+      oprot.WriteFieldEnd();
+    }
+    if (__isset.value) {
+      field.Name = "value";
+      field.Type = Thrift.Protocol.TType.Double;
+      field.ID = 2;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteDouble(Value);
+      oprot.WriteFieldEnd();
+    }
+    if (__isset.reference) {
+      field.Name = "reference";
+      field.Type = Thrift.Protocol.TType.I32;
+      field.ID = 3;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI32((int)Reference);
+      oprot.WriteFieldEnd();
+    }
+    oprot.WriteFieldStop();
+    oprot.WriteStructEnd();
+  }
+
+  public override string ToString() {
+    StringBuilder __sb = new StringBuilder("SkillAmountDataModel(");
+    __sb.Append("Type: ");
+    __sb.Append(Type);
+    __sb.Append(",Value: ");
+    __sb.Append(Value);
+    __sb.Append(",Reference: ");
+    __sb.Append(Reference);
+    __sb.Append(")");
+    return __sb.ToString();
+  }
+
+}

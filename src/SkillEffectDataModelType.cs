@@ -1,0 +1,12 @@
+/// <summary>
+/// NONE is 0, so an unset field reads as NONE.
+/// </summary>
+public enum SkillEffectDataModelType
+{
+	NONE,
+	APPLYSTATUS,
+	ATTACK,
+	HEAL,
+	DAMAGE,
+	KNOCKBACK,
+}

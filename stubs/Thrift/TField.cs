@@ -1,0 +1,17 @@
+// Stand-in for the Apache Thrift C# runtime (synchronous subset).
+namespace Thrift.Protocol
+{
+	public struct TField
+	{
+		public TField(string name, TType type, short id)
+		{
+			Name = name;
+			Type = type;
+			ID = id;
+		}
+
+		public string Name { get; set; }
+		public TType Type { get; set; }
+		public short ID { get; set; }
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for the Apache Thrift C# runtime (synchronous subset).
+namespace Thrift.Protocol
+{
+	public struct TMap
+	{
+		public TMap(TType keyType, TType valueType, int count)
+		{
+			KeyType = keyType;
+			ValueType = valueType;
+			Count = count;
+		}
+
+		public TType KeyType { get; set; }
+		public TType ValueType { get; set; }
+		public int Count { get; set; }
+	}
+}

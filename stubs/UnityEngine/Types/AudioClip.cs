@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine (UnityEngine): headless, a clip holds no samples, only its length in seconds.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine (UnityEngine): headless, no rendering.
+namespace UnityEngine
+{
+	public class GUIContent
+	{
+		public string text { get; set; }
+	}
+}
