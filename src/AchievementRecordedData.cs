@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using ServerUtilities;
+using static ServerUtilities;
 
 /// <summary>
 /// Buffers amounts keyed by achievement id, then by sub-condition id, and sends them to the server

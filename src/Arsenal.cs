@@ -28,7 +28,7 @@ public class Arsenal : DisposableSingleton<Arsenal> {
 		// The tile is occupied before the tower is positioned on it, with the definition's grid
 		// offset.
 		tower.tile.Occupy(tower);
-		tower.position2D = tower.tile.worldPosition.GetPosition2D() + tower.towerEntityDefinition.gridOffset;
+		tower.position2D = VectorUtils.GetPosition2D(tower.tile.worldPosition) + tower.towerEntityDefinition.gridOffset;
 		
 		// Towers with a time-based skill start with a reset cooldown.
 		if (tower.characterDefinition.skillDataModel != null && tower.characterDefinition.skillDataModel.Trigger != null && tower.characterDefinition.skillDataModel.Trigger.Type.ToString().Equals("TIMEBASED")) {

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ServerUtilities;
+using static ServerUtilities;
 
 /// <summary>
 /// Daily piñata draw scene. Each box needs _LIMIT_TAP_COUNTER taps in a row to burst, and each

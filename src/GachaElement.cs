@@ -99,7 +99,7 @@ public class GachaElement : MonoBehaviour
 								freeButtonObj.GetComponent<BoxCollider> ().enabled = false;
 						}
 
-				} else if (Singleton<UserProfileManager>.instance.userProfile.postTutorialState < UserProfile.PostTutorialState.GachaPostTutorialComplete) {
+				} else if (Singleton<UserProfileManager>.instance.userProfile.postTutorialState < PostTutorialState.Step.GachaPostTutorialComplete) {
 						yield return 0;
 						if (gachaItem.Type == "FREE") {
 								freeButton.isEnabled = false;

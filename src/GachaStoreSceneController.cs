@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ServerUtilities;
+using static ServerUtilities;
 
 using System.Collections;
 using System.Collections.Generic;

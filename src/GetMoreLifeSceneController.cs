@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using ServerUtilities;
+using static ServerUtilities;
 using System.Collections.Generic;
 using Facebook;
 using Facebook.MiniJSON;

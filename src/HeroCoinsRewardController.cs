@@ -48,7 +48,7 @@ public class HeroCoinsRewardController : BaseRewardsController
         useButton.enabled = false;
 
         if (Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone
-            && TutorialState.CurrentStep < TutorialState.TutorialStep.GetCard)
+            && TutorialState.CurrentStep < TutorialState.Step.GetCard)
         {
             // A step is recorded only when the last reported step is the one just before it, so a
             // later tap does not report it again.
@@ -104,7 +104,7 @@ public class HeroCoinsRewardController : BaseRewardsController
         // The post-tutorial gacha step advances only once: for level R001L05 while the state is
         // still NONE. The server reply is ignored.
         if (Singleton<CurrentGame>.instance.currentLevelDefinition.id.Equals("R001L05") &&
-            Singleton<UserProfileManager>.instance.userProfile.gachaPostTutorialState == GachaPostTutorialState.TutorialStep.NONE)
+            Singleton<UserProfileManager>.instance.userProfile.gachaPostTutorialState == GachaPostTutorialState.Step.NotActiveYet)
         {
             GachaPostTutorialState.Advance();
             Singleton<SessionManager>.instance.GachaNextStepPostTutorial(
@@ -167,7 +167,7 @@ public class HeroCoinsRewardController : BaseRewardsController
                 Singleton<UserProfileManager>.instance.userProfile.ownedHeroCards[newCardId].assetBundleId));
 
 	    while (Singleton<CurtainController>.instance.status != CurtainController.CurtainStatus.FINISHED &&
-               Singleton<CurtainController>.instance.status != CurtainController.CurtainStatus.NONE)
+               Singleton<CurtainController>.instance.status != CurtainController.CurtainStatus.NON_ACTIVE)
 	    {
 			Log.Warning("CurtainController.instance.status " + Singleton<CurtainController>.instance.status);
 			yield return 0;

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ServerUtilities;
+using static ServerUtilities;
 
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using ServerUtilities;
+using static ServerUtilities;
 using System.Collections;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using ServerUtilities;
+using static ServerUtilities;
 using UnityEngine;
 
 /// <summary>

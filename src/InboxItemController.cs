@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using ServerUtilities;
+using static ServerUtilities;
 using Facebook.MiniJSON;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ServerUtilities;
+using static ServerUtilities;
 using Facebook.MiniJSON;
 using System.Collections;
 using System;

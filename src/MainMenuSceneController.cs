@@ -521,8 +521,8 @@ public class MainMenuSceneController: SceneController {
 		TutorialUIManager.ShowHand(TutorialUIManager.handType.tap, 
 		                           TutorialUIManager.handOrientation.south, 
 		                           handTarget, 
-		                           cm: 100,
-		                           relativeToParent: false);
+		                           100,
+		                           false);
 		TutorialUIManager.ShowText(Localization.instance.Get ("tut_next_quest"), 
 		                           TutorialUIManager.position.bot, 
 		                           TutorialUIContainer,
@@ -539,8 +539,8 @@ public class MainMenuSceneController: SceneController {
 		TutorialUIManager.ShowHand(TutorialUIManager.handType.tap, 
 		                           TutorialUIManager.handOrientation.south, 
 		                           handTarget2, 
-		                           cm: 40,
-		                           relativeToParent: false);
+		                           40,
+		                           false);
 		TutorialUIManager.ShowText(Localization.instance.Get ("tut_next_quest"), 
 		                           TutorialUIManager.position.bot, 
 		                           TutorialUIContainer,
@@ -557,8 +557,8 @@ public class MainMenuSceneController: SceneController {
 		TutorialUIManager.ShowHand(TutorialUIManager.handType.tap, 
 		                           TutorialUIManager.handOrientation.south, 
 		                           handTarget3, 
-		                           cm: 40,
-		                           relativeToParent: true);
+		                           40,
+		                           true);
 		TutorialUIManager.ShowText(Localization.instance.Get ("tut_next_quest"), 
 		                           TutorialUIManager.position.bot, 
 		                           TutorialUIContainer,

@@ -562,7 +562,7 @@ public class MinigameManager : DisposableSingleton<MinigameManager>
                 
                 // Each tutorial step request fires only while the tutorial is unfinished, and only
                 // when the current step is before GACHA_RESULT or after TUT_GACHASHA_END.
-                if(Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && (int) TutorialState.CurrentStep < (int) TutorialState.TutorialStep.GACHA_RESULT) {
+                if(Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && (int) TutorialState.CurrentStep < (int) TutorialState.Step.GACHA_RESULT) {
                 Singleton<SessionManager>.instance.NextStepTutorial("GachaResult", delegate(ServerUtilities.BaseResponse resp) {
                         if (resp.error != null) {
                             Log.Error("NextStepTutorial error: " + resp.error);
@@ -570,7 +570,7 @@ public class MinigameManager : DisposableSingleton<MinigameManager>
                     });
                     
                 }
-                if(Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && (int) TutorialState.CurrentStep > (int) TutorialState.TutorialStep.TUT_GACHASHA_END) {
+                if(Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && (int) TutorialState.CurrentStep > (int) TutorialState.Step.TUT_GACHASHA_END) {
                 Singleton<SessionManager>.instance.NextStepTutorial("Gasha1", delegate(ServerUtilities.BaseResponse resp) {
                         if (resp.error != null) {
                             Log.Error("NextStepTutorial error: " + resp.error);
@@ -1014,7 +1014,7 @@ public class MinigameManager : DisposableSingleton<MinigameManager>
                     }
                 }));
                 Log.Error("Error in request");
-            } else if (error == IAPManager.Result.Ok) {
+            } else if (error == IAPManager.Result.Success) {
                 
                 errorTransaction = false;
                 // After a successful purchase, the wait lasts until buyItem's callback, whatever
@@ -1061,7 +1061,7 @@ public class MinigameManager : DisposableSingleton<MinigameManager>
             earned.type = DataModel.current.Items[item.itemId].Type as string;
             earned.spriteName = DataModel.current.Items[item.itemId].SpriteName as string;
             earned.comicValue = (bool) DataModel.current.Items [item.itemId].ComicValue;
-            earned.regionValueOnList = (bool) DataModel.current.Items [item.itemId].RegionValueOnList;
+            earned.regionValueOnList = (int) DataModel.current.Items [item.itemId].RegionValueOnList;
             listEarnedRewards.Add (earned);
         }
         // The rewards are sorted by EarnedReward.SortRewards before display.

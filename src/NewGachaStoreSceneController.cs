@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ServerUtilities;
+using static ServerUtilities;
 
 using System;
 using System.Collections;
@@ -74,7 +74,7 @@ public class NewGachaStoreSceneController : SceneController
 
         // After the tutorial, until the gacha post-tutorial is done, a hand points at the back
         // control.
-        if (UserProfileManager.instance.userProfile.tutorialState == UserProfile.TutorialState.tutorialDone && UserProfileManager.instance.userProfile.postTutorialState < UserProfile.PostTutorialState.gachaPostTutorialDone)
+        if (UserProfileManager.instance.userProfile.tutorialState == UserProfile.TutorialState.tutorialDone && UserProfileManager.instance.userProfile.postTutorialState < PostTutorialState.Step.gachaPostTutorialDone)
         {
             TutorialUIManager.ShowHand(TutorialUIManager.handType.tap, TutorialUIManager.handOrientation.east, tutorialBack.gameObject, 0, false);
         }

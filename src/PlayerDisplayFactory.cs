@@ -51,7 +51,7 @@ public class PlayerDisplayFactory : DisposableSingleton<PlayerDisplayFactory> {
 		pd.target = ce;
 		
 		AddPlayerDisplayItem(pd, PlayerDisplayItem.TYPES.HPBAR);
-        if (ce.team == Team.ENEMY)
+        if (ce.team == Entity.TEAM.ENEMY)
         {
             AddPlayerDisplayItem(pd, PlayerDisplayItem.TYPES.SKILLTIMER);
         }

@@ -38,7 +38,7 @@ public class RangeDetector : MonoBehaviour
             foreach ( Entity e in entitiesInRange)
             {
                 // Only player-team characters that are not in placement preview count as allies.
-                if(e is CharacterEntity && e.team == UnitTeam.PLAYER_TOWERS_TEAM && !e.isOnPreviewMode)
+                if(e is CharacterEntity && e.team == Entity.TEAM.PLAYER && !e.isOnPreviewMode)
                 {
                     allies.Add(e as CharacterEntity);
                 }

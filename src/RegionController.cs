@@ -23,7 +23,7 @@ public class RegionController : MonoBehaviour {
     public void setRegionDefinition(RegionDefinition regionDef) {
         _regionDef = regionDef;
         label.text = Localization.instance.Get(regionDef.id + "_name");
-        if ((_regionDef.prerequisite == string.Empty || UserProfileManager.instance.userProfile.questsProgress.ContainsKey(_regionDef.prerequisite)) && _regionDef.regionStatus() != RegionStatus.ComingSoon)
+        if ((_regionDef.prerequisite == string.Empty || UserProfileManager.instance.userProfile.questsProgress.ContainsKey(_regionDef.prerequisite)) && _regionDef.regionStatus() != RegionDefinition.STATUS.DEACTIVATED)
             _regionDef.blocked = false;
         else {
             _regionDef.blocked = true;

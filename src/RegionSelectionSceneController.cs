@@ -70,7 +70,7 @@ public class RegionSelectionSceneController : SceneController {
         addRegionsDefs();
         
         if (goToRowZero) {
-            regionsList.GotoRow(0, forceUpdate: false);
+            regionsList.GotoRow(0, false);
         }
         scheduleNextRegionSelectionSceneUpdate();
     }

@@ -33,7 +33,7 @@ public class WaveMarkerDisplay : MonoBehaviour
 	public void Configure(SubWave _subwave)
 	{
         // Hidden during the early tutorial up to the barracks step.
-        if(Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && TutorialState.CurrentStep <= ETutorialState.BasicBarracks)
+        if(Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && TutorialState.CurrentStep <= TutorialState.Step.BasicBarracks)
             gameObject.SetActive(false);
 
 		subwave = _subwave;
@@ -156,7 +156,7 @@ public class WaveMarkerDisplay : MonoBehaviour
     /// </summary>
     public void OnPress(bool isDown)
     {
-        if (Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && TutorialState.CurrentStep <= ETutorialState.BasicBarracks)
+        if (Singleton<UserProfileManager>.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone && TutorialState.CurrentStep <= TutorialState.Step.BasicBarracks)
             return;
 
         if (DisposableSingleton<InputManager>.instance.touchStartedOnMap)

@@ -1,3 +1,5 @@
+namespace GameTests;
+
 using System.Collections.Generic;
 using Thrift.Protocol;
 using Thrift.Transport;

@@ -1,3 +1,5 @@
+namespace GameTests;
+
 using Xunit;
 
 // The request hashing job: Crypto and HashUtility as the networking layer calls them.

@@ -1,3 +1,5 @@
+namespace GameTests;
+
 using System.Collections.Generic;
 using TiledImporter;
 using Xunit;
