@@ -26,7 +26,7 @@ public class ApPackItemController : MonoBehaviour
 		this.coins.text = this.itemPack.BankId.Substring(this.itemPack.BankId.IndexOf(delimiter) + 1, (this.itemPack.BankId.IndexOf(delimiter2) - this.itemPack.BankId.IndexOf(delimiter)) - 1);
 		
 		if (this.itemPack.Id == "free") {
-			this.freeCoins.text = Singleton<UserProfileManager>.instance.userProfile.gachas.ToString();
+			this.freeCoins.text = Singleton<UserProfileManager>.instance.userProfile.totalFreeGachasCoins.ToString();
 		}
 		// freeBadge is optional; when it is set, mobaButton must be set too. Packs whose BankId
 		// contains "free" show the badge instead of the buy button.
@@ -81,7 +81,7 @@ public class ApPackItemController : MonoBehaviour
 					heroPointsController._SetLabels();
 				}
 			}
-			else if (error == IAPManager.Result.OK) {
+			else if (error == IAPManager.Result.Success) {
 				Singleton<SessionManager>.instance.buyItem(itemPackId, delegate(ServerUtilities.BuyItemResponse response) {
 					waiting = false;
 					string BOUGHT_ACPRICE = DataModel.current.ItemPacks[itemPackId].AccPrice.ToString();

@@ -38,7 +38,7 @@ public class AttackAction : InteractAction
 	{
 		if (executioner.characterDefinition.skillDataModel.Asset != null && !String.IsNullOrEmpty(executioner.characterDefinition.skillDataModel.Asset.SelfPrefab))
 		{
-			Singleton<ParticlePool>.instance.GetParticle(executioner.characterDefinition.skillDataModel.Asset.SelfPrefab, executioner.characterAssetController.particlesContainer.transform);
+			Singleton<ParticlePool>.instance.GetParticle(executioner.characterDefinition.skillDataModel.Asset.SelfPrefab, executioner.characterAssetController.particlesContainer.transform,false);
 		}
 		executioner.characterAssetController.PlayAttackAnimation(target, true, false, delegate{}, executioner.characterDefinition.attackDuration);
 		executioner.skills.GetComponentInChildren<TriggerSkillComponent>().execute();

@@ -69,7 +69,7 @@ public class CenteredScrollableList: ScrollableList
         base.Press(isPressed);
         
         float middlePoint = 0f;
-        if(orientation == Orientation.vertical){
+        if(orientation == Orientation.Vertical){
             middlePoint = - transform.localPosition.y - rowSize*traslation;
         }else{
             middlePoint = transform.localPosition.x - rowSize*traslation;
@@ -77,8 +77,8 @@ public class CenteredScrollableList: ScrollableList
         
         if(isPressed == false)
         {
-			Vector2 invertDirection = orientation == Orientation.vertical? Vector2.right : Vector2.up;
-            Vector2 myDirection = orientation == Orientation.vertical? Vector2.up : Vector2.right;
+			Vector2 invertDirection = orientation == Orientation.Vertical? Vector2.right : Vector2.up;
+            Vector2 myDirection = orientation == Orientation.Vertical? Vector2.up : Vector2.right;
 			
             Vector2 myMomentum = mMomentum;
             myMomentum.Scale(myDirection);
@@ -90,7 +90,7 @@ public class CenteredScrollableList: ScrollableList
             	mMomentum = invertMomentum + myMomentum.normalized * momentumMultiplier;
             }
 			
-			float distance = orientation == Orientation.vertical? mMomentum.y : -mMomentum.x;
+			float distance = orientation == Orientation.Vertical? mMomentum.y : -mMomentum.x;
 		    // The predicted stop position is rounded to the nearest row.
 		    targetIndex = Mathf.RoundToInt((middlePoint - distance*momentumMultiplier )  / rowSize);
 
@@ -105,7 +105,7 @@ public class CenteredScrollableList: ScrollableList
     {
         
         Vector3 constrainedVectorPos = this.transform.localPosition;
-        if(orientation == Orientation.vertical){
+        if(orientation == Orientation.Vertical){
             // Vertical lists move up with negative y, which is why the sign is flipped here
             // compared with the horizontal case.
             constrainedVectorPos.y = (-1)*(targetIndex + traslation)* rowSize;

@@ -554,7 +554,7 @@ public class CharacterAssetController : MonoBehaviour
 		if (entity.team == Entity.TEAM.ENEMY)
 		{
 			return AnimationId.attack_middle_1;
-		} else if (entity.team == Entity.TEAM.ALLY)
+		} else if (entity.team == Entity.TEAM.PLAYER)
 		{
 			// Targets more than a sixth of a tile above use the upper attack, more than that below
 			// the lower one; anything in between also uses upper.

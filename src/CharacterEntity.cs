@@ -191,7 +191,7 @@ public class CharacterEntity : Entity {
     public bool isStunned {
         get{
             foreach (Status status in statusList) {
-                if(status.effect is StunEffectStatusComponent) {
+                if(status != null && status.effect is StunEffectStatusComponent) {
                     return true;
                 }
             }

@@ -108,7 +108,7 @@ public class ContinuePopupController : PopupController
 					}));
 				Log.Error ("Error in request");
 			}
-			else if (error == IAPManager.Result.Ok)
+			else if (error == IAPManager.Result.Success)
 			{
 				// Obtain the package item to obtain the mcoins quantity
 				string itemPackId = "8";

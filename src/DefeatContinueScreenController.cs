@@ -145,7 +145,7 @@ public class DefeatContinueScreenController : PopupController
 					}));
 				Log.Error ("Error in request");
 			}
-			else if (error == IAPManager.Result.Ok)
+			else if (error == IAPManager.Result.Success)
 			{
 				// Obtain the package item to obtain the mcoins quantity
 				string idItemPackContinue = "8";

@@ -456,7 +456,7 @@ public class GachaElement : MonoBehaviour
 
 								Log.Error ("Error in request");
 
-						} else if (error == IAPManager.Result.OK) {
+						} else if (error == IAPManager.Result.Success) {
 								// waiting clears only inside the server callback, so the loading
 								// popup also waits for the server credit, not only the store.
 								Singleton<SessionManager>.instance.buyItem (itemPackId, delegate(ServerUtilities.BuyItemResponse is_response) {

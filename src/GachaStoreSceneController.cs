@@ -410,7 +410,7 @@ public class GachaStoreSceneController : SceneController
                 Log.Error("Error in request");
 
             }
-            else if (error == IAPManager.Result.Ok)
+            else if (error == IAPManager.Result.Success)
             {
                 SessionManager.instance.buyItem(itemPackId, delegate (ServerUtilities.BuyItemResponse response) {
 
@@ -619,7 +619,7 @@ public class GachaStoreSceneController : SceneController
             ()=>
             {
                 StartCoroutine(setNextGacha(isPremium, characterAssetController));
-            }
+            }, 0
         );
 
         

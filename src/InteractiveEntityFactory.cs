@@ -20,7 +20,7 @@ public class InteractiveEntityFactory : DisposableSingleton<InteractiveEntityFac
 	/// Rock, TNT, the four directional cannons and CannonUpPigulon are the ids handled; others are
 	/// logged and left in the scene untracked.
 	/// </summary>
-	public void CreateInteractiveObject(Tile tile, String id)
+	public void CreateInteractiveObject(TiledImporter.Tile tile, String id)
     {
         //La cajita contenedora
         GameObject go = (GameObject) GameObject.Instantiate( interactiveObjectPrefab, Vector3.zero, Quaternion.identity);

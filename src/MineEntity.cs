@@ -138,11 +138,11 @@ public class MineEntity : Entity
 				case SpellAmountDataModelType.PERCENTAGE:
 					// PERCENTAGE scales by the trigger's hp, so every hit enemy takes the same
 					// amount, e.g. hp 200 and damage 0.5 give 100 each.
-					otherEntity.ApplyDamage(currentTarget.hp * damage, null);
+					otherEntity.ApplyDamage(currentTarget.hp * damage);
 					characterAssetController.PlayParticle(DataModel.current.EntityParticles["MineParticles"].Particles[9].ParticleId, 1.0f, otherEntity.characterAssetController.particlesContainer);
 					break;
 				case SpellAmountDataModelType.QUANTITY:
-					otherEntity.ApplyDamage(damage, null);
+					otherEntity.ApplyDamage(damage);
 					break;
 				}
 			}

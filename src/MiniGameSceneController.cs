@@ -698,7 +698,7 @@ public class MiniGameSceneController : SceneController {
         Singleton<AudioManager>.instance.playSoundFromStringKey("pigulonCannon");
         // Finds the first deck hero's tower by its template id and deals 1000 damage; this needs
         // that slot to hold a hero and the object to exist.
-        GameObject.Find(Singleton<UserProfileManager>.instance.userProfile.ownedHeroCards[model.activeDeck.heroCardIds[0]].templateId).GetComponent<TowerEntity>().ApplyDamage(1000, null);
+        GameObject.Find(Singleton<UserProfileManager>.instance.userProfile.ownedHeroCards[model.activeDeck.heroCardIds[0]].templateId).GetComponent<TowerEntity>().ApplyDamage(1000);
         
         yield return new WaitForSeconds(1f);
         TutorialState.Advance();  

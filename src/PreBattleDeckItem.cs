@@ -27,7 +27,7 @@ public class PreBattleDeckItem : MonoBehaviour {
         config.animationLoop = true;
         config.showCost = true;
         // The training button appears only from the first hero upgrade tutorial step onward.
-        if (Singleton<UserProfileManager>.instance.userProfile.tutorialState >= UserProfile.TutorialState.beforeFirstHeroUpgrade) 
+        if (Singleton<UserProfileManager>.instance.userProfile.tutorialState >= UserProfile.TutorialState.tutorialDone) 
         {
             config.trainingButton = true;
         }

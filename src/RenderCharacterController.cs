@@ -154,7 +154,7 @@ public class RenderCharacterController : MonoBehaviour
       return;
     }
 
-    if (_character.isHero() && _config.maxLevel)
+    if (_character.characterDef is TowerEntityDefinition && _config.maxLevel)
     {
       // set skin according to max allowed level,
       string skinName = "lv" + (((TowerEntityDefinition)_character.characterDef).maxPossibleHeroLevel + 1);

@@ -83,7 +83,7 @@ public class SpellPackItemController : MonoBehaviour
 					DisposableSingleton<SpecialPowerUI>.instance.SetDefinitionsAfterPurchace();
 				}
 			}
-			else if (error == IAPManager.Result.OK) {
+			else if (error == IAPManager.Result.Success) {
 				Singleton<SessionManager>.instance.buyItem(itemPackId, delegate(ServerUtilities.BuyItemResponse response) {
 					waiting = false;
 					string BOUGHT_ACPRICE = DataModel.current.ItemPacks[itemPackId].AccPrice.ToString();

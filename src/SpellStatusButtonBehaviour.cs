@@ -103,7 +103,7 @@ public class SpellStatusButtonBehaviour : MonoBehaviour
 				PopupManager.ShowPopup (StandardPopupDataModel.Ok ("Purchase", "We experienced errors during your purchase", delegate {
 				}));
 				Log.Error ("Error in request");
-			} else if (error == IAPManager.Result.OK) {
+			} else if (error == IAPManager.Result.Success) {
 				Singleton<SessionManager>.instance.buyItem (itemPackId, delegate(ServerUtilities.BuyItemResponse response) {
 					waiting = false;
 					var priceSpecialPower = DataModel.current.ItemPacks[itemPackId].AccPrice.ToString();

@@ -19,7 +19,7 @@ public class TestBuy : MonoBehaviour {
 			{
 				Log.Error("Error in request");
 			}
-			else if (error == IAPManager.Result.OK)
+			else if (error == IAPManager.Result.Success)
 			{
 				Log.Error("OK request");
 			}

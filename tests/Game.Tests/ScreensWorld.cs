@@ -1,0 +1,182 @@
+namespace GameTests;
+
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// Issue 12's screens built in code as their scenes and prefabs hold them, for a fresh guest past
+// the tutorial.
+static class ScreensWorld
+{
+	public static UserProfile Profile
+	{
+		get { return Singleton<UserProfileManager>.instance.userProfile; }
+	}
+
+	public static string PopupTitle
+	{
+		get { return (PopupManager.CurrentPopupDM as StandardPopupDataModel)?.title; }
+	}
+
+	public static string Scene
+	{
+		get { return StandIn.LoadedScenes.LastOrDefault(); }
+	}
+
+	public static void Online()
+	{
+		GameWorld.Login();
+		while (PopupManager.CurrentPopupDM != null) PopupManager.DestroyPopup(PopupManager.CurrentPopupDM);
+		// A move ends the transition a reset may have cut short; the player starts on the region list.
+		SceneTransitionManager.PopToScene(SceneRegistry.Scene.RegionSelectionScene);
+		GameWorld.Frames(2);
+		Profile.tutorialState = UserProfile.TutorialState.tutorialDone;
+		Profile.postTutorialState = PostTutorialState.Step._END;
+		TutorialState.Init();
+		CurrentGame.instance.LoadingLock = CurrentGame.instance.longLock = false;
+		CurrentGame.instance.currentRegionDefinition = new RegionDefinition(DataModel.current.Regions[0]);
+		// The characters' art: a Spine model with the animations the screens play.
+		byte[] json = System.Text.Encoding.UTF8.GetBytes("{\"animations\":{\"idle\":{},\"drag\":{},\"special\":{},\"run\":{}}}");
+		var skeleton = (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { "skeleton", json }, null);
+		foreach (string art in DataModel.current.Heroes.Values.Select(h => h.AssetName).Concat(DataModel.current.Enemies.Values.Select(e => e.AssetName)))
+		{
+			Prefab(art).AddComponent<SkeletonAnimation>().skeletonDataAsset = new SkeletonDataAsset { skeletonJSON = skeleton };
+		}
+	}
+
+	// A scene object: its controller with the widgets its fields name, set before Awake.
+	public static T Screen<T>(Action<T> setUp = null) where T : MonoBehaviour
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		T c = go.AddComponent<T>();
+		setUp?.Invoke(c);
+		Wire(c, 2);
+		go.SetActive(true);
+		return c;
+	}
+
+	// A prefab kept out of the scene (registered under the Resources path when one is given).
+	public static GameObject Prefab(string path, params Type[] types)
+	{
+		var go = new GameObject(path ?? "prefab");
+		foreach (Type t in types) Wire(go.AddComponent(t), 1);
+		StandIn.RegisterPrefab(path ?? "Test/" + Guid.NewGuid(), go);
+		return go;
+	}
+
+	public static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	// Engine and NGUI widgets, and the game's own parts down to depth, for fields still unset.
+	public static void Wire(Component c, int depth)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type t = f.FieldType;
+			object v = f.GetValue(c);
+			if ((v is UnityEngine.Object o && o != null) || t.IsAbstract || typeof(SceneController).IsAssignableFrom(t) || typeof(PopupController).IsAssignableFrom(t)) continue;
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && v == null) f.SetValue(c, Activator.CreateInstance(t));
+			if (t == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
+			else if (t == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
+			else if (typeof(Component).IsAssignableFrom(t) && (depth > 0 || t.Assembly != typeof(SceneController).Assembly))
+			{
+				GameObject go = Child(c.gameObject, f.Name);
+				go.SetActive(false);
+				Component part = go.AddComponent(t);
+				if (t.Assembly == typeof(SceneController).Assembly) Wire(part, depth - 1);
+				go.SetActive(true);
+				f.SetValue(c, part);
+			}
+		}
+	}
+
+	public static LitJson.JsonData ServerProfile
+	{
+		get { return GameWorld.ServerUser()["profile"]; }
+	}
+
+	// A scrolling list of the screen, as its scene holds it, making rows from the prefab.
+	public static T List<T>(Component screen, Transform row) where T : ScrollableList
+	{
+		GameObject go = Child(screen.gameObject, typeof(T).Name);
+		go.AddComponent<Camera>().orthographicSize = 1000;
+		T list = go.AddComponent<T>();
+		list.rowPrefab = row;
+		Wire(list, 0);
+		return list;
+	}
+
+	// The region map scene of the current region.
+	public static MainMenuSceneController Map()
+	{
+		GameObject map = Prefab("Maps/R001");
+		GameObject marks = Child(map, "Levels");
+		Child(marks, "Level_1");
+		Child(marks, "Level_2");
+		Transform flag = Prefab(null, typeof(GoToMiniGameSceneButtonController)).transform;
+		var menu = Screen<MainMenuSceneController>(c =>
+		{
+			c.LevelPrefab = flag;
+			c.myCamera = Child(Child(c.gameObject, "UIRoot").AddComponent<UIRoot>().gameObject, "Camera").AddComponent<Camera>();
+			c.panelCollider = Child(c.gameObject, "Panel").AddComponent<BoxCollider>();
+			c.panelCollider.gameObject.AddComponent<UIPanel>();
+		});
+		GameWorld.Frames(3);
+		return menu;
+	}
+
+	// Console lines (the engine's log: URLs opened, quitting) written by the action and the frames
+	// after it, until one holds the text.
+	public static string Log(Action action, string until)
+	{
+		TextWriter was = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+			GameWorld.Until(() => log.ToString().Contains(until), 100);
+		}
+		finally
+		{
+			Console.SetOut(was);
+		}
+		return log.ToString();
+	}
+
+	// The game talking to a second backend stand-in started with its maintenance switch.
+	public static void Maintenance(Action during)
+	{
+		int port = GameWorld.FreePort();
+		using Process server = GameWorld.Server(port, "--maintenance");
+		AppConfig.tdServer = "http://127.0.0.1:" + port;
+		try
+		{
+			during();
+		}
+		finally
+		{
+			AppConfig.tdServer = GameWorld.Url;
+			server.Kill();
+		}
+	}
+
+	// A character picture as the screens' prefabs hold it: its widgets, but not the shop's cost,
+	// deck-cost, AP and skill ones.
+	public static RenderCharacterController Picture(RenderCharacterController picture)
+	{
+		Wire(picture, 0);
+		picture.costObject = picture.deckCostObject = picture.ApIcon = null;
+		picture.skillIcon = null;
+		return picture;
+	}
+}

@@ -1,0 +1,93 @@
+namespace GameTests;
+
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The store and gacha screens built in code as their scenes hold them, for a signed-in player past
+// the tutorial; the Mobage bank answers unpaid unless a test sets it to pay.
+static class StoreWorld
+{
+	public static UserProfile Profile
+	{
+		get { return Singleton<UserProfileManager>.instance.userProfile; }
+	}
+
+	public static void Online(bool pastTutorial = true)
+	{
+		Mobage.BankDebit.StandInPayForTests = false;
+		GameWorld.Login();
+		while (PopupManager.PopupCount > 0) PopupManager.DestroyPopup(PopupManager.CurrentPopupDM);
+		SceneTransitionManager.PopToScene(SceneRegistry.Scene.MainMenuScene);
+		Mobage.SocialService.balance = 0;
+		CurrentGame.instance.LoadingLock = CurrentGame.instance.longLock = false;
+		// Past the tutorial and the post-tutorial, on the server too.
+		if (!pastTutorial) return;
+		int steps = 0;
+		SessionManager.instance.NextStepTutorial("tutorialDone", r => steps++);
+		SessionManager.instance.NextStepPostTutorial("_END", r => steps++);
+		GameWorld.Until(() => steps == 2);
+	}
+
+	// A scene object: its controller with a widget for each widget field, set before Awake.
+	public static T Screen<T>() where T : MonoBehaviour
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		T c = go.AddComponent<T>();
+		Wire(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	// The engine's and NGUI's widgets named by public fields (the game's own parts are set by the tests).
+	public static void Wire(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type t = f.FieldType;
+			if ((f.GetValue(c) is UnityEngine.Object o && o != null) || t.Assembly == typeof(SceneController).Assembly || t.IsAbstract) continue;
+			var child = new GameObject(f.Name);
+			child.transform.parent = c.transform;
+			if (t == typeof(GameObject)) f.SetValue(c, child);
+			else if (t == typeof(Transform)) f.SetValue(c, child.transform);
+			else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(c, child.AddComponent(t));
+		}
+	}
+
+	// A card of the gacha menu, of the menu item of the given type.
+	public static GachaElement Card(string type)
+	{
+		var card = Screen<GachaElement>();
+		card.gachaItem = DataModel.current.GachaMenu.Find(i => i.Type == type);
+		card.countDownGacha = card.timerButtonObj.AddComponent<UILabel>().gameObject.AddComponent<TimerController>();
+		return card;
+	}
+
+	public static T SceneModel<T>() where T : SceneModel
+	{
+		return SceneTransitionManager.CurrentSceneDM as T;
+	}
+
+	public static string PopupTitle
+	{
+		get { return (PopupManager.CurrentPopupDM as StandardPopupDataModel)?.title; }
+	}
+
+	public static int ServerAp()
+	{
+		return (int)GameWorld.ServerUser()["profile"]["apAmount"];
+	}
+
+	public static bool HasHero(string id)
+	{
+		foreach (LitJson.JsonData hero in GameWorld.ServerUser()["profile"]["heroes"]) if ((string)hero["_id"] == id) return true;
+		return false;
+	}
+
+	public static int ServerHeroes()
+	{
+		return GameWorld.ServerUser()["profile"]["heroes"].Count;
+	}
+}
