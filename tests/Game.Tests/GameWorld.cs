@@ -71,9 +71,15 @@ public static class GameWorld
 	public static void Login()
 	{
 		StartServer();
-		Reset();
 		Mobage.Auth.logout();
 		Mobage.Auth.login("guest", (status, error, user) => { });
+		Boot();
+	}
+
+	// The game started again (as after a restart) for the signed-in player, until OnlineReady.
+	public static void Boot()
+	{
+		Reset();
 		if (!Until(() => Singleton<InitializationManager>.instance.CurrentState == InitializationManager.State.OnlineReady, 3000))
 		{
 			throw new InvalidOperationException("The game did not reach OnlineReady");

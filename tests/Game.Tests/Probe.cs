@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
+using static BattleWorld;
 
 public class Probe
 {
@@ -14,21 +15,17 @@ public class Probe
 	[Fact]
 	public void Run()
 	{
-		BattleWorld.Battle();
-		foreach (var ie in InteractiveEntityFactory.instance.interactiveEntities) o.WriteLine("ie " + ie.getType() + " " + ie.tile.point.x + "," + ie.tile.point.z);
-		o.WriteLine("spells " + SpecialPowerUI.instance.spells.Count);
-		TowerEntity k = BattleWorld.Place(9, 0, 0);
-		var g = (EnemyEntity)EntityFactory.instance.CreateEntity(Singleton<EntityDefinitionFactory>.instance.getEnemyEntityDefinition(Config.Orc), Level.instance.characterContainer, new Point(9, 1));
-		g.speedFactor = 0;
-		k.enabled = false;
-		BattleWorld.Seconds(0.1f);
-		o.WriteLine("k range: " + string.Join(",", k.rangeDetector.entitiesInRange.Select(e => e.name)));
-		o.WriteLine("g range: " + string.Join(",", g.rangeDetector.entitiesInRange.Select(e => e.name)));
-		o.WriteLine("k hp " + k.currentHp);
-		StatusFactory.instance.AddStatus(g, "st_stun");
-		BattleWorld.Seconds(2f);
-		o.WriteLine("k hp " + k.currentHp + " stunned " + g.isStunned);
-		BattleWorld.Seconds(3f);
-		o.WriteLine("k hp " + k.currentHp + " stunned " + g.isStunned + " as " + g.attackSpeed);
+		Battle();
+		var b = SpecialPowerUI.instance.spells.Find(x => x.GetComponent<SpecialPowerButtonBehaviour>().def.id == Config.Mine);
+		o.WriteLine("button " + b + " drag " + b.GetComponent<SpecialPowerButtonBehaviour>().def.draggable);
+		b.SendMessage("OnPress", false);
+		SpecialPower power = InputManager.instance.draggedSpecialPower;
+		o.WriteLine("power " + power);
+		power.transform.localPosition = Vector3.Scale(Vector3.one - Vector3.up, Grid.TileCoordToWorldPos(6, 2));
+		o.WriteLine("pos " + power.transform.position + " tile " + Grid.WorldPosToTileCoord(power.transform.position));
+		EnemyEntity near = Enemy(Config.Goblin, 5, 5);
+		Seconds(0.1f);
+		var tnt = Interactive("TNT");
+		o.WriteLine("tnt " + tnt.transform.position + " trig " + tnt.skills.GetComponent<PlayerActivatedTriggerSkillComponent>() + " in range " + string.Join(",", tnt.GetComponentInChildren<TNT>().rangeDetector.entitiesInRange.Select(e => e.name)));
 	}
 }

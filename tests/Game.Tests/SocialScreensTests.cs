@@ -179,6 +179,8 @@ public class SocialScreensTests
 		Assert.Equal(DataModel.current.Achievements["ach_first"].Name, popup.titleAchievement.text);
 		Assert.Equal(1, Profile.unlockedAchievements["ach_first"].status);
 		Until(() => popup == null);
+		// Stopped, the listener saves the region trophy's progress too (its count may include earlier
+		// sessions' events: the listener keeps them in statics).
 		listener.ClearListener();
 		Until(() => Profile.unlockedAchievements.ContainsKey("ach_quests"));
 	}
