@@ -10,5 +10,5 @@ PORT="${GAME_SERVER_URL##*:}"
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "${PORT%%/*}" &
 SERVER=$!
 trap 'kill $SERVER' EXIT
-sleep 2
+for i in $(seq 100); do (exec 3<>"/dev/tcp/127.0.0.1/${PORT%%/*}") 2>/dev/null && break; sleep 0.1; done
 dotnet host/bin/Debug/net10.0/Host.dll "$@"

@@ -133,7 +133,7 @@ public static class GameWorld
 
 	// A controller on a GameObject with a widget for each engine or NGUI field, as its scene holds
 	// it, set before Awake.
-	public static T Screen<T>(GameObject go = null) where T : MonoBehaviour
+	public static T Screen<T>(GameObject go = null, bool active = true) where T : MonoBehaviour
 	{
 		go = go ?? new GameObject(typeof(T).Name);
 		go.SetActive(false);
@@ -147,8 +147,27 @@ public static class GameWorld
 			f.SetValue(c, t == typeof(GameObject) ? child : child.AddComponent(t));
 			if (t == typeof(UIButton)) child.AddComponent<UILabel>();
 		}
-		go.SetActive(true);
+		go.SetActive(active);
 		return c;
+	}
+
+	// Console lines (the engine's log: URLs opened, quitting) written by the action and the frames
+	// after it, until one holds the text.
+	public static string Log(Action action, string until)
+	{
+		TextWriter was = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+			Until(() => log.ToString().Contains(until), 900);
+		}
+		finally
+		{
+			Console.SetOut(was);
+		}
+		return log.ToString();
 	}
 
 	public static void Frames(int count)

@@ -138,19 +138,7 @@ static class ScreensWorld
 	// after it, until one holds the text.
 	public static string Log(Action action, string until)
 	{
-		TextWriter was = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			action();
-			GameWorld.Until(() => log.ToString().Contains(until), 100);
-		}
-		finally
-		{
-			Console.SetOut(was);
-		}
-		return log.ToString();
+		return GameWorld.Log(action, until);
 	}
 
 	// The game talking to a second backend stand-in started with its maintenance switch.

@@ -44,19 +44,7 @@ static class SocialWorld
 	// A controller on a GameObject with a widget for each engine or NGUI field, set before Awake.
 	public static T Screen<T>(GameObject go = null) where T : MonoBehaviour
 	{
-		go = go ?? new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T c = go.AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if (t.Assembly == typeof(SceneController).Assembly || t.IsAbstract || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) continue;
-			var child = new GameObject(f.Name);
-			child.transform.parent = go.transform;
-			f.SetValue(c, t == typeof(GameObject) ? child : child.AddComponent(t));
-			if (t == typeof(UIButton)) child.AddComponent<UILabel>();
-		}
-		return c;
+		return GameWorld.Screen<T>(go, false);
 	}
 
 	public static T Show<T>(T c) where T : Component
@@ -160,18 +148,6 @@ static class SocialWorld
 	// after it, until one holds the text.
 	public static string Log(Action action, string until)
 	{
-		TextWriter was = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			action();
-			Until(() => log.ToString().Contains(until));
-		}
-		finally
-		{
-			Console.SetOut(was);
-		}
-		return log.ToString();
+		return GameWorld.Log(action, until);
 	}
 }
