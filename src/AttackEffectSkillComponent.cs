@@ -41,7 +41,7 @@ public sealed class AttackEffectSkillComponent : EffectSkillComponent {
 				Log.Warning("WARNING: AMOUNT DEFINITION TYPE IS WAS SET TO NONE, NO VALUE CALCULATED");
 			}
 			if (skill.executerEntity is TowerEntity) {
-				damage *= 2 * (skill.executerEntity as TowerEntity).skillPower;
+				damage *= (skill.executerEntity as TowerEntity).skillPower;
 
 			}
 

@@ -102,7 +102,7 @@ public class ChainScopeSkillComponent : ScopeSkillComponent {
 					// Distance is measured on the x/z plane only.
 					if(Vector2.Distance(new Vector2(curEntity.transform.position.x, curEntity.transform.position.z), new Vector2(finalEntityList[finalEntityList.Count - 1].transform.position.x, finalEntityList[finalEntityList.Count - 1].transform.position.z)) <= range){
 						finalEntityList.Add(curEntity);
-						jumps -= 2;
+						jumps -= 1;
 						found = true;
 						break;
 					}

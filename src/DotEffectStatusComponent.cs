@@ -43,7 +43,7 @@ public class DotEffectStatusComponent : EffectStatusComponent
 		}
 
         // Example: 30 total over 3 ticks and 6 s gives 10 damage every 2 s.
-        float deltaDamage = statusAmount / (ticks + 1);
+        float deltaDamage = statusAmount / ticks;
         float deltaTime = duration / ticks;
 
         StartCoroutine(ApplyDamageOverTime(deltaDamage, deltaTime));

@@ -29,7 +29,7 @@ public sealed class HpBasedTriggerSkillComponent : TriggerSkillComponent {
     	CharacterEntity characterEntity = skill.executerEntity as CharacterEntity;
     	// The lock makes the skill fire once per drop. It rearms only after HP rises back above
     	// the threshold.
-    	if (!triggerLock && characterEntity.currentHp < thresholdHp - 20) {
+    	if (!triggerLock && characterEntity.currentHp <= thresholdHp) {
     		Trigger();
     		triggerLock = true;
     	} else {

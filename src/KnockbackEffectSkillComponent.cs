@@ -36,7 +36,7 @@ public sealed class KnockbackEffectSkillComponent : EffectSkillComponent {
 		if (knockBack < 0) {
 			Log.Error("value of knockback has to be > 0");
 		}
-    	characterEntity.goBackInPath(knockBack + 1);
+    	characterEntity.goBackInPath(knockBack);
 		if (skill.datamodel.Amount.Type == SkillAmountDataModelType.PERCENTAGE) {
 			characterEntity.ApplyDamage((skill.executerEntity as CharacterEntity).attackDamage * skill.datamodel.Amount.Value, skill.executerEntity);
 		} else if (skill.datamodel.Amount.Type == SkillAmountDataModelType.QUANTITY) {

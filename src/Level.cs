@@ -418,7 +418,7 @@ public class Level: DisposableSingleton<Level>
 
 	public void stopInfinite()
 	{
-		//allowInfinite = false;
+		allowInfinite = false;
 	}
 
 	public int getEnemyAmount()

@@ -38,7 +38,7 @@ public class Rock : MonoBehaviour
 		dustPart.transform.parent = null;
 
 		// Freed before destroy so the tile is open as soon as the rock goes.
-		//tile.UnOccupy();
+		tile.UnOccupy();
 		GameObject.DestroyObject(father.gameObject);
 		Singleton<AudioManager>.instance.playSoundFromStringKey("destroyRock");	
 		isOnUse = false;

@@ -12,7 +12,7 @@ public class SlowEffectStatusComponent : EffectStatusComponent
     {
         if(status.definition.amountDefinition.Type == statusAmountType.PERCENTAGE)
         {
-            (characterEntity as EnemyEntity).speedFactor = status.definition.amountDefinition.Value;
+            (characterEntity as EnemyEntity).speedFactor *= status.definition.amountDefinition.Value;
         }else if(status.definition.amountDefinition.Type == statusAmountType.QUANTITY)
         {
 			previousSpeedFactor = (characterEntity as EnemyEntity).speedFactor;

@@ -30,7 +30,7 @@ public sealed class TimeBasedTriggerSkillComponent : TriggerSkillComponent {
 		if (!waitingForTarget)
 			timePassed += Singleton<MiniGameRealTime>.instance.deltaTime;
 
-		if (timePassed >= cooldown * 2) {
+		if (timePassed >= cooldown) {
 			// Busy characters keep the full timer and try again next frame.
 			if (skill.executerEntity is CharacterEntity && (skill.executerEntity as CharacterEntity).isBusy)
 				return;
