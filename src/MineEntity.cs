@@ -142,7 +142,7 @@ public class MineEntity : Entity
 					characterAssetController.PlayParticle(DataModel.current.EntityParticles["MineParticles"].Particles[9].ParticleId, 1.0f, otherEntity.characterAssetController.particlesContainer);
 					break;
 				case SpellAmountDataModelType.QUANTITY:
-					otherEntity.ApplyDamage(damage / 2);
+					otherEntity.ApplyDamage(damage);
 					break;
 				}
 			}

@@ -102,6 +102,12 @@ static class BattleWorld
 		Online();
 		var profile = Singleton<UserProfileManager>.instance.userProfile;
 		Singleton<EntityDefinitionFactory>.instance.Initialize();
+		// The backend's skills give "" for no prefab where the game expects none (null).
+		foreach (SkillDataModel skill in DataModel.current.Skills.Values)
+		{
+			if (skill.Asset.SelfPrefab == "") skill.Asset.SelfPrefab = null;
+			if (skill.Asset.DamagePrefab == "") skill.Asset.DamagePrefab = null;
+		}
 		Singleton<CurrentGame>.instance.currentRegionDefinition = new RegionDefinition(DataModel.current.Regions[0]);
 		Singleton<CurrentGame>.instance.currentLevelDefinition = new LevelDefinition(questId);
 		foreach (TileSet set in DataModel.current.Maps[DataModel.current.Quests[questId].MapId].Tilesets)
@@ -129,11 +135,9 @@ static class BattleWorld
 		Wire(UIManager.instance.statusPrincess.AddComponent<PrincessStatusController>(), 1);
 		MinigameManager.instance.tileTypesTextAsset = Resources.Load<TextAsset>("Definitions/TileTypes");
 		Scenario.instance.EntitiesContainer = game.transform.Find("Entities");
-		// The map's objects stand with the characters.
-		InteractiveEntityFactory.instance.interactiveObjectsContainer = Scenario.instance.EntitiesContainer;
 		Until(() => Level.instance.currentWaveNum == 1);
-		// The player closes the quest's dialog (R001L01 has one), shown once the first wave is under way.
-		Until(() => PopupManager.PopupCount > 0 || questId != "R001L01");
+		// The player closes the quest's dialog, shown once the first wave is under way.
+		Until(() => PopupManager.PopupCount > 0);
 		ClosePopups();
 	}
 
@@ -165,7 +169,7 @@ static class BattleWorld
 		{
 			Type t = f.FieldType;
 			object v = f.GetValue(c);
-			if ((v is UnityEngine.Object && (UnityEngine.Object)v != null) || (v != null && !(v is UnityEngine.Object)) || typeof(Entity).IsAssignableFrom(t) || t == typeof(SpecialPower) || t.IsAbstract) continue;
+			if ((v is UnityEngine.Object && (UnityEngine.Object)v != null) || (v != null && !(v is UnityEngine.Object)) || typeof(Entity).IsAssignableFrom(t) || t.IsAbstract) continue;
 			GameObject prefab;
 			prefabs.TryGetValue(f.Name, out prefab);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
@@ -241,7 +245,7 @@ static class BattleWorld
 		var animations = new List<string>();
 		foreach (string a in Enum.GetNames(typeof(CharacterAssetController.AnimationId))) animations.Add("\"" + a + "\":{\"events\":[{\"time\":0.5}]}");
 		File.WriteAllText(skeleton, "{\"skins\":{\"default\":{},\"lv1\":{},\"lv2\":{},\"lv3\":{}},\"animations\":{" + string.Join(",", animations) + "}}");
-		foreach (string art in new[] { "Heroes/Knight/Knight", "Heroes/Archer/Archer", "Heroes/Mage/Mage", "Enemies/Goblin", "Enemies/Orc", "Enemies/Bat", "Enemies/Tentacle", "Enemies/m_tentacles/m_tentacles", "Princess/PiratePrincess" })
+		foreach (string art in new[] { "Heroes/Knight", "Heroes/Archer", "Heroes/Mage", "Enemies/Goblin", "Enemies/Orc", "Enemies/Bat", "Enemies/Tentacle", "Enemies/m_tentacles/m_tentacles", "Princess/PiratePrincess" })
 		{
 			Art("Entities/" + art);
 		}

@@ -47,7 +47,7 @@ public class SpecialPowerTests
 		Cast(Config.Frenzy, 0, 0);
 		Assert.Equal(2f, knight.attackSpeed);
 		StockIs(Config.Frenzy, 0);
-		Seconds(6.5f);
+		Seconds(6);
 		Assert.Equal(1f, knight.attackSpeed);
 		Assert.Empty(knight.statusList);
 	}
