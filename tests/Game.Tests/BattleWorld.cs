@@ -37,38 +37,6 @@ static class BattleWorld
 		return null;
 	}
 
-	// A hero of the deck's button bought on the tile, with no regeneration (so HP changes show).
-	public static TowerEntity Hero(int x, int z, int button = 0)
-	{
-		Wallet.instance.Deposit(200);
-		TowerEntity tower = Place(x, z, button);
-		tower.towerEntityDefinition.factorList["HPRegen"] = 0;
-		return tower;
-	}
-
-	// An enemy of the configuration put on the tile, standing still.
-	public static EnemyEntity Enemy(string id, int x, int z)
-	{
-		EnemyEntity e = (EnemyEntity)EntityFactory.instance.CreateEntity(Singleton<EntityDefinitionFactory>.instance.getEnemyEntityDefinition(id), Level.instance.characterContainer, new Point(x, z));
-		e.speedFactor = 0;
-		return e;
-	}
-
-	// The configuration's skill added to the entity (with the target an on-hit trigger was given).
-	public static Skill AddSkill(Entity executer, string id, CharacterEntity target = null)
-	{
-		Skill skill = executer.skills.AddComponent<Skill>();
-		skill.executerEntity = executer;
-		skill.Init(DataModel.current.Skills[id]);
-		if (skill.trigger is OnHitTriggerSkillComponent) ((OnHitTriggerSkillComponent)skill.trigger).target = target;
-		return skill;
-	}
-
-	public static InteractiveEntity Interactive(string type)
-	{
-		return InteractiveEntityFactory.instance.interactiveEntities.Find(e => e.getType() == type);
-	}
-
 	// A new player, past the tutorial, signed in.
 	public static void Online()
 	{
@@ -129,7 +97,6 @@ static class BattleWorld
 			Scene(t);
 		}
 		ScenarioFactory.instance.tileParent.gameObject.AddComponent<BoxCollider>();
-		Child(Director.instance.gameObject, "CameraShaker").AddComponent<CameraShaker>().duration = 0.3f;
 		UIManager.instance.fastForwardSprite.gameObject.AddComponent<Animator>();
 		UIManager.instance.playPauseSprite.gameObject.AddComponent<Animator>();
 		Wire(UIManager.instance.statusPrincess.AddComponent<PrincessStatusController>(), 1);
