@@ -149,7 +149,7 @@ public static class Config
         return dm;
     }
 
-    // One skill per scope; together they use every trigger and effect.
+    // One skill per scope (and the TNT's); together they use every trigger and effect.
     static void BuildSkills(DataModel dm)
     {
         dm.Statuses = new Dictionary<string, skillStatus>();
@@ -192,7 +192,7 @@ public static class Config
                 Effect = new SkillEffectDataModel { Type = effect, Value = (string)s[4] },
                 Amount = new SkillAmountDataModel { Type = effect == SkillEffectDataModelType.HEAL || effect == SkillEffectDataModelType.ATTACK ? SkillAmountDataModelType.PERCENTAGE : SkillAmountDataModelType.QUANTITY, Value = effect == SkillEffectDataModelType.DAMAGE ? 10 : 0.5f, Reference = SkillAmountDataModelReference.SELF },
                 Scope = new SkillScopeDataModel { Type = (SkillScopeDataModelType)s[5], Value = (float)s[6], Jumps = 3, Target = s[0] == "sk_target" ? Goblin : "" },
-                Asset = new SkillAssetDataModel { SelfPrefab = "", TargetPrefab = "skill_hit", DamagePrefab = "", Icon = "icon_" + s[0] },
+                Asset = new SkillAssetDataModel { TargetPrefab = "skill_hit", Icon = "icon_" + s[0] },
                 SoundEffect = "sfxMeleeHit",
             };
         }
@@ -225,7 +225,7 @@ public static class Config
             string id = (string)h[0];
             dm.Heroes[id] = new Hero
             {
-                Id = id, Name = (string)h[1], Description = (string)h[1] + " hero", AssetName = "Entities/Heroes/" + h[1], SpriteName = "hero_" + h[1],
+                Id = id, Name = (string)h[1], Description = (string)h[1] + " hero", AssetName = "Entities/Heroes/" + h[1] + "/" + h[1], SpriteName = "hero_" + h[1],
                 RarityId = (string)h[2], AffinityId = (string)h[3], AttackType = (string)h[4], RoleId = (int)h[5], SkillId = (string)h[6],
                 Hp = (int)h[7], BasePrice = (int)h[8], DeckCost = 1, AssetBundleId = 0, ParticlesId = "heroParticles",
                 EntityRadius = 0.4f, Scale = 1, AttackDuration = 0.5f, StunTime = 1, HpRegen = 1, CharacterCooldown = 5, CriticalChance = 0.1f,

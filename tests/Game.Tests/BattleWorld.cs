@@ -37,6 +37,38 @@ static class BattleWorld
 		return null;
 	}
 
+	// A hero of the deck's button bought on the tile, with no regeneration (so HP changes show).
+	public static TowerEntity Hero(int x, int z, int button = 0)
+	{
+		Wallet.instance.Deposit(200);
+		TowerEntity tower = Place(x, z, button);
+		tower.towerEntityDefinition.factorList["HPRegen"] = 0;
+		return tower;
+	}
+
+	// An enemy of the configuration put on the tile, standing still.
+	public static EnemyEntity Enemy(string id, int x, int z)
+	{
+		EnemyEntity e = (EnemyEntity)EntityFactory.instance.CreateEntity(Singleton<EntityDefinitionFactory>.instance.getEnemyEntityDefinition(id), Level.instance.characterContainer, new Point(x, z));
+		e.speedFactor = 0;
+		return e;
+	}
+
+	// The configuration's skill added to the entity (with the target an on-hit trigger was given).
+	public static Skill AddSkill(Entity executer, string id, CharacterEntity target = null)
+	{
+		Skill skill = executer.skills.AddComponent<Skill>();
+		skill.executerEntity = executer;
+		skill.Init(DataModel.current.Skills[id]);
+		if (skill.trigger is OnHitTriggerSkillComponent) ((OnHitTriggerSkillComponent)skill.trigger).target = target;
+		return skill;
+	}
+
+	public static InteractiveEntity Interactive(string type)
+	{
+		return InteractiveEntityFactory.instance.interactiveEntities.Find(e => e.getType() == type);
+	}
+
 	// A new player, past the tutorial, signed in.
 	public static void Online()
 	{
@@ -70,12 +102,6 @@ static class BattleWorld
 		Online();
 		var profile = Singleton<UserProfileManager>.instance.userProfile;
 		Singleton<EntityDefinitionFactory>.instance.Initialize();
-		// The backend's skills give "" for no prefab where the game expects none (null).
-		foreach (SkillDataModel skill in DataModel.current.Skills.Values)
-		{
-			if (skill.Asset.SelfPrefab == "") skill.Asset.SelfPrefab = null;
-			if (skill.Asset.DamagePrefab == "") skill.Asset.DamagePrefab = null;
-		}
 		Singleton<CurrentGame>.instance.currentRegionDefinition = new RegionDefinition(DataModel.current.Regions[0]);
 		Singleton<CurrentGame>.instance.currentLevelDefinition = new LevelDefinition(questId);
 		foreach (TileSet set in DataModel.current.Maps[DataModel.current.Quests[questId].MapId].Tilesets)
@@ -97,14 +123,17 @@ static class BattleWorld
 			Scene(t);
 		}
 		ScenarioFactory.instance.tileParent.gameObject.AddComponent<BoxCollider>();
+		Child(Director.instance.gameObject, "CameraShaker").AddComponent<CameraShaker>().duration = 0.3f;
 		UIManager.instance.fastForwardSprite.gameObject.AddComponent<Animator>();
 		UIManager.instance.playPauseSprite.gameObject.AddComponent<Animator>();
 		Wire(UIManager.instance.statusPrincess.AddComponent<PrincessStatusController>(), 1);
 		MinigameManager.instance.tileTypesTextAsset = Resources.Load<TextAsset>("Definitions/TileTypes");
 		Scenario.instance.EntitiesContainer = game.transform.Find("Entities");
+		// The map's objects stand with the characters.
+		InteractiveEntityFactory.instance.interactiveObjectsContainer = Scenario.instance.EntitiesContainer;
 		Until(() => Level.instance.currentWaveNum == 1);
-		// The player closes the quest's dialog, shown once the first wave is under way.
-		Until(() => PopupManager.PopupCount > 0);
+		// The player closes the quest's dialog (R001L01 has one), shown once the first wave is under way.
+		Until(() => PopupManager.PopupCount > 0 || questId != "R001L01");
 		ClosePopups();
 	}
 
@@ -136,7 +165,7 @@ static class BattleWorld
 		{
 			Type t = f.FieldType;
 			object v = f.GetValue(c);
-			if ((v is UnityEngine.Object && (UnityEngine.Object)v != null) || (v != null && !(v is UnityEngine.Object)) || typeof(Entity).IsAssignableFrom(t) || t.IsAbstract) continue;
+			if ((v is UnityEngine.Object && (UnityEngine.Object)v != null) || (v != null && !(v is UnityEngine.Object)) || typeof(Entity).IsAssignableFrom(t) || t == typeof(SpecialPower) || t.IsAbstract) continue;
 			GameObject prefab;
 			prefabs.TryGetValue(f.Name, out prefab);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
@@ -212,7 +241,7 @@ static class BattleWorld
 		var animations = new List<string>();
 		foreach (string a in Enum.GetNames(typeof(CharacterAssetController.AnimationId))) animations.Add("\"" + a + "\":{\"events\":[{\"time\":0.5}]}");
 		File.WriteAllText(skeleton, "{\"skins\":{\"default\":{},\"lv1\":{},\"lv2\":{},\"lv3\":{}},\"animations\":{" + string.Join(",", animations) + "}}");
-		foreach (string art in new[] { "Heroes/Knight", "Heroes/Archer", "Heroes/Mage", "Enemies/Goblin", "Enemies/Orc", "Enemies/Bat", "Enemies/Tentacle", "Enemies/m_tentacles/m_tentacles", "Princess/PiratePrincess" })
+		foreach (string art in new[] { "Heroes/Knight/Knight", "Heroes/Archer/Archer", "Heroes/Mage/Mage", "Enemies/Goblin", "Enemies/Orc", "Enemies/Bat", "Enemies/Tentacle", "Enemies/m_tentacles/m_tentacles", "Princess/PiratePrincess" })
 		{
 			Art("Entities/" + art);
 		}
