@@ -162,16 +162,20 @@ public class ScreensTests
 		Assert.Equal(2, ServerProfile["heroes"].Count);
 	}
 
-	// J1: a guest login from the login screen signs in with Mobage and goes on to the splash.
-	[Fact]
-	public void GuestLogin()
+	// J1 (the guest login is StartTests'): the Mobage and Facebook buttons sign in with that
+	// account type and go on to the splash; Facebook logs in to Facebook first.
+	[Theory]
+	[InlineData("mobage")]
+	[InlineData("facebook")]
+	public void MobageAndFacebookLogins(string type)
 	{
 		Online();
 		Mobage.Auth.logout();
 		var login = Screen<LoginSceneController>();
-		login.guestLogin();
+		if (type == "mobage") login.mobageLogin(); else login.facebookLogin();
 		Assert.True(GameWorld.Until(() => Scene == "SplashScene"));
-		Assert.True(Vellarix.Helper.MobageHelper.Instance.LoggedIn);
+		Assert.Equal(type, Mobage.Auth.currentUser.accountType);
+		Assert.Equal(type == "facebook", FB.IsLoggedIn);
 	}
 
 	// J33: a required update sends the player to the store page and stays up; under maintenance
