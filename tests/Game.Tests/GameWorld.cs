@@ -42,7 +42,12 @@ public static class GameWorld
 		Process process = Process.Start(info);
 		process.OutputDataReceived += (s, e) => { };
 		process.BeginOutputReadLine();
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => process.Kill();
+		AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+		{
+			process.Kill();
+			process.WaitForExit();
+			if (Directory.Exists(Root)) Directory.Delete(Root, true);
+		};
 		for (int i = 0; i < 200; i++)
 		{
 			try
