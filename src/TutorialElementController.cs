@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A tutorial element of the battle scene (e.g. "Quest1_2" for step Quest12): when the tutorial
-/// reaches its step it unhooks itself and has the scene controller run that step's OnQuestNN.
-/// The battle code hooks it again when it steps the tutorial back.
+/// A tutorial element of a scene (e.g. "Quest1_2" for step Quest12): when the tutorial reaches its
+/// step it unhooks itself and has the scene's controller run that step's handler (OnQuest12,
+/// OnMainMenu1). The battle code hooks it again when it steps the tutorial back.
 /// </summary>
 public class TutorialElementController : MonoBehaviour
 {
@@ -21,11 +21,12 @@ public class TutorialElementController : MonoBehaviour
 
 	public void OnTutorialStepChanged(TutorialState.Step newStep)
 	{
-		if (newStep != step || MiniGameSceneController.instance == null)
+		SceneController scene = (SceneController)FindObjectOfType(typeof(SceneController));
+		if (newStep != step || scene == null)
 		{
 			return;
 		}
 		TutorialState.StepChanged -= OnTutorialStepChanged;
-		MiniGameSceneController.instance.SendMessage("On" + step);
+		scene.SendMessage("On" + step);
 	}
 }
