@@ -39,6 +39,11 @@ public static class GameWorld
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + " " + port + " " + flags);
 		info.RedirectStandardOutput = true;
+		// Each backend keeps its own users; the main one's file is GAME_SERVER_DATA.
+		if (port != new Uri(Url).Port)
+		{
+			info.Environment["GAME_SERVER_DATA"] = Path.Combine(Root, "users-" + port + ".json");
+		}
 		Process process = Process.Start(info);
 		process.OutputDataReceived += (s, e) => { };
 		process.BeginOutputReadLine();

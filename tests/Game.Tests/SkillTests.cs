@@ -18,8 +18,19 @@ public class SkillTriggerTests
 		TowerEntity archer = Hero(0, 0, 1);
 		EnemyEntity orc = Enemy(Config.Orc, 1, 0);
 		OnHitTriggerSkillComponent trigger = archer.skills.GetComponent<OnHitTriggerSkillComponent>();
-		// One attack in ten is the skill (kept at full HP until then): half the archer's attack.
-		Until(() => { if (trigger.target == null) orc.setCurrentHP(orc.hp, CharacterEntity.HP_MODIFY_ORIGIN.NONE); return trigger.target != null; }, 6000);
+		// One attack in ten is the skill (the orc, the archer and the princess, whom the wave walks
+		// to, kept at full HP until then): half the archer's attack.
+		Until(() =>
+		{
+			if (trigger.target == null)
+			{
+				foreach (CharacterEntity c in new CharacterEntity[] { orc, archer, EntityFactory.instance.princessEntity })
+				{
+					c.setCurrentHP(c.hp, CharacterEntity.HP_MODIFY_ORIGIN.NONE);
+				}
+			}
+			return trigger.target != null;
+		}, 6000);
 		float hp = orc.currentHp;
 		Until(() => orc.currentHp < hp);
 		Assert.Same(orc, trigger.target);

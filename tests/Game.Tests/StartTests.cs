@@ -76,7 +76,8 @@ public class StartTests
 			GameWorld.Frames(1);
 			Assert.Equal("Connection Error. Try Again !", popup.messageLabel.text);
 			popup.OnRightButton();
-			Assert.True(GameWorld.Until(() => Singleton<InitializationManager>.instance.CurrentState == InitializationManager.State.OnlineReady));
+			// A backend just started answers its first calls slowly.
+			Assert.True(GameWorld.Until(() => Singleton<InitializationManager>.instance.CurrentState == InitializationManager.State.OnlineReady, 15000));
 			Assert.Equal(0, PopupManager.PopupCount);
 		}
 		finally

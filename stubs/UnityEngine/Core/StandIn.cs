@@ -96,6 +96,7 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
+			Input.Reset();
 		}
 
 		static void Each(string message)

@@ -30,6 +30,16 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return InFrame(downFrame, KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return InFrame(upFrame, KeyCode.Mouse0 + button); }
 
+		// StandIn.Reset: no key held and no input left over, since frames count from zero again.
+		internal static void Reset()
+		{
+			held.Clear();
+			downFrame.Clear();
+			upFrame.Clear();
+			mousePosition = Vector3.zero;
+			touches = new Touch[0];
+		}
+
 		static bool InFrame(Dictionary<KeyCode, int> frames, KeyCode key)
 		{
 			int frame;
