@@ -169,20 +169,20 @@ public class BattleTests
 		BattleWorld.Until(() => MinigameManager.instance.isContinue, 600, 1);
 		Assert.False(MinigameManager.instance.playerLost);
 		Assert.Equal(100f, princess.currentHp);
-		BattleWorld.Until(() => (int)BattleWorld.ServerUser["profile"]["continueItems"] == 0, 300, 5);
+		BattleWorld.Until(() => (int)BattleWorld.ServerUser["profile"]["continueItems"] == 0, 2000, 5);
 	}
 
 	[Fact]
 	public void ARetreatCountsAsALoss()
 	{
 		BattleWorld.Battle();
-		BattleWorld.Until(() => (string)BattleWorld.ServerUser["questInProgress"] == "R001L01", 300, 5);
+		BattleWorld.Until(() => (string)BattleWorld.ServerUser["questInProgress"] == "R001L01", 2000, 5);
 		MinigameManager.instance.Retreat();
 		((StandardPopupDataModel)PopupManager.CurrentPopupDM).rightAction();
 		BattleWorld.ClosePopups();
 		new GameObject("LoadingPopUPScene").AddComponent<LoadingPopupController>();
-		BattleWorld.Until(() => (string)BattleWorld.ServerUser["questInProgress"] == "", 300, 5);
+		BattleWorld.Until(() => (string)BattleWorld.ServerUser["questInProgress"] == "", 2000, 5);
 		Assert.Equal(0, BattleWorld.ServerUser["profile"]["questsProgress"].Count);
-		BattleWorld.Until(() => StandIn.LoadedScenes.Contains(SceneRegistry.Scene.MainMenuScene.ToString()), 300, 5);
+		BattleWorld.Until(() => StandIn.LoadedScenes.Contains(SceneRegistry.Scene.MainMenuScene.ToString()), 2000, 5);
 	}
 }

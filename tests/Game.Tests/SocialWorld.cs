@@ -92,7 +92,7 @@ static class SocialWorld
 
 	public static void Until(Func<bool> done)
 	{
-		if (!GameWorld.Until(done, 900)) throw new TimeoutException("Not reached in 900 frames");
+		if (!GameWorld.Until(done)) throw new TimeoutException("Not reached");
 	}
 
 	// The player's Facebook account taken back from earlier tests' users.

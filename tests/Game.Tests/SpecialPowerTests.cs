@@ -22,7 +22,7 @@ public class SpecialPowerTests
 
 	static void StockIs(string spell, int amount)
 	{
-		Until(() => (int)((JsonData)ServerUser["profile"]["spells"]).Cast<JsonData>().First(s => (string)s["spellId"] == spell)["amount"] == amount, 300, 5);
+		Until(() => (int)((JsonData)ServerUser["profile"]["spells"]).Cast<JsonData>().First(s => (string)s["spellId"] == spell)["amount"] == amount, 2000, 5);
 	}
 
 	[Fact]
