@@ -12,17 +12,10 @@ static class BattleWorld
 {
 	static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-	// The player as the backend keeps it (read again if caught mid-write).
+	// The player as the backend keeps it.
 	public static LitJson.JsonData ServerUser
 	{
-		get
-		{
-			for (int i = 0; ; i++)
-			{
-				try { return GameWorld.ServerUser(); }
-				catch (Exception) when (i < 20) { System.Threading.Thread.Sleep(10); }
-			}
-		}
+		get { return GameWorld.ServerUser(); }
 	}
 
 	// The player's way of placing a hero of the deck's button: a preview put on the tile, then

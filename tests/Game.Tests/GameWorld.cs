@@ -2,6 +2,7 @@ namespace GameTests;
 
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Diagnostics;
 using System.IO;
@@ -127,12 +128,17 @@ public static class GameWorld
 	// The server's stored state of the signed-in user.
 	public static JsonData ServerUser()
 	{
-		// The server may be writing the file: read again until it parses.
+		return Users()[Mobage.Auth.currentUser.uid];
+	}
+
+	// Every user the server keeps, read again while the server is writing the file.
+	public static JsonData Users()
+	{
 		for (int i = 0; ; i++)
 		{
 			try
 			{
-				return JsonMapper.ToObject(File.ReadAllText(Environment.GetEnvironmentVariable("GAME_SERVER_DATA")))["users"][Mobage.Auth.currentUser.uid];
+				return JsonMapper.ToObject(File.ReadAllText(Environment.GetEnvironmentVariable("GAME_SERVER_DATA")))["users"];
 			}
 			catch (Exception) when (i < 50)
 			{
@@ -141,24 +147,48 @@ public static class GameWorld
 		}
 	}
 
-	// A controller on a GameObject with a widget for each engine or NGUI field, as its scene holds
-	// it, set before Awake.
-	public static T Screen<T>(GameObject go = null, bool active = true) where T : MonoBehaviour
+	// A controller on a GameObject with the widgets its fields name, as its scene holds it, set
+	// before Awake (the game's own parts too, down to depth).
+	public static T Screen<T>(GameObject go = null, bool active = true, int depth = 0, Action<T> setUp = null) where T : MonoBehaviour
 	{
 		go = go ?? new GameObject(typeof(T).Name);
 		go.SetActive(false);
 		T c = go.AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if (t.Assembly == typeof(SceneController).Assembly || t.IsAbstract || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) continue;
-			GameObject child = new GameObject(f.Name);
-			child.transform.parent = go.transform;
-			f.SetValue(c, t == typeof(GameObject) ? child : child.AddComponent(t));
-			if (t == typeof(UIButton)) child.AddComponent<UILabel>();
-		}
+		setUp?.Invoke(c);
+		Wire(c, depth);
 		go.SetActive(active);
 		return c;
+	}
+
+	// Engine and NGUI widgets, and the game's own parts down to depth, for fields still unset.
+	public static void Wire(Component c, int depth)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type t = f.FieldType;
+			object v = f.GetValue(c);
+			if ((v is UnityEngine.Object o && o != null) || t.IsAbstract || typeof(SceneController).IsAssignableFrom(t) || typeof(PopupController).IsAssignableFrom(t)) continue;
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && v == null) f.SetValue(c, Activator.CreateInstance(t));
+			if (t == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
+			else if (t == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
+			else if (typeof(Component).IsAssignableFrom(t) && (depth > 0 || t.Assembly != typeof(SceneController).Assembly))
+			{
+				GameObject go = Child(c.gameObject, f.Name);
+				go.SetActive(false);
+				Component part = go.AddComponent(t);
+				if (t == typeof(UIButton)) go.AddComponent<UILabel>();
+				if (t.Assembly == typeof(SceneController).Assembly) Wire(part, depth - 1);
+				go.SetActive(true);
+				f.SetValue(c, part);
+			}
+		}
+	}
+
+	public static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
 	}
 
 	// Console lines (the engine's log: URLs opened, quitting) written by the action and the frames

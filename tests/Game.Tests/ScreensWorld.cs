@@ -51,13 +51,7 @@ static class ScreensWorld
 	// A scene object: its controller with the widgets its fields name, set before Awake.
 	public static T Screen<T>(Action<T> setUp = null) where T : MonoBehaviour
 	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T c = go.AddComponent<T>();
-		setUp?.Invoke(c);
-		Wire(c, 2);
-		go.SetActive(true);
-		return c;
+		return GameWorld.Screen(depth: 2, setUp: setUp);
 	}
 
 	// A prefab kept out of the scene (registered under the Resources path when one is given).
@@ -71,32 +65,13 @@ static class ScreensWorld
 
 	public static GameObject Child(GameObject parent, string name)
 	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
+		return GameWorld.Child(parent, name);
 	}
 
 	// Engine and NGUI widgets, and the game's own parts down to depth, for fields still unset.
 	public static void Wire(Component c, int depth)
 	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			object v = f.GetValue(c);
-			if ((v is UnityEngine.Object o && o != null) || t.IsAbstract || typeof(SceneController).IsAssignableFrom(t) || typeof(PopupController).IsAssignableFrom(t)) continue;
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && v == null) f.SetValue(c, Activator.CreateInstance(t));
-			if (t == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
-			else if (t == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
-			else if (typeof(Component).IsAssignableFrom(t) && (depth > 0 || t.Assembly != typeof(SceneController).Assembly))
-			{
-				GameObject go = Child(c.gameObject, f.Name);
-				go.SetActive(false);
-				Component part = go.AddComponent(t);
-				if (t.Assembly == typeof(SceneController).Assembly) Wire(part, depth - 1);
-				go.SetActive(true);
-				f.SetValue(c, part);
-			}
-		}
+		GameWorld.Wire(c, depth);
 	}
 
 	public static LitJson.JsonData ServerProfile

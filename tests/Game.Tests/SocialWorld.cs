@@ -77,17 +77,7 @@ static class SocialWorld
 	// Every user the server keeps (read again while the server is writing the file).
 	public static JsonData Users()
 	{
-		for (int i = 0; ; i++)
-		{
-			try
-			{
-				return JsonMapper.ToObject(File.ReadAllText(Environment.GetEnvironmentVariable("GAME_SERVER_DATA")))["users"];
-			}
-			catch (JsonException) when (i < 50)
-			{
-				System.Threading.Thread.Sleep(20);
-			}
-		}
+		return GameWorld.Users();
 	}
 
 	public static void Until(Func<bool> done)

@@ -33,27 +33,13 @@ static class StoreWorld
 	// A scene object: its controller with a widget for each widget field, set before Awake.
 	public static T Screen<T>() where T : MonoBehaviour
 	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		T c = go.AddComponent<T>();
-		Wire(c);
-		go.SetActive(true);
-		return c;
+		return GameWorld.Screen<T>();
 	}
 
 	// The engine's and NGUI's widgets named by public fields (the game's own parts are set by the tests).
 	public static void Wire(Component c)
 	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if ((f.GetValue(c) is UnityEngine.Object o && o != null) || t.Assembly == typeof(SceneController).Assembly || t.IsAbstract) continue;
-			var child = new GameObject(f.Name);
-			child.transform.parent = c.transform;
-			if (t == typeof(GameObject)) f.SetValue(c, child);
-			else if (t == typeof(Transform)) f.SetValue(c, child.transform);
-			else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(c, child.AddComponent(t));
-		}
+		GameWorld.Wire(c, 0);
 	}
 
 	// A card of the gacha menu, of the menu item of the given type.
