@@ -1,7 +1,6 @@
-// Stand-in for the game backend: small helpers over LitJson values, whatever number type a value was
-// read back from the users file with.
+// Stand-in for the game backend: small helpers over LitJson values (numbers read through the game's
+// own JsonDataExtensions, whatever type a value was read back from the users file with).
 using System;
-using System.Globalization;
 using LitJson;
 
 public static class Json
@@ -22,12 +21,7 @@ public static class Json
 
     public static long Long(JsonData value)
     {
-        if (value == null) return 0;
-        if (value.IsInt) return (int)value;
-        if (value.IsLong) return (long)value;
-        if (value.IsDouble) return (long)(double)value;
-        if (value.IsString) return long.Parse((string)value, CultureInfo.InvariantCulture);
-        return 0;
+        return value == null ? 0 : value.GetLong();
     }
 
     public static int Int(JsonData value)
