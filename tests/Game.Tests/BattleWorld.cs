@@ -73,10 +73,12 @@ static class BattleWorld
 		Until(() => done, 2000, 5);
 	}
 
-	// Runs frames (waiting ms between them for the server's answers) until done.
+	// Runs frames until done: at most that many, or, waiting ms between them for the server's
+	// answers, for as long as the backend may take.
 	public static void Until(Func<bool> done, int frames = 600, int ms = 0)
 	{
-		for (int i = 0; i < frames && !done(); i++)
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		for (int i = 0; !done() && (ms == 0 ? i < frames : watch.Elapsed.TotalSeconds < GameWorld.Patience); i++)
 		{
 			StandIn.Tick(1f / 30f);
 			System.Threading.Thread.Sleep(ms);

@@ -18,6 +18,7 @@ public static class GameWorld
 	public static readonly string Root = Path.Combine(Path.GetTempPath(), "gameworld-" + Environment.ProcessId);
 	public static string Url;
 	static Process server;
+	static readonly List<Process> servers = new List<Process>();
 
 	static GameWorld()
 	{
@@ -28,6 +29,16 @@ public static class GameWorld
 		Url = "http://127.0.0.1:" + FreePort();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
 		AppConfig.tdServer = Url;
+		// Every backend this run started is stopped once, then the folder removed once.
+		AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+		{
+			foreach (Process process in servers)
+			{
+				if (!process.HasExited) process.Kill();
+				process.WaitForExit();
+			}
+			if (Directory.Exists(Root)) Directory.Delete(Root, true);
+		};
 	}
 
 	public static void StartServer()
@@ -48,13 +59,9 @@ public static class GameWorld
 		Process process = Process.Start(info);
 		process.OutputDataReceived += (s, e) => { };
 		process.BeginOutputReadLine();
-		AppDomain.CurrentDomain.ProcessExit += (s, e) =>
-		{
-			process.Kill();
-			process.WaitForExit();
-			if (Directory.Exists(Root)) Directory.Delete(Root, true);
-		};
-		for (int i = 0; i < 200; i++)
+		lock (servers) servers.Add(process);
+		Stopwatch watch = Stopwatch.StartNew();
+		while (watch.Elapsed.TotalSeconds < Patience)
 		{
 			try
 			{
@@ -91,7 +98,7 @@ public static class GameWorld
 	public static void Boot()
 	{
 		Reset();
-		if (!Until(() => Singleton<InitializationManager>.instance.CurrentState == InitializationManager.State.OnlineReady, 3000))
+		if (!Until(() => Singleton<InitializationManager>.instance.CurrentState == InitializationManager.State.OnlineReady))
 		{
 			throw new InvalidOperationException("The game did not reach OnlineReady");
 		}
@@ -201,7 +208,7 @@ public static class GameWorld
 		try
 		{
 			action();
-			Until(() => log.ToString().Contains(until), 900);
+			Until(() => log.ToString().Contains(until));
 		}
 		finally
 		{
@@ -218,10 +225,15 @@ public static class GameWorld
 		}
 	}
 
-	// Network answers arrive on other threads, so frames are paced a little while waiting for them.
-	public static bool Until(Func<bool> done, int maxFrames = 5000)
+	// Seconds a wait for the backend may take on a busy machine.
+	public const double Patience = 120;
+
+	// Network answers arrive on other threads, so frames are paced a little while waiting for them;
+	// the wait is bounded by wall-clock time, not by frames.
+	public static bool Until(Func<bool> done)
 	{
-		for (int i = 0; i < maxFrames && !done(); i++)
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!done() && watch.Elapsed.TotalSeconds < Patience)
 		{
 			StandIn.Tick(1f / 30f);
 			System.Threading.Thread.Sleep(2);

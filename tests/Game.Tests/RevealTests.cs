@@ -69,7 +69,7 @@ public class RevealTests
 		var gifts = DataModel.current.DailyGachaPacks[SceneModel<DailyGachaSceneController.Model>().dailyGachaPackId].Content;
 		Assert.Equal(gifts.Select(g => "item_" + g.ItemId + " x" + g.Amount).Reverse(), pinatas.Select(p => p.rewardSprite.spriteName + " " + p.amountOfReward.text));
 		Assert.Equal(ap + gifts.Where(g => g.ItemId == "ap").Sum(g => g.Amount), ServerAp());
-		Assert.True(GameWorld.Until(() => SceneModel<DailyGachaSceneController.Model>() == null, 200));
+		Assert.True(GameWorld.Until(() => SceneModel<DailyGachaSceneController.Model>() == null));
 		Assert.All(pinatas, p => Assert.True(p.pinataExplodeObject.activeSelf && p.rewardAnimator.GetBool("showAnim")));
 	}
 

@@ -46,7 +46,7 @@ public class ScreensTests
 			}
 			c.deckList = List<CenteredScrollableList>(c, row.transform);
 		});
-		GameWorld.Until(() => team.deckList.GetRowInstances().Count > 0, 200);
+		GameWorld.Until(() => team.deckList.GetRowInstances().Count > 0);
 		return team;
 	}
 
@@ -475,7 +475,7 @@ public class ScreensTests
 			c.mainVictoryPanel = Child(c.gameObject, "main");
 			c.mainVictoryPanel.SetActive(false);
 		});
-		Assert.True(GameWorld.Until(() => victory.mainVictoryPanel.activeSelf, 400));
+		Assert.True(GameWorld.Until(() => victory.mainVictoryPanel.activeSelf));
 		int rank = Profile.level;
 		Assert.True(rank > 1);
 		Assert.Equal(rank, (int)ServerProfile["level"]);

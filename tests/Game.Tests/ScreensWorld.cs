@@ -120,7 +120,7 @@ static class ScreensWorld
 	public static void Maintenance(Action during)
 	{
 		int port = GameWorld.FreePort();
-		using Process server = GameWorld.Server(port, "--maintenance");
+		Process server = GameWorld.Server(port, "--maintenance");
 		AppConfig.tdServer = "http://127.0.0.1:" + port;
 		try
 		{

@@ -12,7 +12,7 @@ public class StartTests
 {
 	static bool Loaded(string scene)
 	{
-		return GameWorld.Until(() => StandIn.LoadedScenes.Contains(scene), 3000);
+		return GameWorld.Until(() => StandIn.LoadedScenes.Contains(scene));
 	}
 
 	static StandardPopupDataModel Popup
@@ -77,7 +77,7 @@ public class StartTests
 			Assert.Equal("Connection Error. Try Again !", popup.messageLabel.text);
 			popup.OnRightButton();
 			// A backend just started answers its first calls slowly.
-			Assert.True(GameWorld.Until(() => Singleton<InitializationManager>.instance.CurrentState == InitializationManager.State.OnlineReady, 15000));
+			Assert.True(GameWorld.Until(() => Singleton<InitializationManager>.instance.CurrentState == InitializationManager.State.OnlineReady));
 			Assert.Equal(0, PopupManager.PopupCount);
 		}
 		finally
