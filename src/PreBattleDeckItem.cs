@@ -26,7 +26,7 @@ public class PreBattleDeckItem : MonoBehaviour {
         RenderCharacterController.RenderCharacterConfig config = RenderCharacterController.GetDefaultConfig();
         config.animationLoop = true;
         config.showCost = true;
-        // The training button appears only from the first hero upgrade tutorial step onward.
+        // The training button appears only once the tutorial is done.
         if (Singleton<UserProfileManager>.instance.userProfile.tutorialState >= UserProfile.TutorialState.tutorialDone) 
         {
             config.trainingButton = true;

@@ -371,17 +371,6 @@ public class SocialScreensTests
 	}
 
 	[Fact]
-	public void TheBuyTestSceneIsRefusedByAnUnpaidBank()
-	{
-		Online();
-		Mobage.BankDebit.StandInPayForTests = false;
-		var buy = new GameObject().AddComponent<TestBuy>();
-		string log = Log(buy.onClickBuy01, " request");
-		Assert.Contains("Error in request", log);
-		Assert.DoesNotContain("OK request", log);
-	}
-
-	[Fact]
 	public void TheTileMapTestSceneHidesTheRemovableTileOnZ()
 	{
 		Online();

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): headless player on this machine. Level loads go through
-// StandIn (see SceneManager); persistentDataPath is UNITY_PERSISTENT_DATA_PATH or a folder in the
+// StandIn.LoadScene; persistentDataPath is UNITY_PERSISTENT_DATA_PATH or a folder in the
 // user's home (or temp); Quit and OpenURL are only logged, since the host owns the process and there
 // is no browser.
 using System;
@@ -31,11 +31,6 @@ namespace UnityEngine
 			get { return StandIn.loadedLevel; }
 		}
 
-		public static bool isLoadingLevel
-		{
-			get { return StandIn.operations.Exists(op => op.scene != null); }
-		}
-
 		public static NetworkReachability internetReachability
 		{
 			get { return NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
@@ -59,16 +54,6 @@ namespace UnityEngine
 		public static void LoadLevelAdditive(string name)
 		{
 			StandIn.LoadScene(name, true);
-		}
-
-		public static AsyncOperation LoadLevelAsync(string levelName)
-		{
-			return StandIn.LoadScene(levelName, false);
-		}
-
-		public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
-		{
-			return StandIn.LoadScene(levelName, true);
 		}
 
 		public static void Quit()

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		const string InvokePrefix = "\u0001Invoke:";
 		internal bool awoken, live, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -65,51 +64,11 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in StandIn.coroutines)
 			{
-				if (ReferenceEquals(c.owner, this) && (c.methodName == null || !c.methodName.StartsWith(InvokePrefix)))
+				if (ReferenceEquals(c.owner, this))
 				{
 					c.done = true;
 				}
 			}
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			InvokeRepeating(methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Coroutine.Start(this, Repeat(methodName, time, repeatRate), InvokePrefix + methodName);
-		}
-
-		IEnumerator Repeat(string methodName, float time, float repeatRate)
-		{
-			yield return new WaitForSeconds(time);
-			while (true)
-			{
-				StandIn.Message(this, methodName, null);
-				if (repeatRate < 0f)
-				{
-					yield break;
-				}
-				yield return new WaitForSeconds(repeatRate);
-			}
-		}
-
-		public void CancelInvoke()
-		{
-			foreach (Coroutine c in StandIn.coroutines)
-			{
-				if (ReferenceEquals(c.owner, this) && c.methodName != null && c.methodName.StartsWith(InvokePrefix))
-				{
-					c.done = true;
-				}
-			}
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			StopCoroutine(InvokePrefix + methodName);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
 			get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); }
 		}
 
-		// Each value keeps its kind ("i:", "f:" or "s:"), as Unity's getters ask for one kind.
+		// Each value keeps its kind ("f:"), as Unity's getters ask for one kind.
 		static Dictionary<string, string> Values
 		{
 			get
@@ -44,17 +44,6 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			string value = Get(key, "i:");
-			return value == null ? defaultValue : int.Parse(value, CultureInfo.InvariantCulture);
-		}
-
-		public static void SetInt(string key, int value)
-		{
-			Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
-		}
-
 		public static float GetFloat(string key, float defaultValue = 0f)
 		{
 			string value = Get(key, "f:");
@@ -64,29 +53,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value)
 		{
 			Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
-		}
-
-		public static string GetString(string key, string defaultValue = "")
-		{
-			return Get(key, "s:") ?? defaultValue;
-		}
-
-		public static void SetString(string key, string value)
-		{
-			Set(key, "s:" + value);
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key))
-			{
-				Save();
-			}
 		}
 
 		public static void DeleteAll()

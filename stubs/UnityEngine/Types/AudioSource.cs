@@ -11,13 +11,11 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 
 		public bool isPlaying
 		{
-			get { return playing && clip != null && (loop || Time.time - startTime < clip.length / Mathf.Abs(pitch)); }
+			get { return playing && clip != null && (loop || Time.time - startTime < clip.length); }
 		}
 
 		public void Play()
@@ -27,7 +25,6 @@ namespace UnityEngine
 		}
 
 		public void PlayOneShot(AudioClip clip) { }
-		public void Pause() { playing = false; }
 		public void Stop() { playing = false; }
 	}
 }
