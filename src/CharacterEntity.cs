@@ -55,7 +55,7 @@ public class CharacterEntity : Entity {
     
     public virtual float hp {
         get {
-            return this.characterDefinition.hp * this.characterUpgradeDefinition.hpFactor;
+            return this.characterDefinition.hp * this.characterUpgradeDefinition.hpFactor * _temporalHpFactor;
         }
     }
 
@@ -569,21 +569,17 @@ public class CharacterEntity : Entity {
         
     }
 
-    private int lastMaxHp;
     private float lastCurrentHp;
-    private float _temporalHpFactor;
+    private float _temporalHpFactor = 1f;
 
     /// <summary>
-    /// Scales the base definition hp, so max health changes for every holder of this definition
-    /// object. The current health is left untouched. With hp 100 and factor 2, max becomes 200
-    /// while current stays the same, and the event reports a delta of 0.
+    /// Scales this unit's max health. The current health is left untouched. With hp 100 and
+    /// factor 2, max becomes 200 while current stays the same, and the event reports a delta of 0.
     /// </summary>
     public void setAndUseTemporalHpFactor(float temporalHpFactor) {
-        this.lastMaxHp = this.characterDefinition.hp;
         this.lastCurrentHp = this.currentHp;
         this._temporalHpFactor = temporalHpFactor;
 
-        this.characterDefinition.hp = (int)Mathf.Clamp(this.characterDefinition.hp * temporalHpFactor, 0, int.MaxValue);
         if(onModifiedHp != null) {
             onModifiedHp.Invoke(this.currentHp - this.lastCurrentHp , HP_MODIFY_ORIGIN.NONE);
         }
@@ -596,7 +592,6 @@ public class CharacterEntity : Entity {
     /// </summary>
     public void removeTemporalHpFactor () {
 
-        this.characterDefinition.hp = this.lastMaxHp;
         this.lastCurrentHp = this.currentHp / this._temporalHpFactor;
 
         if(onModifiedHp != null) {
@@ -605,6 +600,7 @@ public class CharacterEntity : Entity {
 
         // Written directly, so no clamp applies and onModifiedHp does not fire a second time.
         this._currentHp = this.currentHp / this._temporalHpFactor;
+        this._temporalHpFactor = 1f;
         this.playerDisplay.TargetMaxHpUpdated();
     }
 

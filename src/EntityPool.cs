@@ -7,7 +7,7 @@ public class EntityPool : Singleton<EntityPool>
 //--------------------------------
 {
     /// <summary>
-    /// Number of instances added per refill when a tower queue runs empty.
+    /// Number of instances added per refill when a queue runs empty.
     /// </summary>
     public static int MAX_ENTITY_INSTANCES = 7;
     //---------------------------------
@@ -141,9 +141,8 @@ public class EntityPool : Singleton<EntityPool>
             for (int i = 0; i < entities[charDef.templateId].Count; i++)
             {
                 var entity = entities[charDef.templateId].Dequeue();
-                // When a tower queue becomes empty, a refill is scheduled. Enemy queues are never
-                // refilled here.
-                if (entities[charDef.templateId].Count == 0 && charDef is TowerEntityDefinition)
+                // When a queue becomes empty, a refill is scheduled.
+                if (entities[charDef.templateId].Count == 0)
                     base.StartCoroutine(GetOneMoreInstance(charDef));
 
                 entity.gameObject.SetActive(true);

@@ -8,7 +8,6 @@ using System.Collections;
 public class StunEffectStatusComponent : EffectStatusComponent
 {
     float previousSpeedFactor;
-    float previousAttackSpeed;
 
     public override void Excecute()
     {
@@ -25,10 +24,7 @@ public class StunEffectStatusComponent : EffectStatusComponent
             previousSpeedFactor = entity.speedFactor;
             entity.speedFactor = 0f;
 
-            // This writes to characterDefinition. If other units share that definition, they are
-            // stunned too.
-            previousAttackSpeed = entity.characterDefinition.attackSpeed;
-            entity.characterDefinition.attackSpeed = 0f;
+            entity.setAndUseTemporalAttackSpeedFactor(0f);
 
             entity.characterAssetController.PlayAnimation(CharacterAssetController.AnimationId.incapacitated);
         }
@@ -52,7 +48,7 @@ public class StunEffectStatusComponent : EffectStatusComponent
         var enemy = characterEntity as EnemyEntity;
         if (enemy != null)
         {
-            enemy.characterDefinition.attackSpeed = previousAttackSpeed;
+            enemy.removeTemporalAttackSpeedFactor();
             enemy.speedFactor = previousSpeedFactor;
         }
     }
@@ -70,7 +66,7 @@ public class StunEffectStatusComponent : EffectStatusComponent
 			var entity = characterEntity as EnemyEntity;
 			
 			entity.speedFactor = previousSpeedFactor;
-			entity.characterDefinition.attackSpeed = previousAttackSpeed;
+			entity.removeTemporalAttackSpeedFactor();
 
 			
 			entity.characterAssetController.PlayAnimation(CharacterAssetController.AnimationId.idle);

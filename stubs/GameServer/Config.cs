@@ -372,7 +372,7 @@ public static class Config
         {
             { StickyBomb, new Spell { Type = "STICKYBOMB", Asset2d = "spell_sticky", PrefabName = "Spells/StickyBomb", AudioClipName = "Sounds/sticky", ItemPackId = "3", Cooldown = 10, Duration = 5, Radius = 1.5f, IsDraggable = true, DamageType = SpellAmountDataModelType.NONE } },
             { Mine, new Spell { Type = "MINE", Asset2d = "spell_mine", PrefabName = "Spells/Mine", AudioClipName = "Sounds/mine", ItemPackId = "4", Cooldown = 8, DamageAmount = 50, DetectionRadius = 1, Radius = 1.5f, ActivationTime = 1, IsDraggable = true, DamageType = SpellAmountDataModelType.QUANTITY } },
-            { Frenzy, new Spell { Type = "FRENZY", Asset2d = "spell_frenzy", PrefabName = "Spells/Frenzy", AudioClipName = "Sounds/frenzy", ItemPackId = "5", Cooldown = 20, Duration = 6, FrenzyHealingPercentage = 0.2f, IsDraggable = true, DamageType = SpellAmountDataModelType.PERCENTAGE } },
+            { Frenzy, new Spell { Type = "FRENZY", Asset2d = "spell_frenzy", PrefabName = "Spells/Frenzy", AudioClipName = "Sounds/frenzy", ItemPackId = "5", Cooldown = 20, Duration = 6, FrenzyHealingPercentage = 1f, IsDraggable = true, DamageType = SpellAmountDataModelType.PERCENTAGE } },
         };
         dm.ItemPacks = new Dictionary<string, ItemPack>();
         object[][] packs =

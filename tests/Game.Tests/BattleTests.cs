@@ -111,15 +111,45 @@ public class BattleTests
 		Assert.True(Scenario.instance.GetTile(new Point(6, 5)).isFree);
 	}
 
-	[Fact]
-	public void CallingAWaveEarlyPaysItsReward()
+	// The player presses and releases the marker where the UI camera draws it; the tutorial's
+	// dialog calls the wave itself.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void CallingAWaveEarlyPaysItsReward(bool pressed)
 	{
 		BattleWorld.Battle();
 		WaveMarkerDisplay marker = null;
 		BattleWorld.Until(() => (marker = Object.FindObjectOfType<WaveMarkerDisplay>()) != null);
+		if (pressed)
+		{
+			Input.mousePosition = InputManager.instance.uiCamera.WorldToScreenPoint(marker.myCollider.transform.position);
+			Input.SetKey(KeyCode.Mouse0, true);
+			StandIn.Tick(1f / 30f);
+			UICamera.Notify(marker.gameObject, "OnPress", true);
+			Input.SetKey(KeyCode.Mouse0, false);
+			UICamera.Notify(marker.gameObject, "OnPress", false);
+		}
+		else marker.ForceSpawnWave();
 		// The wave's 100 coins scaled by the 3 s marker time left, called at once.
-		marker.ForceSpawnWave();
 		Assert.InRange(Wallet.instance.coins, 100 + 97, 100 + 100);
+		BattleWorld.Until(() => Level.instance.currentWaveNum == 2, 60);
+	}
+
+	// R002L01's last wave is infinite: it comes again past the 12 enemies pooled for both waves, as
+	// long as the Kraken lives.
+	[Fact]
+	public void TheInfiniteWaveComesAgainPastItsPool()
+	{
+		BattleWorld.Battle("R002L01");
+		BattleWorld.Until(() =>
+		{
+			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>())
+			{
+				if (!(e is NPCEnemyEntity)) e.ApplyDamage(e.currentHp);
+			}
+			return Level.instance.currentLevelDeadEnemies > 12;
+		}, 3000);
 	}
 
 	[Fact]

@@ -39,10 +39,11 @@ static class BattleWorld
 		return tower;
 	}
 
-	// An enemy of the configuration put on the tile, standing still.
+	// An enemy of the configuration put on the tile, standing still, with the definition its kind
+	// shares in waves.
 	public static EnemyEntity Enemy(string id, int x, int z)
 	{
-		EnemyEntity e = (EnemyEntity)EntityFactory.instance.CreateEntity(Singleton<EntityDefinitionFactory>.instance.getEnemyEntityDefinition(id), Level.instance.characterContainer, new Point(x, z));
+		EnemyEntity e = (EnemyEntity)EntityFactory.instance.CreateEntity(Singleton<EntityDefinitionFactory>.instance.entityDefinitions[id], Level.instance.characterContainer, new Point(x, z));
 		e.speedFactor = 0;
 		return e;
 	}
@@ -121,6 +122,8 @@ static class BattleWorld
 		Child(Director.instance.gameObject, "CameraShaker").AddComponent<CameraShaker>().duration = 0.3f;
 		UIManager.instance.fastForwardSprite.gameObject.AddComponent<Animator>();
 		UIManager.instance.playPauseSprite.gameObject.AddComponent<Animator>();
+		// NGUI's UI camera sees from 10 units behind its UI plane.
+		InputManager.instance.uiCamera.nearClipPlane = -10;
 		Wire(UIManager.instance.statusPrincess.AddComponent<PrincessStatusController>(), 1);
 		MinigameManager.instance.tileTypesTextAsset = Resources.Load<TextAsset>("Definitions/TileTypes");
 		Scenario.instance.EntitiesContainer = game.transform.Find("Entities");
@@ -192,7 +195,8 @@ static class BattleWorld
 
 	static Component Part(GameObject go, Type t)
 	{
-		Component part = go.AddComponent(t);
+		// Unity has no bare Collider: a widget's is a box.
+		Component part = go.AddComponent(t == typeof(Collider) ? typeof(BoxCollider) : t);
 		if (part is Renderer) ((Renderer)part).material = new Material((Shader)null);
 		return part;
 	}

@@ -1,5 +1,7 @@
 namespace GameTests;
 
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static BattleWorld;
@@ -41,32 +43,43 @@ public class StatusTests
 		Assert.Equal(12f, knight.attackDamage);
 	}
 
+	// Frenzy acts on its own knight alone, though both knights share their card's definition, and
+	// heals it.
 	[Fact]
-	public void FrenzyDoublesTheAttackSpeedAndSetsHpUntilItEnds()
+	public void FrenzyDoublesTheAttackSpeedAndRaisesTheHpOfItsUnitUntilItEnds()
 	{
 		Battle();
-		TowerEntity knight = Hero(0, 0);
+		TowerEntity knight = Hero(0, 0), other = Hero(9, 0);
 		StatusFactory.instance.AddStatus(knight, "st_frenzy");
 		Assert.Equal(2f, knight.attackSpeed);
 		Assert.Equal(180f, knight.hp);
-		Assert.Equal(36f, knight.currentHp);
+		Assert.Equal(180f, knight.currentHp);
+		Assert.Equal(120f, other.hp);
 		Seconds(3.5f);
 		Assert.Equal(1f, knight.attackSpeed);
 		Assert.Equal(120f, knight.hp);
+		Assert.Equal(120f, knight.currentHp);
 	}
 
+	// Two orcs share their kind's definition, as a wave's do: a stun stops the stunned one alone,
+	// and both attack again once overlapping stuns have ended.
 	[Fact]
-	public void StunnedEnemyAttacksAgainAfterTheStun()
+	public void StunStopsTheStunnedEnemyAloneUntilItEnds()
 	{
 		Battle();
 		TowerEntity knight = Hero(9, 0);
 		knight.enabled = false;
-		EnemyEntity orc = Enemy(Config.Orc, 9, 1);
+		EnemyEntity orc = Enemy(Config.Orc, 9, 1), other = Enemy(Config.Orc, 8, 0);
+		var hitBy = new List<Entity>();
+		knight.onModifiedHp += (delta, flag) => hitBy.Add(knight.attacker);
 		StatusFactory.instance.AddStatus(orc, "st_stun");
-		Seconds(2.5f);
-		Assert.Equal(120f, knight.currentHp);
-		Until(() => knight.currentHp < 120, 60);
-		Assert.Equal(115f, knight.currentHp);
+		Seconds(1);
+		StatusFactory.instance.AddStatus(other, "st_stun");
+		Assert.Equal(new Entity[] { other }, hitBy.Distinct());
+		Seconds(3.5f);
+		hitBy.Clear();
+		Seconds(2);
+		Assert.Equal(2, hitBy.Distinct().Count());
 	}
 
 	// DOT hurts a goblin, HOT heals a hurt knight: a third at once, the rest on the next ticks.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): headless, a camera draws nothing. Its projection is
 // orthographic (the game's cameras are): screen pixels map to the world through the camera's
-// position, rotation, orthographicSize and aspect.
+// position, rotation, orthographicSize and aspect; a ray through a pixel starts on the near plane.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,6 +26,7 @@ namespace UnityEngine
 		}
 
 		public float orthographicSize { get; set; } = 5f;
+		public float nearClipPlane { get; set; } = 0.3f;
 		public float depth { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public float pixelWidth { get { return rect.width * Screen.width; } }
@@ -62,7 +63,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.rotation * Vector3.forward);
+			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.rotation * Vector3.forward);
 		}
 	}
 }
