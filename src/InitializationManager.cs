@@ -31,7 +31,6 @@ public class InitializationManager : Singleton<InitializationManager>
         KeyValueStorage.Init();
         LoadDataModel();
         Singleton<UserProfileManager>.instance.Init();
-        Singleton<FacebookManager>.instance.Initialize();
         Singleton<CurtainController>.instance.Init();
         SetState(State.BootReady);
         Singleton<SessionManager>.instance.ConnectionEvent += OnConnection;
@@ -44,6 +43,7 @@ public class InitializationManager : Singleton<InitializationManager>
         if (connectedState == SessionManager.ConnectedState.Connected)
         {
             SetState(State.OnlineReady);
+            Singleton<FacebookManager>.instance.Initialize();
         }
         else if (connectedState == SessionManager.ConnectedState.Connecting && CurrentState == State.OnlineReady)
         {

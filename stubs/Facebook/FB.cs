@@ -1,5 +1,5 @@
-// Stand-in for the Facebook SDK's FB: logged out until Login; then the local account of
-// IFacebook.StandInAccount, with Graph answers (the user, pictures, FQL friend rows, posts), feed
+// Stand-in for the Facebook SDK's FB: logged out until Login; then, across starts until Logout as the
+// SDK keeps its session, the local account of IFacebook.StandInAccount, with Graph answers (the user, pictures, FQL friend rows, posts), feed
 // posts and app requests built from it and its friends.
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,10 @@ public static class FB
 {
     static long lastId = DateTime.UtcNow.Ticks / 10000;
 
-    public static bool IsLoggedIn { get; private set; }
+    public static bool IsLoggedIn
+    {
+        get { return StandInAccount.LoggedIn; }
+    }
 
     public static string UserId
     {
@@ -33,14 +36,13 @@ public static class FB
 
     public static void Login(string scope = "", FacebookDelegate callback = null)
     {
-        StandInAccount.Load();
-        IsLoggedIn = true;
+        StandInAccount.LoggedIn = true;
         Answer(callback, new Dictionary<string, object> { { "is_logged_in", true }, { "user_id", UserId } });
     }
 
     public static void Logout()
     {
-        IsLoggedIn = false;
+        StandInAccount.LoggedIn = false;
     }
 
     public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK's IFacebook (src imports it as a namespace): the local Facebook
-// account the FB stand-in logs in as, and its friends (settings: Friends, id -> name, none by
-// default, or FACEBOOK_STANDIN_FRIENDS="id:name,id:name").
+// account the FB stand-in logs in as, whether it is logged in (kept across starts), and its friends
+// (settings: Friends, id -> name, none by default, or FACEBOOK_STANDIN_FRIENDS="id:name,id:name").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +16,42 @@ namespace IFacebook
 
         public static string UserName { get; private set; }
 
+        static string Dir
+        {
+            get { return string.IsNullOrEmpty(Application.persistentDataPath) ? Path.GetTempPath() : Application.persistentDataPath; }
+        }
+
+        static string SessionPath
+        {
+            get { return Path.Combine(Dir, "facebook-standin-session.txt"); }
+        }
+
+        // A file in the settings folder while logged in, so the next start is logged in too.
+        internal static bool LoggedIn
+        {
+            get
+            {
+                bool kept = File.Exists(SessionPath);
+                if (kept)
+                {
+                    Load();
+                }
+                return kept;
+            }
+            set
+            {
+                if (value)
+                {
+                    Load();
+                    File.WriteAllText(SessionPath, UserId);
+                }
+                else
+                {
+                    File.Delete(SessionPath);
+                }
+            }
+        }
+
         // Made on the first login and kept in a file, so later runs log in as the same user.
         public static void Load()
         {
@@ -23,7 +59,7 @@ namespace IFacebook
             {
                 return;
             }
-            string dir = string.IsNullOrEmpty(Application.persistentDataPath) ? Path.GetTempPath() : Application.persistentDataPath;
+            string dir = Dir;
             string path = Path.Combine(dir, "facebook-standin-account.txt");
             string[] lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
             if (lines.Length < 2)

@@ -1,5 +1,5 @@
 // Stand-in for the game backend: the data-model file it serves, a small playable configuration made
-// of the project's own DataModel classes (two regions, three quests, three heroes, three enemies and
+// of the project's own DataModel classes (two regions, six quests, three heroes, three enemies and
 // an NPC enemy, skills, statuses, spells, items, packs, gachas, trophies, achievements, levels) and
 // written with TBinaryProtocol. The map of each quest is built by ConfigMap.
 using System;
@@ -191,8 +191,8 @@ public static class Config
                 Trigger = new SkillTriggerDataModel { Type = (SkillTriggerDataModelType)s[1], Value = (float)s[2] },
                 Effect = new SkillEffectDataModel { Type = effect, Value = (string)s[4] },
                 Amount = new SkillAmountDataModel { Type = effect == SkillEffectDataModelType.HEAL || effect == SkillEffectDataModelType.ATTACK ? SkillAmountDataModelType.PERCENTAGE : SkillAmountDataModelType.QUANTITY, Value = effect == SkillEffectDataModelType.DAMAGE ? 10 : 0.5f, Reference = SkillAmountDataModelReference.SELF },
-                Scope = new SkillScopeDataModel { Type = (SkillScopeDataModelType)s[5], Value = (float)s[6], Jumps = 3, Target = s[0] == "sk_target" ? Goblin : "" },
-                Asset = new SkillAssetDataModel { TargetPrefab = "skill_hit", Icon = "icon_" + s[0] },
+                Scope = new SkillScopeDataModel { Type = (SkillScopeDataModelType)s[5], Value = (float)s[6], Jumps = 3, Target = (string)s[0] == "sk_target" ? Goblin : "" },
+                Asset = new SkillAssetDataModel { SelfPrefab = "skill_cast", TargetPrefab = "skill_hit", Icon = "icon_" + s[0] },
                 SoundEffect = "sfxMeleeHit",
             };
         }
@@ -207,7 +207,7 @@ public static class Config
             dm.EntityParticles[id] = new EntityParticles { Particles = Particles(id) };
             foreach (ParticleReference p in dm.EntityParticles[id].Particles.Values) dm.ParticlesAssets[p.ParticleId] = new ParticleAsset { MaxInstances = 5 };
         }
-        foreach (string id in new[] { "skill_hit", "status_attack", "status_dash", "status_dot", "status_hot", "status_frenzy", "status_frozen", "status_range", "status_slow", "status_stun" })
+        foreach (string id in new[] { "skill_cast", "skill_hit", "status_attack", "status_dash", "status_dot", "status_hot", "status_frenzy", "status_frozen", "status_range", "status_slow", "status_stun" })
         {
             dm.ParticlesAssets[id] = new ParticleAsset { MaxInstances = 5 };
         }
@@ -281,13 +281,14 @@ public static class Config
         };
     }
 
-    // Region R001 holds two quests, R002 one (R002L01, whose last wave is infinite).
+    // Region R001 holds five quests in sequence, R002 one (R002L01, whose last wave is infinite), open
+    // after the last of R001.
     static void BuildQuests(DataModel dm)
     {
         dm.Regions = new List<Region>
         {
             new Region { Id = "R001", Name = "Forest", AssetName = "region_forest", Prerequisite = "", Seq = 1, AssetBundleId = 0, AssetBundlePrefabId = 0, AlwaysActive = true, DateToShow = "", DateToActivate = "", DateToDeactivate = "", DateToHide = "" },
-            new Region { Id = "R002", Name = "Coast", AssetName = "region_coast", Prerequisite = "R001L02", Seq = 2, AssetBundleId = 0, AssetBundlePrefabId = 0, AlwaysActive = false, DateToShow = "1/1/2020", DateToActivate = "1/1/2020", DateToDeactivate = "1/1/2100", DateToHide = "1/1/2100" },
+            new Region { Id = "R002", Name = "Coast", AssetName = "region_coast", Prerequisite = "R001L05", Seq = 2, AssetBundleId = 0, AssetBundlePrefabId = 0, AlwaysActive = false, DateToShow = "1/1/2020", DateToActivate = "1/1/2020", DateToDeactivate = "1/1/2100", DateToHide = "1/1/2100" },
         };
         dm.Trophies = new Dictionary<string, Trophy>
         {
@@ -305,15 +306,17 @@ public static class Config
         dm.Waves = new Dictionary<string, Wave>();
         dm.Subwaves = new Dictionary<string, Subwave>();
         dm.Maps = new Dictionary<string, Map>();
-        string[][] quests = { new[] { "R001L01", "R001", "", Goblin }, new[] { "R001L02", "R001", "R001L01", Orc }, new[] { "R002L01", "R002", "R001L02", Bat } };
+        string[][] quests = { new[] { "R001L01", "R001", "", Goblin }, new[] { "R001L02", "R001", "R001L01", Orc }, new[] { "R001L03", "R001", "R001L02", Goblin },
+            new[] { "R001L04", "R001", "R001L03", Orc }, new[] { "R001L05", "R001", "R001L04", Orc }, new[] { "R002L01", "R002", "R001L05", Bat } };
         for (int q = 0; q < quests.Length; q++)
         {
             string id = quests[q][0];
-            dm.Maps["map_" + id] = ConfigMap.Build(q == 2);
+            bool coast = quests[q][1] == "R002";
+            dm.Maps["map_" + id] = ConfigMap.Build(coast);
             dm.Quests[id] = new Quest
             {
                 Id = id, MapId = "map_" + id, RegionId = quests[q][1], Prerequisite = quests[q][2], PrincessId = "princess1",
-                MusicBackgroundId = "music_battle", SoundBackgroundId = "ambient_forest", InitialCoins = 100, Seq = q == 2 ? 1 : q + 1, HasHeroCoin = q == 0,
+                MusicBackgroundId = "music_battle", SoundBackgroundId = "ambient_forest", InitialCoins = 100, Seq = coast ? 1 : q + 1, HasHeroCoin = q == 0,
                 Spells = new List<string> { StickyBomb, Mine, Frenzy }, PrincessLookAt = 1,
                 Trophies = new List<ItemTrophy> { new ItemTrophy { Id = "bronze", Condition = 0 }, new ItemTrophy { Id = "silver", Condition = 50 }, new ItemTrophy { Id = "gold", Condition = 90 } },
                 Comics = q == 0 ? new Dictionary<string, string> { { "c1", "comic1" } } : null,
@@ -324,7 +327,7 @@ public static class Config
                 dm.Waves[waveId] = new Wave
                 {
                     Id = waveId, QuestId = id, Seq = w, FactorHP = 1, FactorAD = 1, FactorAS = 1, FactorSpeed = 1, FactorDodge = 1, FactorBlock = 1, FactorCoins = 1, FactorXP = 1,
-                    MaxGold = 100, WaveMarkerDurationTime = 3, DelayToAppearAfterLastEvent = 2, IsInfinite = q == 2 && w == 2,
+                    MaxGold = 100, WaveMarkerDurationTime = 3, DelayToAppearAfterLastEvent = 2, IsInfinite = coast && w == 2,
                 };
                 for (int s = 1; s <= 2; s++)
                 {

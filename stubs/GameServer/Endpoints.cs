@@ -1,5 +1,5 @@
-// Stand-in for the game backend: the game's calls (framework.md §5.3), each applied to the signed-in
-// user's state; a call the state does not allow is refused with OUT_OF_SYNC.
+// Stand-in for the game backend: the game's calls, each applied to the signed-in user's state; a
+// call the state does not allow is refused with an error the game shows (its generic error popup).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -92,7 +92,7 @@ public static class Endpoints
 
     static JsonData Refuse(string message)
     {
-        return Program.Error("OUT_OF_SYNC", message);
+        return Program.Error("UNKNOWN", message);
     }
 
     static JsonData Record(string id)
@@ -298,19 +298,20 @@ public static class Endpoints
         return Program.Success(user);
     }
 
-    // Only a transaction the Mobage stand-in's bank recorded as paid is completed, once; it pays
-    // for one bank-priced item pack.
+    // Only a transaction the Mobage stand-in's bank recorded as paid ("<id> <item>") is completed,
+    // once; it pays for one item pack whose BankId is that item.
     static JsonData CompleteIAP(JsonData user, string transactionId)
     {
-        string dir = Environment.GetEnvironmentVariable("MOBAGE_STANDIN_DIR");
-        string paidFile = Path.Combine(string.IsNullOrEmpty(dir) ? Path.Combine(Path.GetTempPath(), "mobage-standin") : dir, "paid_transactions.txt");
-        bool paid = File.Exists(paidFile) && Array.IndexOf(File.ReadAllLines(paidFile), transactionId) >= 0;
-        if (!paid || Json.Has(Program.store.completedTransactions, transactionId))
+        string paidFile = Mobage.BankDebit.PaidTransactionsFile;
+        string paid = File.Exists(paidFile) ? Array.Find(File.ReadAllLines(paidFile), line => line.StartsWith(transactionId + " ")) : null;
+        if (paid == null || Json.Has(Program.store.completedTransactions, transactionId))
         {
             return Refuse("Transaction not paid or already completed: " + transactionId);
         }
         Program.store.completedTransactions.Add(transactionId);
-        user["paidTransactions"] = Json.Int(user["paidTransactions"]) + 1;
+        JsonData transaction = Record(transactionId);
+        transaction["item"] = paid.Substring(transactionId.Length + 1);
+        user["paidTransactions"].Add(transaction);
         JsonData p = user["profile"];
         p["totalPaid"] = Json.Int(p["totalPaid"]) + 1;
         if (Json.Int(p["firstPurchase"]) == 0) p["firstPurchase"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -320,7 +321,8 @@ public static class Endpoints
     }
 
     // The pack's BankId "<sku>_<price>x<currency>" names its price and currency: the bank's coins
-    // are paid by one completed transaction, any other currency is an item the user holds.
+    // are paid by one completed transaction for that BankId, any other currency is an item the user
+    // holds.
     static JsonData BuyItem(JsonData user, string itemPackId)
     {
         if (itemPackId == null || !dm.ItemPacks.ContainsKey(itemPackId)) return Refuse("Unknown item pack " + itemPackId);
@@ -331,8 +333,9 @@ public static class Endpoints
         string currency = pack.BankId.Substring(x + 1);
         if (currency == Config.BankCurrency)
         {
-            if (Json.Int(user["paidTransactions"]) < 1) return Refuse("No paid transaction for " + pack.BankId);
-            user["paidTransactions"] = Json.Int(user["paidTransactions"]) - 1;
+            JsonData transaction = Json.Find(user["paidTransactions"], "item", pack.BankId);
+            if (transaction == null) return Refuse("No paid transaction for " + pack.BankId);
+            Json.RemoveAt(user["paidTransactions"], ((System.Collections.IList)user["paidTransactions"]).IndexOf(transaction));
         }
         else
         {

@@ -43,7 +43,7 @@ public static class NewUser
             user[list] = Json.List();
         }
         user["dailyGachas"] = Json.Object();
-        user["paidTransactions"] = 0;
+        user["paidTransactions"] = Json.List();
         user["nextId"] = 0;
         user["tutorialHeroId"] = "";
         user["questInProgress"] = "";

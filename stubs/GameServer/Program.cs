@@ -1,5 +1,5 @@
 // Stand-in for the game backend: the HTTP program on 127.0.0.1 (port from the first argument or
-// GAME_SERVER_URL, default 8080) that answers the game's calls as /work/PROTOCOL.md fixes them.
+// GAME_SERVER_URL, default 8080) that answers the game's calls.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +10,7 @@ using LitJson;
 public static class Program
 {
     static bool maintenance;
+    static Version minClientVersion;
     static byte[] dataModelFile;
     static string dataModelHash;
     static string baseUrl;
@@ -26,12 +27,15 @@ public static class Program
         {
             port = new Uri(url).Port;
         }
+        string minVersion = Environment.GetEnvironmentVariable("GAME_SERVER_MIN_CLIENT_VERSION");
         foreach (string arg in args)
         {
             if (arg == "--maintenance") maintenance = true;
+            else if (arg.StartsWith("--min-client-version=")) minVersion = arg.Substring("--min-client-version=".Length);
             else if (!arg.StartsWith("--")) port = int.Parse(arg);
         }
         maintenance |= Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE") == "1";
+        if (!string.IsNullOrEmpty(minVersion)) minClientVersion = new Version(minVersion);
         string dataPath = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
         if (string.IsNullOrEmpty(dataPath))
         {
@@ -83,6 +87,10 @@ public static class Program
         if (maintenance)
         {
             answer = Error("MAINTENANCE", "The game is under maintenance. Please come back later.");
+        }
+        else if (minClientVersion != null && !(Version.TryParse(context.Request.Headers["X-Client-Version"], out Version client) && client >= minClientVersion))
+        {
+            answer = Error("BINARY_UPDATE_REQUIRED", "Please update the game to version " + minClientVersion + " or later.");
         }
         else if (path == "/auth/requestToken")
         {

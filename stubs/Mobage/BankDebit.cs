@@ -1,6 +1,7 @@
 // Stand-in for the Mobage SDK's BankDebit: the bank answers unpaid (the debit is refused and nothing
 // is granted) unless a test's own call sets StandInPayForTests. A paid transaction's id is kept in
-// PaidTransactionIds and written, one per line, to PaidTransactionsFile for the backend stand-in.
+// PaidTransactionIds and written with its item id, one per line, to PaidTransactionsFile for the
+// backend stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +41,7 @@ namespace Mobage
                 return;
             }
             PaidTransactionIds.Add(transaction.transactionId);
-            File.AppendAllText(PaidTransactionsFile, transaction.transactionId + "\n");
+            File.AppendAllText(PaidTransactionsFile, transaction.transactionId + " " + transaction.item.id + "\n");
             onComplete(SimpleAPIStatus.SimpleAPIStatusOk, null, transaction);
         }
     }

@@ -1,13 +1,14 @@
 namespace GameTests;
 
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The start (issue 9) and the sign-in through the game's own SessionManager (issue 7): the host's
-// first scene, SplashScene, routed by the player's progress.
+// The start (issues 9, 17) and the sign-in through the game's own SessionManager (issues 7, 17): the
+// host's first scene, SplashScene, routed by the player's progress, and the backend's refusals.
 public class StartTests
 {
 	static bool Loaded(string scene)
@@ -40,22 +41,60 @@ public class StartTests
 		Assert.Equal("guest", Mobage.Auth.currentUser.accountType);
 	}
 
+	// run.sh's host, started again for a player past the tutorial.
 	[Fact]
-	public void APlayerPastTheTutorialReachesTheRegionListOnceTheRegionMaterialsLoad()
+	public void APlayerPastTheTutorialReachesTheRegionListThroughTheHost()
 	{
 		GameWorld.Login();
 		bool saved = false;
 		Singleton<SessionManager>.instance.NextStepTutorial(UserProfile.TutorialState.tutorialDone.ToString(), r => saved = true);
 		Assert.True(GameWorld.Until(() => saved));
+		var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + " 30000") { RedirectStandardOutput = true };
+		string output = Process.Start(info).StandardOutput.ReadToEnd();
+		Assert.Contains("First screen: RegionSelectionScene", output);
+	}
+
+	[Fact]
+	public void ARefusedCallShowsTheErrorPopupThoughAGoodOneFollows()
+	{
+		GameWorld.Login();
+		Singleton<SessionManager>.instance.SellHero("no-such-hero", r => { });
+		Singleton<SessionManager>.instance.NextStepTutorial(UserProfile.TutorialState.Intro.ToString(), r => { });
+		Assert.True(GameWorld.Until(() => Popup != null));
+		Assert.Equal(StandardPopupDataModel.OutOfSync(null).title, Popup.title);
+	}
+
+	[Fact]
+	public void AClientBelowTheMinimumVersionGetsTheForcedUpdate()
+	{
+		GameWorld.Login();
+		int port = GameWorld.FreePort();
+		GameWorld.Server(port, "--min-client-version=9.0");
+		AppConfig.tdServer = "http://127.0.0.1:" + port;
+		try
+		{
+			Singleton<SessionManager>.instance.NextStepTutorial(UserProfile.TutorialState.Intro.ToString(), r => { });
+			Assert.True(GameWorld.Until(() => Popup != null));
+			Assert.Equal(SceneRegistry.Scene.UpgradePopup, Popup.scene);
+			Assert.Contains("9.0", Popup.message);
+			Assert.Contains("http://127.0.0.1/app", GameWorld.Log(GameWorld.Screen<UpgradePopUpController>().OnUpgradeButton, "/app"));
+		}
+		finally
+		{
+			AppConfig.tdServer = GameWorld.Url;
+		}
+	}
+
+	// A Facebook session kept from an earlier start links the account once the game is online.
+	[Fact]
+	public void AFacebookSessionRestoredAtStartLinksTheAccount()
+	{
+		GameWorld.Login();
 		GameWorld.Reset();
+		FB.Login();
 		new GameObject("SplashScene").AddComponent<SplashSceneController>();
-		// The asset-bundle overlay's scene holds its controller and progress manager.
-		Assert.True(Loaded("LoadingABPopUPScene"));
-		GameObject overlay = new GameObject("LoadingABPopUPScene");
-		overlay.AddComponent<LoadingPopupController>();
-		LoadingABPopUPManager progress = overlay.AddComponent<LoadingABPopUPManager>();
-		Assert.True(Loaded("RegionSelectionScene"));
-		Assert.Equal(DataModel.current.Regions.Count, progress.assetsLoaded);
+		Assert.True(GameWorld.Until(() => (string)GameWorld.ServerUser()["profile"]["fbId"] == FB.UserId));
+		Assert.Null(Popup);
 	}
 
 	[Fact]

@@ -59,6 +59,20 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void APaidTransactionIsRefusedForAnotherItem()
+	{
+		Online();
+		int heroes = ServerHeroes();
+		Mobage.BankDebit.StandInPayForTests = true;
+		IAPManager.Result paid = IAPManager.Result.Cancelled;
+		IAPManager.PurchaseItem(DataModel.current.ItemPacks["3"].BankId, r => paid = r);
+		Assert.True(GameWorld.Until(() => paid == IAPManager.Result.Success));
+		Singleton<SessionManager>.instance.buyItem("9", r => { });
+		Assert.True(GameWorld.Until(() => PopupTitle != null));
+		Assert.Equal(heroes, ServerHeroes());
+	}
+
+	[Fact]
 	public void BankDialogTopUpRefreshesTheMobacoins()
 	{
 		Online();
