@@ -1,9 +1,7 @@
 // Stand-in for the Mobage SDK's BankDebit: the bank answers unpaid (the debit is refused and nothing
-// is granted) unless a test's own call sets StandInPayForTests. A paid transaction's id is kept in
-// PaidTransactionIds and written with its item id, one per line, to PaidTransactionsFile for the
-// backend stand-in.
+// is granted) unless a test's own call sets StandInPayForTests. A paid transaction's id is written
+// with its item id, one per line, to PaidTransactionsFile for the backend stand-in.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace Mobage
@@ -15,8 +13,6 @@ namespace Mobage
 
         // For tests only: never read from settings or the environment.
         public static bool StandInPayForTests;
-
-        public static readonly List<string> PaidTransactionIds = new List<string>();
 
         public static string PaidTransactionsFile
         {
@@ -40,7 +36,6 @@ namespace Mobage
                 onComplete(SimpleAPIStatus.SimpleAPIStatusError, new Error("The payment was not made"), transaction);
                 return;
             }
-            PaidTransactionIds.Add(transaction.transactionId);
             File.AppendAllText(PaidTransactionsFile, transaction.transactionId + " " + transaction.item.id + "\n");
             onComplete(SimpleAPIStatus.SimpleAPIStatusOk, null, transaction);
         }

@@ -90,6 +90,7 @@ public class StartTests
 	public void AFacebookSessionRestoredAtStartLinksTheAccount()
 	{
 		GameWorld.Login();
+		SocialWorld.FreeFacebook();
 		GameWorld.Reset();
 		FB.Login();
 		new GameObject("SplashScene").AddComponent<SplashSceneController>();
