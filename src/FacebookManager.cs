@@ -36,8 +36,9 @@ public class FacebookManager : Singleton<FacebookManager>
         StartCoroutine(LoginUserCoroutine(callback));
     }
     /// <summary>
-    /// The loading popup covers the whole attempt. It is cleared and the callback runs whether
-    /// login succeeded, was refused, or was skipped because the user was already logged in.
+    /// The loading popup covers the whole attempt, up to the server's account check. It is cleared
+    /// and the callback runs whether login succeeded, was refused (after the warning logs out), or
+    /// was skipped because the user was already logged in.
     /// </summary>
     private IEnumerator LoginUserCoroutine(Action callback = null)
     {
@@ -71,6 +72,7 @@ public class FacebookManager : Singleton<FacebookManager>
                                 if (request.canLogin)
                                 { 
                                     OnLoggedIn();
+                                    waiting = false;
                                 }
                                 else
                                 { 
@@ -78,6 +80,7 @@ public class FacebookManager : Singleton<FacebookManager>
                                     PopupManager.ShowPopup(StandardPopupDataModel.Ok("Warning", _text, () =>
                                     {
                                         Logout();
+                                        waiting = false;
                                     }));
                                 }
                             }
@@ -88,16 +91,18 @@ public class FacebookManager : Singleton<FacebookManager>
                         PopupManager.ShowPopup(StandardPopupDataModel.Ok("Warning", _text, () =>
                         {
                             Logout();
+                            waiting = false;
                         }));
                     }
                 }
-                // waiting covers only the FB.Login answer. The server check answers later, so the
-                // callback below can run before OnLoggedIn.
-                waiting = false;
+                // A live session waits on for the server's account check: the callback below runs
+                // once the link is accepted, or once the warning has logged out.
+                else
+                    waiting = false;
             });
         }
 
-        // Polls once per frame until the SDK callback clears waiting.
+        // Polls once per frame until waiting is cleared.
         while (waiting)
             yield return 0;
 

@@ -2,33 +2,31 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A level flag on the region map: flag, red "next quest" flag, friend avatar, hero-coin and trophy
-/// overlays. A tap on an unlocked, enabled flag opens the level's start comic or its pre-battle scene.
+/// A level flag on the region map: its flag marker (passed flag, red "next quest" flag, trophy), its
+/// friend marker and the hero-coin overlay. A tap on an unlocked, enabled flag opens the level's
+/// start comic or its pre-battle scene.
 /// </summary>
 public class GoToMiniGameSceneButtonController : MonoBehaviour
 {
 	public int levelId;
 
-	public GameObject flag;
-	public GameObject nextQuestFlag;
-	public GameObject friend;
-	public UITexture friendPicture;
+	public FlagMarkerController flagMarker;
+	public FriendMarkerController friendMarker;
 	public GameObject heroCoin;
-	public UISprite trophy;
 
 	public void ActiveFlag(bool active)
 	{
-		flag.SetActive(active);
+		flagMarker.ChangeStatus(active);
 	}
 
 	public void ActiveFriend(bool active)
 	{
-		friend.SetActive(active);
+		friendMarker.gameObject.SetActive(active);
 	}
 
 	public void IsNextQuest(bool next)
 	{
-		nextQuestFlag.SetActive(next);
+		flagMarker.IsNextQuest(next);
 	}
 
 	public void ActiveHeroCoin(bool active)
@@ -38,20 +36,19 @@ public class GoToMiniGameSceneButtonController : MonoBehaviour
 
 	public void SetTrophy(string spriteName)
 	{
-		trophy.spriteName = spriteName;
-		trophy.enabled = spriteName != string.Empty;
+		flagMarker.SetTrophy(spriteName);
 	}
 
 	public void SetFriendPicture(Texture2D picture)
 	{
-		friendPicture.mainTexture = picture;
+		friendMarker.SetFriendPicture(picture);
 		ActiveFriend(picture != null);
 	}
 
 	public void OnClick()
 	{
 		LevelDefinition level = Singleton<CurrentGame>.instance.getLevelBySeq(levelId);
-		if (!enabled || level == null || !flag.activeSelf || Singleton<CurrentGame>.instance.LoadingLock || Singleton<CurrentGame>.instance.longLock)
+		if (!enabled || level == null || !flagMarker.button.enabled || Singleton<CurrentGame>.instance.LoadingLock || Singleton<CurrentGame>.instance.longLock)
 		{
 			return;
 		}

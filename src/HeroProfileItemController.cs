@@ -78,6 +78,13 @@ public class HeroProfileItemController : MonoBehaviour {
 		
 
 	public void Configure(HeroAPUpdate _heroUpdateObject, bool hideLeftArrow, bool hideRightArrow){
+		heroUpdateObject = _heroUpdateObject;
+		hero = Singleton<UserProfileManager>.instance.userProfile.ownedHeroCards [heroUpdateObject.heroId];
+		leftArrow.gameObject.SetActive (!hideLeftArrow);
+		rightArrow.gameObject.SetActive (!hideRightArrow);
+		levelLabel.text = hero.level.ToString ();
+		salePriceLabel.text = hero.salePrice.ToString ();
+		resetAllSubStats ();
 	}
 
 	private void CreatePoint(GameObject container, Vector3 localposition, Color pointColor, Dictionary<UISprite, APPointStatus> pointList, APPointStatus status) { 

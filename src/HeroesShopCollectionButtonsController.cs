@@ -88,7 +88,8 @@ public class HeroesShopCollectionButtonsController : MonoBehaviour {
 
 	/// <summary>
 	/// Loads the prefab bundle for each deck hero that has none cached yet, one at a time, before
-	/// opening deck management. Empty deck slots are skipped.
+	/// opening deck management, or the collection for the collection button. Empty deck slots are
+	/// skipped.
 	/// </summary>
 	public IEnumerator PrepareHeroesAssets(string scene) {
 		int popupId = LoadingPopupManager.ShowLoadingPopup (0, SceneRegistry.Scene.LoadingPopUPScene.ToString ());
@@ -107,7 +108,7 @@ public class HeroesShopCollectionButtonsController : MonoBehaviour {
 
 		LoadingPopupManager.ClearLoadingPopup (popupId);
 			
-		goToScene(SceneRegistry.Scene.DeckManagementScene, scene);
+		goToScene(scene == "collectionButton" ? SceneRegistry.Scene.CollectionScene : SceneRegistry.Scene.DeckManagementScene, scene);
 	}
 
 	public void OnClickHeroes() {

@@ -43,6 +43,9 @@ public class InitializationManager : Singleton<InitializationManager>
     {
         if (connectedState == SessionManager.ConnectedState.Connected)
         {
+            // Achievements are listened for from the first connection on; a reconnection keeps
+            // the listener already running.
+            if (Singleton<AchievementsListener>.instance.isAllEventProcess) Singleton<AchievementsListener>.instance.InitListener();
             SetState(State.OnlineReady);
         }
         else if (connectedState == SessionManager.ConnectedState.Connecting && CurrentState == State.OnlineReady)

@@ -7,21 +7,20 @@ public class PreBattleTrophiesPopupController : PopupController {
     public GameObject TrophiesContainer;
 
 	void Start () {
-	
+		generateItems();
 	}
 
     /// <summary>
     /// An achievement is listed only if all its or-conditions name the current quest.
-    /// misionCompleted is not reset per achievement, so once one fails, no later one is listed.
     /// </summary>
     void generateItems()
     {
         int itemIndex = 0;
-        bool misionCompleted = true;
 
         foreach(KeyValuePair<string, Achievement> entry in DataModel.current.Achievements){
 
             Achievement a = entry.Value;
+            bool misionCompleted = true;
             
             for (int i = 0; i < a.AndConditions.Count; i++)
             {

@@ -119,11 +119,14 @@ public static class GameWorld
 		StandIn.Reset();
 		FB.Logout();
 		Mobage.BankDebit.StandInPayForTests = false;
-		foreach (Type type in new[] { typeof(SceneTransitionManager), typeof(PopupManager), typeof(LoadingPopupManager), typeof(TutorialState) })
+		// The achievement listener keeps its events and counts in statics.
+		foreach (Type type in new[] { typeof(SceneTransitionManager), typeof(PopupManager), typeof(LoadingPopupManager), typeof(TutorialState), typeof(AchievementsListener) })
 		{
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
 			{
-				if (field.GetValue(null) is IList list) list.Clear();
+				object value = field.GetValue(null);
+				MethodInfo clear = value?.GetType().GetMethod("Clear", Type.EmptyTypes);
+				if (clear != null) clear.Invoke(value, null);
 				else if (!field.IsInitOnly) field.SetValue(null, field.FieldType == typeof(string) ? "" : null);
 			}
 		}

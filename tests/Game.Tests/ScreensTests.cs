@@ -9,7 +9,8 @@ using static ScreensWorld;
 
 public class ScreensTests
 {
-	// J4: the region map shows a flag per quest, unlocked ones active, and a tap opens the quest.
+	// J4: the region map's flag markers show the next quest's red flag, none on a locked quest, and
+	// a tap opens the quest.
 	[Fact]
 	public void MapFlagsAndQuestPick()
 	{
@@ -18,8 +19,8 @@ public class ScreensTests
 		GameWorld.Until(() => GameObject.Find("Level_2") != null && !CurrentGame.instance.LoadingLock);
 		var first = GameObject.Find("Level_1").GetComponent<GoToMiniGameSceneButtonController>();
 		var second = GameObject.Find("Level_2").GetComponent<GoToMiniGameSceneButtonController>();
-		Assert.True(first.flag.activeSelf && first.nextQuestFlag.activeSelf);
-		Assert.False(second.flag.activeSelf || second.nextQuestFlag.activeSelf);
+		Assert.True(first.flagMarker.flagPending.activeSelf && first.flagMarker.isAnimated && !first.flagMarker.flagPassed.activeSelf);
+		Assert.False(second.flagMarker.flagPending.activeSelf || second.flagMarker.flagPassed.activeSelf);
 
 		second.OnClick();
 		GameWorld.Frames(20);
@@ -307,6 +308,45 @@ public class ScreensTests
 		Assert.True(GameWorld.Until(() => Scene == "TeamManagementScene"));
 	}
 
+	// J12: the map's collection button opens the collection.
+	[Fact]
+	public void CollectionButtonOpensCollection()
+	{
+		Online();
+		Screen<HeroesShopCollectionButtonsController>().OnClickCollection();
+		Assert.True(GameWorld.Until(() => Scene == "CollectionScene"));
+	}
+
+	// J6: the pre-battle trophies popup lists the quest's trophy, past one of no quest before it.
+	[Fact]
+	public void PreBattleTrophiesOfTheQuest()
+	{
+		Online();
+		CurrentGame.instance.currentLevelDefinition = new LevelDefinition("R001L01");
+		Prefab("TrophyPopupItem", typeof(TrophyPopupItemController));
+		PopupManager.ShowPopup(SceneRegistry.Scene.PreBattleTrophiesPopup);
+		var popup = Screen<PreBattleTrophiesPopupController>();
+		GameWorld.Frames(2);
+		Assert.Equal(new[] { "ach_first_description" }, popup.TrophiesContainer.GetComponentsInChildren<TrophyPopupItemController>().Select(t => t.description.text));
+	}
+
+	// J26: achievements count from the start: training a hero three times unlocks the training
+	// trophy before any battle is won.
+	[Fact]
+	public void TrainingUnlocksATrophyBeforeAnyWin()
+	{
+		Online();
+		var screen = Training(0);
+		for (int i = 0; i < 3; i++)
+		{
+			string ap = screen.ApCoins.text;
+			screen.OnTrainingButton();
+			Assert.True(GameWorld.Until(() => screen.ApCoins.text != ap));
+		}
+		Assert.True(GameWorld.Until(() => PopupManager.CurrentPopupDM is AchievementsUnlockedPopupDataModel));
+		Assert.Equal(1, Profile.unlockedAchievements["ach_training"].status);
+	}
+
 	// J12: the collection counts the heroes not yet looked at; looking at one shows its details,
 	// takes it off the count and marks it viewed on the server.
 	[Fact]
@@ -374,9 +414,9 @@ public class ScreensTests
 		Assert.Equal(archer, (string)ServerProfile["decks"][1]["heroes"][0]);
 	}
 
-	// J9: a stat's add button in the hero profile first shows the next point's AP cost, then places
-	// the point: the AP counter drops here (the server keeps its AP) and the stat bar grows; with
-	// too little AP the button offers the AP store.
+	// J9: the hero profile's row shows the hero; a stat's add button first shows the next point's AP
+	// cost, then places the point: the AP counter drops here (the server keeps its AP: no request
+	// carries these points) and the stat bar grows; with too little AP the button offers the AP store.
 	[Fact]
 	public void ProfilePointEditor()
 	{
@@ -399,9 +439,8 @@ public class ScreensTests
 		var screen = Screen<HeroProfileSceneController>(c => c.list = List<ScrollableList>(c, item.transform));
 		GameWorld.Frames(3);
 		item = screen.GetComponentInChildren<HeroProfileItemController>();
-		// The item's Configure is empty in this code: its hero and edit record set as it would.
-		item.hero = Profile.ownedHeroCards[id];
-		item.heroUpdateObject = screen.heroUpdateObjects[0];
+		Assert.Equal(Profile.ownedHeroCards[id].level.ToString(), item.levelLabel.text);
+		Assert.Equal("62", item.hpLabel.text);
 		var strength = item.strengthButton.GetComponent<AddAPButton>();
 		strength.HandleClick();
 		int cost = int.Parse(strength.costLabel.text);
@@ -461,6 +500,8 @@ public class ScreensTests
 		BattleWorld.Until(() =>
 		{
 			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>()) e.ApplyDamage(e.currentHp);
+			// The first win's trophy shows its popup, which closes by itself.
+			if (PopupManager.CurrentPopupDM is AchievementsUnlockedPopupDataModel && UnityEngine.Object.FindObjectOfType<AchievementsUnlockedPopupController>() == null) Screen<AchievementsUnlockedPopupController>();
 			return PopupManager.CurrentPopupDM?.scene == SceneRegistry.Scene.VictoryRewardsScene;
 		}, 3000, 1);
 		List<EarnedReward> rewards = MinigameManager.instance.listEarnedRewards;

@@ -98,6 +98,9 @@ static class ScreensWorld
 		Child(marks, "Level_1");
 		Child(marks, "Level_2");
 		Transform flag = Prefab(null, typeof(GoToMiniGameSceneButtonController)).transform;
+		FlagMarkerController marker = flag.GetComponent<GoToMiniGameSceneButtonController>().flagMarker;
+		marker.flagPassed.AddComponent<Animator>();
+		marker.flagPending.AddComponent<Animator>();
 		var menu = Screen<MainMenuSceneController>(c =>
 		{
 			c.LevelPrefab = flag;

@@ -171,7 +171,6 @@ public class SocialScreensTests
 	{
 		Online();
 		AchievementsListener listener = Singleton<AchievementsListener>.instance;
-		listener.InitListener();
 		listener.AddEventAchievementTostack(new StackEventAchievement("R001L01", "quest", "R001", "R001L01", new Dictionary<string, int> { { "questPassed", 1 } }));
 		Until(() => PopupManager.CurrentPopupDM is AchievementsUnlockedPopupDataModel);
 		var popup = Show(Screen<AchievementsUnlockedPopupController>());
@@ -179,8 +178,7 @@ public class SocialScreensTests
 		Assert.Equal(DataModel.current.Achievements["ach_first"].Name, popup.titleAchievement.text);
 		Assert.Equal(1, Profile.unlockedAchievements["ach_first"].status);
 		Until(() => popup == null);
-		// Stopped, the listener saves the region trophy's progress too (its count may include earlier
-		// sessions' events: the listener keeps them in statics).
+		// Stopped, the listener saves the region trophy's progress too.
 		listener.ClearListener();
 		Until(() => Profile.unlockedAchievements.ContainsKey("ach_quests"));
 	}
@@ -214,6 +212,7 @@ public class SocialScreensTests
 	public void TheFeedTestSceneSharesOnFacebook()
 	{
 		Online();
+		FreeFacebook();
 		var feed = Show(Screen<TestFacebookFeed>());
 		Assert.Contains("Success Response", Log(feed.callFeed, " Response"));
 		Assert.True(FB.IsLoggedIn);
@@ -295,11 +294,15 @@ public class SocialScreensTests
 		Online();
 		FreeFacebook();
 		Call(SignIn("owner"), "/user/setFacebookId", "facebookId=" + Me);
-		Settings().OnFacebookLogoutClick();
+		SettingsSceneController settings = Settings();
+		settings.OnFacebookLogoutClick();
 		Until(() => PopupTitle == "Warning");
 		Popup.rightAction();
+		GameWorld.Frames(3);
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal("", ServerFbId());
+		Assert.Equal("guest", Mobage.Auth.currentUser.accountType);
+		Assert.Equal("settings_login", settings.facebookActionLabel.text);
 	}
 
 	[Fact]
