@@ -42,6 +42,9 @@ public class InitializationManager : Singleton<InitializationManager>
     {
         if (connectedState == SessionManager.ConnectedState.Connected)
         {
+            // Achievements are listened for from the first connection on; a reconnection keeps
+            // the listener already running.
+            if (Singleton<AchievementsListener>.instance.isAllEventProcess) Singleton<AchievementsListener>.instance.InitListener();
             SetState(State.OnlineReady);
             Singleton<FacebookManager>.instance.Initialize();
         }
