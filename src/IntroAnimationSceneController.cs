@@ -125,6 +125,12 @@ public class IntroAnimationSceneController : SceneController
         }
     }
 
+    // The tutorial's step after the intro (PostIntro) goes on to the first battle.
+    void OnPostIntro()
+    {
+        Router();
+    }
+
     void Router()
     {
         StartCoroutine(ToMinigameCoroutine());

@@ -54,6 +54,12 @@ public class IntroVideoSceneController : SceneController
         }
     }
 
+    // The tutorial's step after the intro (PostIntro) goes on to the first battle.
+    void OnPostIntro()
+    {
+        Router();
+    }
+
     #region Public Methods
     public void Router()
     {

@@ -1,6 +1,7 @@
 /// <summary>
 /// The team-building lesson after the tutorial, kept in the profile's postTutorialState and
-/// moved forward by the screens it passes through until _END. Step names are the server's.
+/// moved forward by the screens it passes through until _END; each step reached runs its handler
+/// on the scene's controller (OnPostTutorial2), as tutorial steps do. Step names are the server's.
 /// </summary>
 public static class PostTutorialState
 {
@@ -26,6 +27,11 @@ public static class PostTutorialState
 		{
 			CurrentStep++;
 			Singleton<UserProfileManager>.instance.userProfile.postTutorialState = CurrentStep;
+			SceneController scene = (SceneController)UnityEngine.Object.FindObjectOfType(typeof(SceneController));
+			if (scene != null)
+			{
+				scene.SendMessage("On" + TutorialState.Name(CurrentStep), null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 }

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A tutorial element of a scene (e.g. "Quest1_2" for step Quest12): when the tutorial reaches its
-/// step it unhooks itself and has the scene's controller run that step's handler (OnQuest12,
-/// OnMainMenu1). The battle code hooks it again when it steps the tutorial back.
+/// step, or stands on it as the scene starts, it unhooks itself and has the scene's controller run
+/// that step's handler (OnQuest12, OnMainMenu1). The battle code hooks it again when it steps the
+/// tutorial back.
 /// </summary>
 public class TutorialElementController : MonoBehaviour
 {
@@ -12,6 +13,7 @@ public class TutorialElementController : MonoBehaviour
 	void Start()
 	{
 		TutorialState.StepChanged += OnTutorialStepChanged;
+		OnTutorialStepChanged(TutorialState.CurrentStep);
 	}
 
 	void OnDestroy()
@@ -27,6 +29,6 @@ public class TutorialElementController : MonoBehaviour
 			return;
 		}
 		TutorialState.StepChanged -= OnTutorialStepChanged;
-		scene.SendMessage("On" + step);
+		scene.SendMessage("On" + TutorialState.Name(step));
 	}
 }

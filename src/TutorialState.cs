@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 
 /// <summary>
 /// The client's fine-grained tutorial cursor, started from the profile's server checkpoint
@@ -57,6 +58,15 @@ public static class TutorialState
 		{
 			Set(CurrentStep - 1);
 		}
+	}
+
+	/// <summary>
+	/// The step's own name, the first declared with its value, which names its handler (OnPostIntro);
+	/// ToString may give an alias sharing the value instead (BasicBarracks).
+	/// </summary>
+	public static string Name(Enum step)
+	{
+		return Array.Find(step.GetType().GetFields(BindingFlags.Public | BindingFlags.Static), f => f.GetValue(null).Equals(step)).Name;
 	}
 
 	static void Set(Step step)
