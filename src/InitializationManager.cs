@@ -43,6 +43,7 @@ public class InitializationManager : Singleton<InitializationManager>
     {
         if (connectedState == SessionManager.ConnectedState.Connected)
         {
+            Singleton<EntityDefinitionFactory>.instance.Initialize();
             SetState(State.OnlineReady);
         }
         else if (connectedState == SessionManager.ConnectedState.Connecting && CurrentState == State.OnlineReady)

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): headless; a text asset is a file under the output folder's
 // Resources/ (<path>.json, .txt or .bytes); a GameObject is the prefab a host registered for the path
 // (StandIn.RegisterPrefab) or else a blank placeholder named after it, the stand-in for missing art.
-// Other assets (materials, textures, sounds) are not here: their loads answer null, except an
-// untyped load from a Materials/ folder, which answers a blank material, the stand-in for its art.
+// Other assets (textures, sounds) are not here: their loads answer null. A material load (typed, or
+// untyped from a Materials/ folder) answers a blank material, the stand-in for its art.
 using System;
 using System.IO;
 
@@ -41,7 +41,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			if (systemTypeInstance == typeof(Object) && path.StartsWith("Materials/"))
+			if (systemTypeInstance == typeof(Material) || (systemTypeInstance == typeof(Object) && path.StartsWith("Materials/")))
 			{
 				return new Material((Shader)null) { name = Path.GetFileName(path) };
 			}
