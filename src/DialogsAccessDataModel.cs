@@ -52,10 +52,10 @@ public class DialogsAccessDataModel
 							}
 							
 							// Texts are copied into a new list so the popup model does not share
-							// the data model's list.
+							// the data model's list; each is a key of the language file.
 							List<string> list = new List<string> ();
 							for (int k = 0; k < dialogsList [i].Descriptions [desc].Sequences [j].Texts.Count; k++) {
-								list.Add (dialogsList [i].Descriptions [desc].Sequences [j].Texts [k]);
+								list.Add (Localization.instance.Get (dialogsList [i].Descriptions [desc].Sequences [j].Texts [k]));
 							}
 							dialogPopUp.dialogsByCharacter = list;
 							listToReturn.Add (dialogPopUp);

@@ -343,16 +343,20 @@ public static class Config
         {
             { "hint1", new HintDataModel { StartingQuestId = "R001L01", EndingQuestId = "R002L01", HintList = new List<string> { "hint_1", "hint_2" } } },
         };
+        // The dialogs the game asks for: each region's start, each quest's end, the first quest's own
+        // and the tutorial's by their names; every text is a key of the game's language file.
         dm.CommonDialogs = new List<CommonDialog>();
         foreach (string type in new[] { "startARegion", "questCompleted", "questInProgress" })
         {
+            List<string> ids = type == "startARegion" ? dm.Regions.ConvertAll(r => r.Id) : type == "questCompleted" ? new List<string>(dm.Quests.Keys)
+                : new List<string> { "R001L01", "Tutorial1Start", "Tutorial1", "Tutorial2", "Tutorial3", "Tutorial4", "TutorialPrincessLetsBrakeRocks", "KnightpussAtYourService" };
             dm.CommonDialogs.Add(new CommonDialog
             {
                 Type = type,
-                Descriptions = new List<CommonDialogDescription> { new CommonDialogDescription { QuestOrRegionId = type == "startARegion" ? "R001" : "R001L01", NumOfWave = 1, DelayToAppear = 1, Sequences = new List<CommonDialogSequence>
+                Descriptions = ids.ConvertAll(id => new CommonDialogDescription { QuestOrRegionId = id, NumOfWave = 1, DelayToAppear = 1, Sequences = new List<CommonDialogSequence>
                 {
-                    new CommonDialogSequence { NameOfCharacter = "Princess", AssetCharacter = "princess_dialog", AssetBubble = "bubble", Orientation = "Left", Texts = new List<string> { "dialog_" + type } },
-                } } },
+                    new CommonDialogSequence { NameOfCharacter = "Princess", AssetCharacter = "princess_dialog", AssetBubble = "bubble", Orientation = "Left", Texts = new List<string> { "dialog_" + (id.StartsWith("R0") ? type : id) } },
+                } }),
             });
         }
         dm.QuestDialogs = new List<QuestDialog> { new QuestDialog { Id = "qd1" } };
