@@ -96,15 +96,20 @@ static class BattleWorld
 	{
 		Online();
 		var profile = Singleton<UserProfileManager>.instance.userProfile;
-		Singleton<EntityDefinitionFactory>.instance.Initialize();
 		Singleton<CurrentGame>.instance.currentRegionDefinition = new RegionDefinition(DataModel.current.Regions[0]);
 		Singleton<CurrentGame>.instance.currentLevelDefinition = new LevelDefinition(questId);
-		foreach (TileSet set in DataModel.current.Maps[DataModel.current.Quests[questId].MapId].Tilesets)
-		{
-			Singleton<CurrentGame>.instance.tileSetMaterials[set.Name] = new Material((Shader)null);
-		}
 		SceneTransitionManager.PushToScene(SceneRegistry.Scene.MiniGameScene, new MiniGameSceneController.Model { levelId = questId, activeDeck = profile.currentDeck, activeSpells = new List<SpecialPowerDefinition>(profile.spells.Values) });
 		StandIn.Tick(1f / 30f);
+		Layout();
+		Until(() => Level.instance.currentWaveNum == 1);
+		// The player closes the quest's dialog (R001L01 has one), shown once the first wave is under way.
+		Until(() => PopupManager.PopupCount > 0 || questId != "R001L01");
+		ClosePopups();
+	}
+
+	// The battle scene's objects, with the prefabs and art they name.
+	public static void Layout()
+	{
 		Prefabs();
 		GameObject game = new GameObject("Game");
 		new GameObject("Characters").transform.parent = Child(game, "Entities").transform;
@@ -126,10 +131,6 @@ static class BattleWorld
 		Scenario.instance.EntitiesContainer = game.transform.Find("Entities");
 		// The map's objects stand with the characters.
 		InteractiveEntityFactory.instance.interactiveObjectsContainer = Scenario.instance.EntitiesContainer;
-		Until(() => Level.instance.currentWaveNum == 1);
-		// The player closes the quest's dialog (R001L01 has one), shown once the first wave is under way.
-		Until(() => PopupManager.PopupCount > 0 || questId != "R001L01");
-		ClosePopups();
 	}
 
 	public static void ClosePopups()

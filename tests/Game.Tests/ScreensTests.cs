@@ -31,21 +31,7 @@ public class ScreensTests
 
 	static TeamManagementController Team()
 	{
-		Transform item = Prefab(null, typeof(HeroListItem)).transform;
-		item.gameObject.AddComponent<Animator>();
-		GameObject row = Prefab(null);
-		row.AddComponent<HeroRow>().heroItemPrefab = item;
-		var team = Screen<TeamManagementController>(c =>
-		{
-			c.currentTeam = Child(c.gameObject, "currentTeam");
-			for (int i = 0; i < 5; i++)
-			{
-				var member = Child(c.currentTeam, "member" + i).AddComponent<TeamMemberController>();
-				member.idMember = i;
-				Wire(member, 1);
-			}
-			c.deckList = List<CenteredScrollableList>(c, row.transform);
-		});
+		var team = TeamScene();
 		GameWorld.Until(() => team.deckList.GetRowInstances().Count > 0);
 		return team;
 	}
@@ -289,12 +275,7 @@ public class ScreensTests
 	{
 		Online();
 		CurrentGame.instance.currentLevelDefinition = new LevelDefinition("R001L01");
-		Singleton<EntityDefinitionFactory>.instance.Initialize();
-		GameObject render = Prefab(null, typeof(RenderCharacterController));
-		Picture(render.GetComponent<RenderCharacterController>());
-		Child(render, "Render");
-		var screen = Screen<PreBattleEnemiesController>(c => c.renderPanelPrefab = render);
-		screen.next.AddComponent<UIButton>();
+		var screen = PreBattleScene();
 		GameWorld.Frames(3);
 		Assert.Equal(Localization.instance.Get("R001L01_name"), screen.questName.text);
 		List<string> enemies = CurrentGame.instance.currentLevelDefinition.getEnemyPreviewList();

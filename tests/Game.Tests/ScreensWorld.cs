@@ -39,7 +39,12 @@ static class ScreensWorld
 		TutorialState.Init();
 		CurrentGame.instance.LoadingLock = CurrentGame.instance.longLock = false;
 		CurrentGame.instance.currentRegionDefinition = new RegionDefinition(DataModel.current.Regions[0]);
-		// The characters' art: a Spine model with the animations the screens play.
+		Art();
+	}
+
+	// The characters' art: a Spine model with the animations the screens play.
+	public static void Art()
+	{
 		byte[] json = System.Text.Encoding.UTF8.GetBytes("{\"animations\":{\"idle\":{},\"drag\":{},\"special\":{},\"run\":{}}}");
 		var skeleton = (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { "skeleton", json }, null);
 		foreach (string art in DataModel.current.Heroes.Values.Select(h => h.AssetName).Concat(DataModel.current.Enemies.Values.Select(e => e.AssetName)))
@@ -90,8 +95,16 @@ static class ScreensWorld
 		return list;
 	}
 
-	// The region map scene of the current region.
+	// The region map scene of the current region, a few frames on.
 	public static MainMenuSceneController Map()
+	{
+		var menu = MapScene();
+		GameWorld.Frames(3);
+		return menu;
+	}
+
+	// The region map scene's objects, with the map art of region R001.
+	public static MainMenuSceneController MapScene()
 	{
 		GameObject map = Prefab("Maps/R001");
 		GameObject marks = Child(map, "Levels");
@@ -105,8 +118,42 @@ static class ScreensWorld
 			c.panelCollider = Child(c.gameObject, "Panel").AddComponent<BoxCollider>();
 			c.panelCollider.gameObject.AddComponent<UIPanel>();
 		});
-		GameWorld.Frames(3);
 		return menu;
+	}
+
+	// The team management scene's objects: five team slots and the hero list with its rows.
+	public static TeamManagementController TeamScene()
+	{
+		Transform item = Prefab(null, typeof(HeroListItem)).transform;
+		item.gameObject.AddComponent<Animator>();
+		GameObject row = Prefab(null);
+		row.AddComponent<HeroRow>().heroItemPrefab = item;
+		var team = Screen<TeamManagementController>(c =>
+		{
+			c.currentTeam = Child(c.gameObject, "currentTeam");
+			for (int i = 0; i < 5; i++)
+			{
+				var member = Child(c.currentTeam, "member" + i).AddComponent<TeamMemberController>();
+				member.idMember = i;
+				member.gameObject.AddComponent<BoxCollider>();
+				Wire(member, 1);
+			}
+			c.deckList = List<CenteredScrollableList>(c, row.transform);
+		});
+		// The lesson's hero is the one it picks from the list.
+		team.tutorialHeroListItem = null;
+		return team;
+	}
+
+	// The pre-battle scene's objects, with the enemy picture prefab.
+	public static PreBattleEnemiesController PreBattleScene()
+	{
+		GameObject render = Prefab(null, typeof(RenderCharacterController));
+		Picture(render.GetComponent<RenderCharacterController>());
+		Child(render, "Render");
+		var screen = Screen<PreBattleEnemiesController>(c => c.renderPanelPrefab = render);
+		screen.next.AddComponent<UIButton>();
+		return screen;
 	}
 
 	// Console lines (the engine's log: URLs opened, quitting) written by the action and the frames
