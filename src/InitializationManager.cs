@@ -42,6 +42,7 @@ public class InitializationManager : Singleton<InitializationManager>
     {
         if (connectedState == SessionManager.ConnectedState.Connected)
         {
+            Singleton<EntityDefinitionFactory>.instance.Initialize();
             // Achievements are listened for from the first connection on; a reconnection keeps
             // the listener already running.
             if (Singleton<AchievementsListener>.instance.isAllEventProcess) Singleton<AchievementsListener>.instance.InitListener();
