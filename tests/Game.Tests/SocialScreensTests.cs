@@ -69,7 +69,7 @@ public class SocialScreensTests
 		Friend("1002", "heartGiven");
 		InboxItemController row = Row(Inbox(), 1);
 		row.OnClickClaim();
-		Assert.Equal("full_hearts_title", PopupTitle);
+		Assert.Equal(Localization.instance.Get("full_hearts_title"), PopupTitle);
 		Assert.Equal(1, GameWorld.ServerUser()["inbox"].Count);
 		SpendHeart();
 		row.OnClickClaim();
@@ -87,7 +87,7 @@ public class SocialScreensTests
 		InboxSceneController inbox = Inbox();
 		Row(inbox, 2);
 		inbox.ClaimAll();
-		Until(() => PopupTitle == "send_gift_ok_title");
+		Until(() => PopupTitle == Localization.instance.Get("send_gift_ok_title"));
 		Assert.Equal(0, GameWorld.ServerUser()["inbox"].Count);
 		Assert.Equal(2, FriendsInbox("1003").Count);
 		Popup.rightAction();
@@ -116,7 +116,7 @@ public class SocialScreensTests
 		LinkFacebook();
 		InboxSceneController inbox = Inbox();
 		inbox.Sendgift();
-		Until(() => PopupTitle == "send_gift_ok_title" && !CurrentGame.instance.longLock);
+		Until(() => PopupTitle == Localization.instance.Get("send_gift_ok_title") && !CurrentGame.instance.longLock);
 		Assert.Equal("giftSent", (string)FriendsInbox("1005")[0]["typeRequest"]);
 		Assert.True(inbox.GiftButton.isEnabled);
 		PopupManager.DestroyPopup(Popup);
@@ -139,10 +139,10 @@ public class SocialScreensTests
 		Assert.True(lives.fbButton.enabled);
 		Assert.Equal("4", lives.numOfLifes.text);
 		lives.onAskYourFriendsButton();
-		Assert.Equal("login_social_confirmation_title", PopupTitle);
+		Assert.Equal(Localization.instance.Get("login_social_confirmation_title"), PopupTitle);
 		LinkFacebook();
 		lives.onAskYourFriendsButton();
-		Until(() => PopupTitle == "send_heart_ok_title");
+		Until(() => PopupTitle == Localization.instance.Get("send_heart_ok_title"));
 		Assert.Equal("heartRequest", (string)FriendsInbox("1006")[0]["typeRequest"]);
 	}
 
@@ -202,7 +202,7 @@ public class SocialScreensTests
 		share.SendMessage("OnClick");
 		Popup.rightAction();
 		Assert.True(share.blocker.activeSelf);
-		Until(() => PopupTitle == "fb_profile_share_title");
+		Until(() => PopupTitle == Localization.instance.Get("fb_profile_share_title"));
 		Assert.False(share.blocker.activeSelf);
 		Assert.Equal(IFacebook.StandInAccount.UserName.Split(' ')[0], share.userName.text);
 		Until(() => ServerFbId() == Me);
@@ -279,10 +279,10 @@ public class SocialScreensTests
 		Online();
 		FreeFacebook();
 		SettingsSceneController settings = Settings();
-		Assert.Equal("settings_login", settings.facebookActionLabel.text);
+		Assert.Equal(Localization.instance.Get("settings_login"), settings.facebookActionLabel.text);
 		settings.OnFacebookLogoutClick();
-		Until(() => PopupTitle == "upgrade_guest_fb_title");
-		Assert.Equal("settings_logout", settings.facebookActionLabel.text);
+		Until(() => PopupTitle == Localization.instance.Get("upgrade_guest_fb_title"));
+		Assert.Equal(Localization.instance.Get("settings_logout"), settings.facebookActionLabel.text);
 		Assert.False(settings.mobageLogoutButton.gameObject.activeSelf);
 		Assert.Equal("facebook", Mobage.Auth.currentUser.accountType);
 		Until(() => ServerFbId() == Me);
@@ -302,7 +302,7 @@ public class SocialScreensTests
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal("", ServerFbId());
 		Assert.Equal("guest", Mobage.Auth.currentUser.accountType);
-		Assert.Equal("settings_login", settings.facebookActionLabel.text);
+		Assert.Equal(Localization.instance.Get("settings_login"), settings.facebookActionLabel.text);
 	}
 
 	[Fact]
@@ -312,7 +312,7 @@ public class SocialScreensTests
 		LinkFacebook();
 		MobageHelper.Instance.ExecuteLogin(MobageHelper.LoginType.facebook, s => { });
 		SettingsSceneController settings = Settings();
-		Assert.Equal("settings_logout", settings.facebookActionLabel.text);
+		Assert.Equal(Localization.instance.Get("settings_logout"), settings.facebookActionLabel.text);
 		settings.OnFacebookLogoutClick();
 		Until(() => StandIn.LoadedScenes.Contains("LoginScene"));
 		Assert.False(FB.IsLoggedIn);
@@ -363,7 +363,7 @@ public class SocialScreensTests
 		JsonData state = JsonMapper.ToObject(tap.playerState);
 		Assert.Equal(Profile.getUid(), (string)state["uid"]);
 		Assert.Equal("5", (string)state["lives"]);
-		Assert.Equal("login_social_confirmation_title", PopupTitle);
+		Assert.Equal(Localization.instance.Get("login_social_confirmation_title"), PopupTitle);
 	}
 
 	[Fact]
