@@ -384,19 +384,19 @@ public static class Config
         dm.ItemPacks = new Dictionary<string, ItemPack>();
         object[][] packs =
         {
-            new object[] { "1", "APPack", "TD_100xCoins", 100, ItemAp, 10 },
-            new object[] { "2", "APPack", "TD_250xCoins", 250, ItemAp, 30 },
-            new object[] { "3", "Spell", "TD_50xCoins", 50, StickyBomb, 3 },
-            new object[] { "4", "Spell", "TD_50xCoins", 50, Mine, 3 },
-            new object[] { "5", "Spell", "TD_80xCoins", 80, Frenzy, 3 },
-            new object[] { "8", "Continue", "TD_100xCoins", 100, ItemContinue, 1 },
-            new object[] { "9", "HEROPack", "TD_300xCoins", 300, PremiumGacha, 1 },
+            new object[] { "1", "APPack", "TD_100xCoins", 100, ItemAp, 10, "AP pack", "10 AP." },
+            new object[] { "2", "APPack", "TD_250xCoins", 250, ItemAp, 30, "Big AP pack", "30 AP." },
+            new object[] { "3", "Spell", "TD_50xCoins", 50, StickyBomb, 3, "Sticky bombs", "3 sticky bombs." },
+            new object[] { "4", "Spell", "TD_50xCoins", 50, Mine, 3, "Land mines", "3 land mines." },
+            new object[] { "5", "Spell", "TD_80xCoins", 80, Frenzy, 3, "Frenzy", "3 frenzy spells." },
+            new object[] { "8", "Continue", "TD_100xCoins", 100, ItemContinue, 1, "Continue", "1 continue." },
+            new object[] { "9", "HEROPack", "TD_300xCoins", 300, PremiumGacha, 1, "Premium hero", "A hero from the premium gacha." },
         };
         foreach (object[] p in packs)
         {
             dm.ItemPacks[(string)p[0]] = new ItemPack
             {
-                Id = (string)p[0], Type = (string)p[1], BankId = (string)p[2], AccPrice = (int)p[3], Name = "pack_" + p[0], Description = "pack_" + p[0] + "_description",
+                Id = (string)p[0], Type = (string)p[1], BankId = (string)p[2], AccPrice = (int)p[3], Name = (string)p[6], Description = (string)p[7],
                 Highlights = (string)p[1] == "HEROPack" ? new List<string> { Mage } : new List<string>(), Contents = new List<ItemPackContent> { Content((string)p[4], (int)p[5]) },
             };
         }
@@ -434,11 +434,11 @@ public static class Config
     {
         dm.Achievements = new Dictionary<string, Achievement>
         {
-            { "ach_quests", new Achievement { Id = "ach_quests", Name = "ach_quests_name", Description = "ach_quests_description", Icon = "Achievements/ach_quests", TrophyAsset = "trophy_gold", Type = "questComplete", AssetBundleId = 0,
+            { "ach_quests", new Achievement { Id = "ach_quests", Name = "Forest Hero", Description = "Complete two quests in the forest.", Icon = "Achievements/ach_quests", TrophyAsset = "trophy_gold", Type = "questComplete", AssetBundleId = 0,
                 AndConditions = new List<AndCondition> { new AndCondition { Id = "1", DistinctiveElementAmount = 2, OrConditions = new List<OrConditions> { new OrConditions { QuestId = "", RegionId = "R001", TargetId = "", DistinctiveElement = "questPassed" } } } } } },
-            { "ach_first", new Achievement { Id = "ach_first", Name = "ach_first_name", Description = "ach_first_description", Icon = "Achievements/ach_first", TrophyAsset = "trophy_bronze", Type = "questComplete", AssetBundleId = 0,
+            { "ach_first", new Achievement { Id = "ach_first", Name = "First Victory", Description = "Complete your first quest.", Icon = "Achievements/ach_first", TrophyAsset = "trophy_bronze", Type = "questComplete", AssetBundleId = 0,
                 AndConditions = new List<AndCondition> { new AndCondition { Id = "1", DistinctiveElementAmount = 1, OrConditions = new List<OrConditions> { new OrConditions { QuestId = "R001L01", RegionId = "", TargetId = "", DistinctiveElement = "questPassed" } } } } } },
-            { "ach_training", new Achievement { Id = "ach_training", Name = "ach_training_name", Description = "ach_training_description", Icon = "Achievements/ach_training", TrophyAsset = "trophy_silver", Type = "heroes", AssetBundleId = 0,
+            { "ach_training", new Achievement { Id = "ach_training", Name = "Trainer", Description = "Train your heroes and spend AP on them.", Icon = "Achievements/ach_training", TrophyAsset = "trophy_silver", Type = "heroes", AssetBundleId = 0,
                 AndConditions = new List<AndCondition>
                 {
                     new AndCondition { Id = "1", DistinctiveElementAmount = 3, OrConditions = new List<OrConditions> { new OrConditions { QuestId = "", RegionId = "", TargetId = "", DistinctiveElement = "heroAp" } } },

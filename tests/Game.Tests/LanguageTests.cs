@@ -24,6 +24,7 @@ public class LanguageTests
 		keys.AddRange(dm.Stats.Keys.SelectMany(s => new[] { s, s + "_description" }));
 		keys.AddRange(dm.GachaMenu.SelectMany(g => new[] { "gacha_title_" + g.Id, "gacha_description_" + g.Id, g.GachaSceneTextKey }));
 		keys.AddRange(dm.Hints.Values.SelectMany(h => h.HintList));
+		keys.AddRange(dm.CommonDialogs.SelectMany(d => d.Descriptions).SelectMany(d => d.Sequences).SelectMany(q => q.Texts));
 		keys.AddRange(new[] { "heartRequest", "heartGiven", "giftSent", "giftClaim", "giftClaimAndSent" }.SelectMany(t => new[] { "inbox_" + t + "_title", "inbox_" + t + "_message" }));
 		Assert.Empty(keys.Where(k => Localization.instance.Get(k) == k));
 	}

@@ -308,7 +308,7 @@ public class ScreensTests
 		PopupManager.ShowPopup(SceneRegistry.Scene.PreBattleTrophiesPopup);
 		var popup = Screen<PreBattleTrophiesPopupController>();
 		GameWorld.Frames(2);
-		Assert.Equal(new[] { "ach_first_description" }, popup.TrophiesContainer.GetComponentsInChildren<TrophyPopupItemController>().Select(t => t.description.text));
+		Assert.Equal(new[] { "Complete your first quest." }, popup.TrophiesContainer.GetComponentsInChildren<TrophyPopupItemController>().Select(t => t.description.text));
 	}
 
 	// J26: achievements count from the start: training a hero three times unlocks the training

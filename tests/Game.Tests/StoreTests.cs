@@ -176,6 +176,6 @@ public class StoreTests
 		popup.itemPackScrollableList.itemsNode = new GameObject("items");
 		GameWorld.Frames(3);
 		var titles = popup.itemPackScrollableList.GetRowInstances().Select(r => r.GetComponent<ApPackItemController>().title.text);
-		Assert.Equal(new[] { "pack_1", "pack_2" }, titles);
+		Assert.Equal(new[] { "AP pack", "Big AP pack" }, titles);
 	}
 }
