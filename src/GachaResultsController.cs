@@ -142,7 +142,7 @@ public class GachaResultsController : SceneController {
 	}
 	
 	private void setTextOnLabels(TowerEntityDefinition cardDefinition) {
-		cardNameLabel.text = cardDefinition.localizedName;
+		cardNameLabel.text = Localization.instance.Get(cardDefinition.localizedName);
 		
 		skillName.text = Localization.instance.Get(cardDefinition.towerTemplateId + "_special_name");
 		skillDescription.text = Localization.instance.Get(cardDefinition.towerTemplateId + "_special");

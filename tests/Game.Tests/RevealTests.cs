@@ -25,7 +25,7 @@ public class RevealTests
 		Assert.True(GameWorld.Until(() => reveal.animator.GetBool("heroCreated")));
 		TowerEntityDefinition card = Profile.ownedHeroCards[cardId];
 		Assert.True(HasHero(cardId));
-		Assert.Equal(card.localizedName, reveal.cardNameLabel.text);
+		Assert.Equal(Localization.instance.Get(card.localizedName), reveal.cardNameLabel.text);
 		Assert.Equal("icon_" + DataModel.current.Heroes[card.templateId].SkillId, reveal.SkillSprite.spriteName);
 		Assert.False(reveal.hero.activeSelf);
 		// The crane lowers the rope and lets the hero go.
