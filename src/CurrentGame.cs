@@ -10,6 +10,7 @@ public class CurrentGame : Singleton<CurrentGame>
 
     public string lastWaveIdSpawned;
     public List<string> waveSpawnedIds = new List<string>();
+    public List<string> waveRewardedIds = new List<string>();
     public string questStartId = String.Empty;
 
     public string currentLevelTrophie;
@@ -78,6 +79,7 @@ public class CurrentGame : Singleton<CurrentGame>
     {
         lastWaveIdSpawned = "";
         waveSpawnedIds.Clear();
+        waveRewardedIds.Clear();
         activeSpells = new List<SpecialPowerDefinition>();
         Resources.UnloadUnusedAssets();
     }

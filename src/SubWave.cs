@@ -32,9 +32,12 @@ public class SubWave
 
 
 	/// <summary>
-	/// Per instance, so it only stops one subwave from paying its reward twice.
+	/// Shared across all subwaves through CurrentGame so a wave pays its early call only once.
 	/// </summary>
-	private List<string> waveRewardedIds = new List<string>();
+	private List<string> waveRewardedIds
+	{
+		get{ return Singleton<CurrentGame>.instance.waveRewardedIds; }
+	}
 
 	public SubWave(SubWaveDefinition _definition, int _timeToShowMarker, WaveDefinition _wave)
 	{

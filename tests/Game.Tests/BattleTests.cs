@@ -131,7 +131,8 @@ public class BattleTests
 			UICamera.Notify(marker.gameObject, "OnPress", false);
 		}
 		else marker.ForceSpawnWave();
-		// The wave's 100 coins scaled by the 3 s marker time left, called at once.
+		// The wave's 100 coins scaled by the 3 s marker time left, called at once, paid once for its two
+		// markers.
 		Assert.InRange(Wallet.instance.coins, 100 + 97, 100 + 100);
 		BattleWorld.Until(() => Level.instance.currentWaveNum == 2, 60);
 	}

@@ -260,7 +260,7 @@ static class BattleWorld
 		Prefab("Test/PathIndicator", new[] { typeof(PathIndicatorBehaviour) }, "pathIndicatorPrefab");
 		Prefab("Test/Hp", new[] { typeof(HpPlayerDisplayItem) }, "HpPlayerDisplayPrefab");
 		Prefab("Test/Cooldown", new[] { typeof(CooldownPlayerDisplayItem) }, "CooldownPlayerDisplayPrefab");
-		Prefab("Test/Damage", new[] { typeof(DamagePlayerDisplayItem) }, "DamagePlayerDisplayPrefab");
+		Prefab("Test/Damage", new[] { typeof(DamagePlayerDisplayItem) }, "DamagePlayerDisplayPrefab", "coinAwardText");
 		Prefab("Test/Coins", new[] { typeof(CoinAmountPlayerDisplayItem) }, "CoinAmountPlayerDisplayPrefab");
 		Prefab("Test/CoinAward", new[] { typeof(CoinAwardFeedBackDisplayItem) }, "CoinAwardFeedbackDisplayPrefab");
 		Prefab("Test/Chances", new[] { typeof(ChancesPlayerDisplayItem) }, "MissDisplayPrefab", "BlockedDisplayPrefab", "CriticalDisplayPrefab", "WeakDisplayPrefab");
