@@ -39,11 +39,17 @@ public class SubWave
 		get{ return Singleton<CurrentGame>.instance.waveRewardedIds; }
 	}
 
+	/// <summary>
+	/// The wave's id with the number Level gave it, so each pass of an infinite wave counts as a wave.
+	/// </summary>
+	private string waveKey;
+
 	public SubWave(SubWaveDefinition _definition, int _timeToShowMarker, WaveDefinition _wave)
 	{
 		definition = _definition;
 		timeToShowMarker = _timeToShowMarker;
 		waveDefiniton = _wave;
+		waveKey = _wave.id + "#" + DisposableSingleton<Level>.instance.currentWaveNum;
 	}
 
 	public void StartSpawnWait()
@@ -65,9 +71,9 @@ public class SubWave
 
 		resultReward = UnityEngine.Mathf.Clamp(resultReward, 0, totalGoldAmount);
 
-		if (!waveRewardedIds.Contains(waveDefiniton.id))
+		if (!waveRewardedIds.Contains(waveKey))
 		{
-			waveRewardedIds.Add(waveDefiniton.id);
+			waveRewardedIds.Add(waveKey);
 			DisposableSingleton<Wallet>.instance.Deposit(resultReward);
 		}
 		else
@@ -104,9 +110,9 @@ public class SubWave
 		}
 
 		// The first subwave of a wave to start triggers the next wave.
-		if (!waveSpawnedIds.Contains(waveDefiniton.id))
+		if (!waveSpawnedIds.Contains(waveKey))
 		{
-			waveSpawnedIds.Add(waveDefiniton.id);
+			waveSpawnedIds.Add(waveKey);
 			lastWaveIdSpawned = waveDefiniton.id;
 			DisposableSingleton<Level>.instance.SpawnNextWave();
 		}

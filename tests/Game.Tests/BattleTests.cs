@@ -138,19 +138,21 @@ public class BattleTests
 	}
 
 	// R002L01's last wave is infinite: it comes again past the 12 enemies pooled for both waves, as
-	// long as the Kraken lives.
+	// long as the Kraken lives; killed then, the quest is won once the enemies counted are dead.
 	[Fact]
-	public void TheInfiniteWaveComesAgainPastItsPool()
+	public void TheInfiniteWaveComesAgainUntilTheKrakenDies()
 	{
 		BattleWorld.Battle("R002L01");
 		BattleWorld.Until(() =>
 		{
 			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>())
 			{
-				if (!(e is NPCEnemyEntity)) e.ApplyDamage(e.currentHp);
+				if (!(e is NPCEnemyEntity) || Level.instance.currentLevelDeadEnemies > 12) e.ApplyDamage(e.currentHp);
 			}
-			return Level.instance.currentLevelDeadEnemies > 12;
+			return MinigameManager.instance.playerWon;
 		}, 3000);
+		// The first wave and four passes of the infinite one: the Kraken died during the second.
+		Assert.Equal(30, Level.instance.currentLevelDeadEnemies);
 	}
 
 	[Fact]
