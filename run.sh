@@ -7,8 +7,10 @@ export GAME_SERVER_URL="${GAME_SERVER_URL:-http://127.0.0.1:8080}"
 dotnet build host/Host.csproj -v:q -nologo >/dev/null
 dotnet build stubs/GameServer/GameServer.csproj -v:q -nologo >/dev/null
 PORT="${GAME_SERVER_URL##*:}"
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "${PORT%%/*}" &
+exec 3< <(exec dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "${PORT%%/*}")
 SERVER=$!
 trap 'kill $SERVER' EXIT
-for i in $(seq 100); do (exec 3<>"/dev/tcp/127.0.0.1/${PORT%%/*}") 2>/dev/null && break; sleep 0.1; done
+# Ready once the backend prints its listening line (a connection while it starts can crash it).
+while read -r line <&3; do echo "$line"; [[ $line != "GameServer listening"* ]] || break; done
+cat <&3 &
 dotnet host/bin/Debug/net10.0/Host.dll "$@"

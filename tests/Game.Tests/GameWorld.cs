@@ -57,22 +57,12 @@ public static class GameWorld
 			info.Environment["GAME_SERVER_DATA"] = Path.Combine(Root, "users-" + port + ".json");
 		}
 		Process process = Process.Start(info);
-		process.OutputDataReceived += (s, e) => { };
+		// Ready once it prints its listening line: a connection while it starts can crash it.
+		var listening = new System.Threading.ManualResetEventSlim();
+		process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("GameServer listening")) listening.Set(); };
 		process.BeginOutputReadLine();
 		lock (servers) servers.Add(process);
-		Stopwatch watch = Stopwatch.StartNew();
-		while (watch.Elapsed.TotalSeconds < Patience)
-		{
-			try
-			{
-				new TcpClient("127.0.0.1", port).Close();
-				return process;
-			}
-			catch (SocketException)
-			{
-				System.Threading.Thread.Sleep(50);
-			}
-		}
+		if (listening.Wait(TimeSpan.FromSeconds(Patience))) return process;
 		throw new InvalidOperationException("The backend stand-in did not start");
 	}
 
