@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// One reference-counted loading overlay. Each show returns an id; the overlay goes away when the
-/// last id is cleared. Showing runs a curtain cycle (raise, open the overlay scene, lower), whose
-/// FINISHED status tells callers the overlay covers the screen.
+/// One reference-counted loading overlay. Each show returns an id; the overlay goes away when every
+/// id is cleared, or the last one shown. Showing runs a curtain cycle (raise, open the overlay
+/// scene, lower), whose FINISHED status tells callers the overlay covers the screen.
 /// </summary>
 public static class LoadingPopupManager
 {
@@ -36,7 +36,13 @@ public static class LoadingPopupManager
 
 	public static void ClearLoadingPopup(int id)
 	{
-		if (!ids.Remove(id) || ids.Count > 0)
+		// The callers treat the overlay as one: they show it again while it is up and clear the last
+		// id shown when a scene opens, which clears the ids left before it.
+		if (id == lastId)
+		{
+			ids.Clear();
+		}
+		else if (!ids.Remove(id) || ids.Count > 0)
 		{
 			return;
 		}

@@ -78,15 +78,21 @@ public class PathTests
 		return text;
 	}
 
-	// A new guest: the intro's end opens the first battle, whose tutorial begins with the princess
-	// calling for help; once the player closes her dialog the first wave comes.
-	[Fact]
-	public void ANewPlayerGoesFromTheIntroIntoTheFirstBattle()
+	// A new guest from the intro, played to its end or skipped (its scene and the loading overlay's
+	// built as they load), to the first battle.
+	static IntroAnimationSceneController NewPlayer()
 	{
+		IntroAnimationSceneController intro = null;
 		GameWorld.Login();
 		Start(new Dictionary<string, Action>
 		{
-			["IntroAnimationFinalScene"] = () => Child(Screen<IntroAnimationSceneController>().gameObject, "PostIntro").AddComponent<TutorialElementController>().step = TutorialState.Step.PostIntro,
+			["IntroAnimationFinalScene"] = () =>
+			{
+				intro = Screen<IntroAnimationSceneController>();
+				intro.anim1.clip = new AnimationClip { length = 3 };
+				Child(intro.gameObject, "PostIntro").AddComponent<TutorialElementController>().step = TutorialState.Step.PostIntro;
+			},
+			["LoadingPopUPScene"] = () => new GameObject("LoadingPopUPScene").AddComponent<LoadingPopupController>(),
 			["MiniGameScene"] = () =>
 			{
 				BattleWorld.Layout();
@@ -94,54 +100,91 @@ public class PathTests
 			},
 			["DialogScene"] = Dialog,
 		});
+		Assert.True(Play(() => intro != null && intro.anim1.isPlaying));
+		return intro;
+	}
+
+	// A new guest: the intro's end opens the first battle, whose tutorial begins with the princess
+	// calling for help; once the player closes her dialog the first wave comes.
+	[Fact]
+	public void ANewPlayerGoesFromTheIntroIntoTheFirstBattle()
+	{
+		NewPlayer();
 		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), CloseDialog());
 		Assert.True(Play(() => Level.instance.currentWaveNum == 1));
 		Assert.Equal("R001L01", CurrentGame.instance.currentLevelDefinition.id);
 	}
 
-	// A player just past the tutorial: the region list, the region map (its start dialog closed,
-	// only the first quest's flag open), the quest's comic and pre-battle screen, then team
-	// management's lesson (pick a hero, pick the one shown, press Start) into the battle.
+	// The intro's skip button leaves no loading overlay over the first battle's dialog.
 	[Fact]
-	public void APlayerJustPastTheTutorialStartsABattleFromTeamManagement()
+	public void ANewPlayerWhoSkipsTheIntroReachesTheFirstBattlesDialog()
+	{
+		NewPlayer().skipAnimation();
+		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), CloseDialog());
+	}
+
+	static RegionSelectionSceneController regions;
+	static MainMenuSceneController map;
+	static ComicSceneController comic;
+	static PreBattleEnemiesController preBattle;
+	static TeamManagementController team;
+
+	// A player just past the tutorial.
+	static void PastTheTutorial()
 	{
 		GameWorld.Login();
 		bool saved = false;
 		Singleton<SessionManager>.instance.NextStepTutorial(UserProfile.TutorialState.tutorialDone.ToString(), r => saved = true);
 		Assert.True(GameWorld.Until(() => saved));
-		RegionSelectionSceneController regions = null;
-		MainMenuSceneController map = null;
-		ComicSceneController comic = null;
-		PreBattleEnemiesController preBattle = null;
-		TeamManagementController team = null;
-		Start(new Dictionary<string, Action>
+	}
+
+	// The game started by the player on the region list: its screens, the loading overlays and the
+	// scenes named get their objects as they load.
+	static void Regions(Dictionary<string, Action> scenes = null)
+	{
+		scenes = scenes ?? new Dictionary<string, Action>();
+		scenes["LoadingABPopUPScene"] = () =>
 		{
-			["LoadingABPopUPScene"] = () =>
-			{
-				var overlay = new GameObject("LoadingABPopUPScene");
-				overlay.AddComponent<LoadingPopupController>();
-				Wire(overlay.AddComponent<LoadingABPopUPManager>(), 0);
-			},
-			["RegionSelectionScene"] = () => regions = Screen<RegionSelectionSceneController>(c => c.regionsList = List<ScrollableList>(c, Prefab(null, typeof(RegionController)).transform)),
-			["MainMenuScene"] = () => map = MapScene(),
-			["DialogScene"] = Dialog,
-			["ComicScene"] = () => comic = Screen<ComicSceneController>(),
-			["PreBattleEnemiesScene"] = () => preBattle = PreBattleScene(),
-			["TeamManagementScene"] = () => team = TeamScene(),
-			["MiniGameScene"] = BattleWorld.Layout,
-		});
+			var overlay = new GameObject("LoadingABPopUPScene");
+			overlay.AddComponent<LoadingPopupController>();
+			Wire(overlay.AddComponent<LoadingABPopUPManager>(), 0);
+		};
+		scenes["LoadingPopUPScene"] = () => new GameObject("LoadingPopUPScene").AddComponent<LoadingPopupController>();
+		scenes["RegionSelectionScene"] = () => regions = Screen<RegionSelectionSceneController>(c => c.regionsList = List<ScrollableList>(c, Prefab(null, typeof(RegionController)).transform));
+		scenes["MainMenuScene"] = () => map = MapScene();
+		scenes["DialogScene"] = Dialog;
+		scenes["ComicScene"] = () => comic = Screen<ComicSceneController>();
+		scenes["PreBattleEnemiesScene"] = () => preBattle = PreBattleScene();
+		scenes["TeamManagementScene"] = () => team = TeamScene();
+		scenes["MiniGameScene"] = BattleWorld.Layout;
+		Start(scenes);
 		Art();
+	}
+
+	// The player taps the first region (closing its start dialog the first time); the map's flags.
+	static GoToMiniGameSceneButtonController[] Region(bool first)
+	{
 		Assert.True(Play(() => regions != null && regions.GetComponentsInChildren<RegionController>().Length > 0 && Free));
 		regions.GetComponentsInChildren<RegionController>()[0].onClick();
-		CloseDialog();
+		if (first) CloseDialog();
 		GoToMiniGameSceneButtonController[] flags = null;
-		Assert.True(Play(() => (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 2 && Free));
-		Assert.Equal(new[] { "Level_1" }, flags.Where(f => f.enabled).Select(f => f.name));
-		flags.First(f => f.enabled).OnClick();
+		Assert.True(Play(() => map != null && (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 2 && Free));
+		return flags;
+	}
+
+	// The player taps the quest's flag and passes its comic and pre-battle screen.
+	static void Quest(GoToMiniGameSceneButtonController flag)
+	{
+		flag.OnClick();
 		Assert.True(Play(() => comic != null && comic.container.transform.childCount > 0));
 		comic.onClickNext();
 		Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
 		preBattle.NextScene();
+	}
+
+	// Team management's lesson: pick a hero, pick the one shown, press Start.
+	static void Lesson()
+	{
 		Assert.True(Play(() => team != null && PostTutorialState.CurrentStep == PostTutorialState.Step.PostTutorial1));
 		Assert.False(team.applyButton.enabled);
 		team.deckList.GetComponentsInChildren<HeroListItem>().First(h => h.heroDef != null).OnClickHero();
@@ -150,8 +193,48 @@ public class PathTests
 		team.tutorialHeroListItem.OnClickHero();
 		Assert.True(team.applyButton.enabled && Free);
 		team.OnStartButton();
+	}
+
+	// The player presses the back key.
+	static void Back()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		GameWorld.Frames(1);
+		Input.SetKey(KeyCode.Escape, false);
+	}
+
+	// A player just past the tutorial: the region list, the region map (its start dialog closed,
+	// only the first quest's flag open), the quest's comic and pre-battle screen, then team
+	// management's lesson (pick a hero, pick the one shown, press Start) into the battle.
+	[Fact]
+	public void APlayerJustPastTheTutorialStartsABattleFromTeamManagement()
+	{
+		PastTheTutorial();
+		Regions();
+		GoToMiniGameSceneButtonController[] flags = Region(true);
+		Assert.Equal(new[] { "Level_1" }, flags.Where(f => f.enabled).Select(f => f.name));
+		Quest(flags.First(f => f.enabled));
+		Lesson();
 		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
 		Assert.Equal("R001L01", CurrentGame.instance.currentLevelDefinition.id);
 		Assert.Equal("_END", (string)ServerProfile["postTutorialStep"]);
+	}
+
+	// Leaving the deck screen by the back key leaves no loading overlay behind: the map and the
+	// region list close theirs, and a region tapped next opens. (The map's deck button shows from
+	// quest R001L05 on; the deck screen is opened here as that button opens it.)
+	[Fact]
+	public void AfterTheDeckScreensBackKeyARegionStillOpens()
+	{
+		PastTheTutorial();
+		DeckManagementController deck = null;
+		Regions(new Dictionary<string, Action> { ["DeckManagementScene"] = () => deck = DeckScene() });
+		Region(true);
+		SceneTransitionManager.PushToScene(SceneRegistry.Scene.DeckManagementScene);
+		Assert.True(Play(() => deck != null && deck.decksList.GetRowInstances().Count > 0 && Free));
+		Back();
+		Assert.True(Play(() => map != null && map.GetComponentsInChildren<GoToMiniGameSceneButtonController>().Length == 2 && Free));
+		Back();
+		Region(false);
 	}
 }

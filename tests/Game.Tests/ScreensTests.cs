@@ -363,14 +363,10 @@ public class ScreensTests
 		Online();
 		SceneTransitionManager.PushToScene(SceneRegistry.Scene.DeckManagementScene);
 		GameWorld.Frames(2);
-		GameObject slot = Prefab(null, typeof(DeckHeroItemController));
-		Picture(slot.GetComponent<DeckHeroItemController>().hero);
-		GameObject row = Prefab(null, typeof(DeckListItemController));
-		row.GetComponent<DeckListItemController>().singleHeroPrefab = slot.transform;
 		DeckManagementController decks = null;
 		Func<DeckHeroItemController[]> slots = () =>
 		{
-			decks = Screen<DeckManagementController>(c => c.decksList = List<CenteredScrollableList>(c, row.transform));
+			decks = DeckScene();
 			GameWorld.Frames(3);
 			return decks.decksList.GetRowInstances()[1].GetComponentsInChildren<DeckHeroItemController>();
 		};

@@ -148,6 +148,16 @@ static class ScreensWorld
 		return team;
 	}
 
+	// The deck management scene's objects: the deck list, its rows and their hero slots.
+	public static DeckManagementController DeckScene()
+	{
+		GameObject slot = Prefab(null, typeof(DeckHeroItemController));
+		Picture(slot.GetComponent<DeckHeroItemController>().hero);
+		GameObject row = Prefab(null, typeof(DeckListItemController));
+		row.GetComponent<DeckListItemController>().singleHeroPrefab = slot.transform;
+		return Screen<DeckManagementController>(c => c.decksList = List<CenteredScrollableList>(c, row.transform));
+	}
+
 	// The pre-battle scene's objects, with the enemy picture prefab.
 	public static PreBattleEnemiesController PreBattleScene()
 	{
