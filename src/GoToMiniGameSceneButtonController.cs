@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A level flag on the region map: its flag marker (passed flag, red "next quest" flag, trophy), its
 /// friend marker and the hero-coin overlay. A tap on an unlocked, enabled flag opens the level's
-/// start comic or its pre-battle scene.
+/// start comic or its pre-battle scene, or the get-more-lives scene for a player without turns.
 /// </summary>
 public class GoToMiniGameSceneButtonController : MonoBehaviour
 {
@@ -54,6 +54,12 @@ public class GoToMiniGameSceneButtonController : MonoBehaviour
 		}
 		Singleton<CurrentGame>.instance.LoadingLock = true;
 		Singleton<AudioManager>.instance.playSoundFromStringKey("nextSceneButton");
+		// As the victory screen's Replay: a player without turns is sent for more lives instead.
+		if (!Singleton<UserProfileManager>.instance.userProfile.HasTurnsToPlay())
+		{
+			SceneTransitionManager.PushToScene(SceneRegistry.Scene.GetMoreLifesScene);
+			return;
+		}
 		Singleton<CurrentGame>.instance.currentLevelDefinition = level;
 		// The map tutorial steps hand over to the pre-battle steps (MainMenu1 -> Quest2, MainMenu2 -> Quest3).
 		if (TutorialState.CurrentStep == TutorialState.Step.MainMenu1 || TutorialState.CurrentStep == TutorialState.Step.MainMenu2)

@@ -237,4 +237,15 @@ public class PathTests
 		Back();
 		Region(false);
 	}
+
+	// A player without hearts who taps a quest's flag is offered more lives.
+	[Fact]
+	public void AFlagTappedWithoutHeartsOffersMoreLives()
+	{
+		PastTheTutorial();
+		for (int i = 0; i < 5; i++) SocialWorld.SpendHeart();
+		Regions();
+		Region(true).First(f => f.enabled).OnClick();
+		Assert.True(Play(() => Scene == "GetMoreLifesScene"));
+	}
 }
