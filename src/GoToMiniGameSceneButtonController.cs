@@ -60,7 +60,9 @@ public class GoToMiniGameSceneButtonController : MonoBehaviour
 			SceneTransitionManager.PushToScene(SceneRegistry.Scene.GetMoreLifesScene);
 			return;
 		}
-		Singleton<CurrentGame>.instance.currentLevelDefinition = level;
+		// As Replay, a fresh definition of the level: the region's cached one keeps the wave queue
+		// an earlier battle emptied.
+		Singleton<CurrentGame>.instance.currentLevelDefinition = new LevelDefinition(level.id);
 		// The map tutorial steps hand over to the pre-battle steps (MainMenu1 -> Quest2, MainMenu2 -> Quest3).
 		if (TutorialState.CurrentStep == TutorialState.Step.MainMenu1 || TutorialState.CurrentStep == TutorialState.Step.MainMenu2)
 		{

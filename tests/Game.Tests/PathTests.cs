@@ -248,4 +248,41 @@ public class PathTests
 		Region(true).First(f => f.enabled).OnClick();
 		Assert.True(Play(() => Scene == "GetMoreLifesScene"));
 	}
+
+	// A quest won, then replayed from its flag in the same session, comes with its waves again.
+	[Fact]
+	public void AQuestWonAndReplayedFromItsFlagHasItsWaves()
+	{
+		PastTheTutorial();
+		VictoryRewardsController victory = null;
+		BaseRewardsController reward = null;
+		Regions(new Dictionary<string, Action>
+		{
+			["AchievementsUnlocked"] = () => Screen<AchievementsUnlockedPopupController>(),
+			["VictoryRewardsScene"] = () => victory = VictoryScene(),
+			["DefaultReward"] = () => reward = Screen<BaseRewardsController>(),
+		});
+		Quest(Region(true).First(f => f.enabled));
+		Lesson();
+		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
+		CloseDialog();
+		Assert.True(Play(() =>
+		{
+			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>()) e.ApplyDamage(e.currentHp);
+			return victory != null && victory.mainVictoryPanel.activeSelf;
+		}));
+		// Next on the victory popup and on each reward's popup leads back to the map.
+		victory.NextScene();
+		GoToMiniGameSceneButtonController[] flags = null;
+		Assert.True(Play(() =>
+		{
+			if (reward != null) reward.NextScene();
+			reward = null;
+			return map != null && (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 2 && Free;
+		}));
+		Quest(flags.Single(f => f.name == "Level_1"));
+		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
+		team.OnStartButton();
+		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
+	}
 }

@@ -473,7 +473,6 @@ public class ScreensTests
 	public void VictoryRewardsAndRankUp()
 	{
 		BattleWorld.Battle();
-		StandIn.RegisterPrefab("VictoryTrophyItem", Prefab(null, typeof(TrophyPopupItemController)));
 		BattleWorld.Until(() =>
 		{
 			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>()) e.ApplyDamage(e.currentHp);
@@ -485,14 +484,7 @@ public class ScreensTests
 		rewards.Insert(0, new EarnedReward { type = EarnedReward.SPECIAL_REWARD, itemId = "gachaCoin", amount = 1 });
 		rewards.Add(new EarnedReward { type = EarnedReward.COMING_SOON, itemId = "gachaCoin" });
 		rewards.Add(new EarnedReward { type = EarnedReward.THANKS_FOR_PLAY, itemId = "gachaCoin" });
-		var victory = Screen<VictoryRewardsController>(c =>
-		{
-			Picture((c.princess = Child(c.gameObject, "princess")).AddComponent<RenderCharacterController>());
-			c.reward = Child(c.gameObject, "reward").AddComponent<UIPanel>();
-			Wire(c.reward.gameObject.AddComponent<RewardSpriteControler>(), 0);
-			c.mainVictoryPanel = Child(c.gameObject, "main");
-			c.mainVictoryPanel.SetActive(false);
-		});
+		var victory = VictoryScene();
 		Assert.True(GameWorld.Until(() => victory.mainVictoryPanel.activeSelf));
 		int rank = Profile.level;
 		Assert.True(rank > 1);

@@ -158,6 +158,20 @@ static class ScreensWorld
 		return Screen<DeckManagementController>(c => c.decksList = List<CenteredScrollableList>(c, row.transform));
 	}
 
+	// The victory popup's objects, with its trophy prefab; its main panel shows once it is filled.
+	public static VictoryRewardsController VictoryScene()
+	{
+		StandIn.RegisterPrefab("VictoryTrophyItem", Prefab(null, typeof(TrophyPopupItemController)));
+		return Screen<VictoryRewardsController>(c =>
+		{
+			Picture((c.princess = Child(c.gameObject, "princess")).AddComponent<RenderCharacterController>());
+			c.reward = Child(c.gameObject, "reward").AddComponent<UIPanel>();
+			Wire(c.reward.gameObject.AddComponent<RewardSpriteControler>(), 0);
+			c.mainVictoryPanel = Child(c.gameObject, "main");
+			c.mainVictoryPanel.SetActive(false);
+		});
+	}
+
 	// The pre-battle scene's objects, with the enemy picture prefab.
 	public static PreBattleEnemiesController PreBattleScene()
 	{
