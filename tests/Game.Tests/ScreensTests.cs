@@ -363,14 +363,10 @@ public class ScreensTests
 		Online();
 		SceneTransitionManager.PushToScene(SceneRegistry.Scene.DeckManagementScene);
 		GameWorld.Frames(2);
-		GameObject slot = Prefab(null, typeof(DeckHeroItemController));
-		Picture(slot.GetComponent<DeckHeroItemController>().hero);
-		GameObject row = Prefab(null, typeof(DeckListItemController));
-		row.GetComponent<DeckListItemController>().singleHeroPrefab = slot.transform;
 		DeckManagementController decks = null;
 		Func<DeckHeroItemController[]> slots = () =>
 		{
-			decks = Screen<DeckManagementController>(c => c.decksList = List<CenteredScrollableList>(c, row.transform));
+			decks = DeckScene();
 			GameWorld.Frames(3);
 			return decks.decksList.GetRowInstances()[1].GetComponentsInChildren<DeckHeroItemController>();
 		};
@@ -477,7 +473,6 @@ public class ScreensTests
 	public void VictoryRewardsAndRankUp()
 	{
 		BattleWorld.Battle();
-		StandIn.RegisterPrefab("VictoryTrophyItem", Prefab(null, typeof(TrophyPopupItemController)));
 		BattleWorld.Until(() =>
 		{
 			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>()) e.ApplyDamage(e.currentHp);
@@ -489,14 +484,7 @@ public class ScreensTests
 		rewards.Insert(0, new EarnedReward { type = EarnedReward.SPECIAL_REWARD, itemId = "gachaCoin", amount = 1 });
 		rewards.Add(new EarnedReward { type = EarnedReward.COMING_SOON, itemId = "gachaCoin" });
 		rewards.Add(new EarnedReward { type = EarnedReward.THANKS_FOR_PLAY, itemId = "gachaCoin" });
-		var victory = Screen<VictoryRewardsController>(c =>
-		{
-			Picture((c.princess = Child(c.gameObject, "princess")).AddComponent<RenderCharacterController>());
-			c.reward = Child(c.gameObject, "reward").AddComponent<UIPanel>();
-			Wire(c.reward.gameObject.AddComponent<RewardSpriteControler>(), 0);
-			c.mainVictoryPanel = Child(c.gameObject, "main");
-			c.mainVictoryPanel.SetActive(false);
-		});
+		var victory = VictoryScene();
 		Assert.True(GameWorld.Until(() => victory.mainVictoryPanel.activeSelf));
 		int rank = Profile.level;
 		Assert.True(rank > 1);
