@@ -11,7 +11,7 @@ public static class Config
 {
     public const int Version = 1;
     public const int Decks = 2;
-    public const string ItemAp = "ap", ItemHeart = "heart", ItemContinue = "continue", ItemGachaCoin = "gachaCoin", ItemXp = "xp";
+    public const string ItemAp = "ap", ItemHeart = "heart", ItemContinue = "continue", ItemGachaCoin = "gachaCoin", ItemHeroCoin = "heroCoin", ItemXp = "xp";
     public const string RegularGacha = "regular", PremiumGacha = "premium", TutorialGacha = "tutorial", BankCurrency = "Coins";
     public const string StickyBomb = "123456789", Mine = "223456789", Frenzy = "323456789";
     public const string Knight = "1001100001", Archer = "1002200001", Mage = "1003300001";
@@ -306,22 +306,29 @@ public static class Config
         dm.Waves = new Dictionary<string, Wave>();
         dm.Subwaves = new Dictionary<string, Subwave>();
         dm.Maps = new Dictionary<string, Map>();
-        string[][] quests = { new[] { "R001L01", "R001", "", Goblin }, new[] { "R001L02", "R001", "R001L01", Orc }, new[] { "R001L03", "R001", "R001L02", Goblin },
+        // Each quest: its id, region, prerequisite and the enemy of its later subwaves (goblins in the
+        // tutorial's three).
+        string[][] quests = { new[] { "R001L01", "R001", "", Goblin }, new[] { "R001L02", "R001", "R001L01", Goblin }, new[] { "R001L03", "R001", "R001L02", Goblin },
             new[] { "R001L04", "R001", "R001L03", Orc }, new[] { "R001L05", "R001", "R001L04", Orc }, new[] { "R002L01", "R002", "R001L05", Bat } };
         for (int q = 0; q < quests.Length; q++)
         {
             string id = quests[q][0];
             bool coast = quests[q][1] == "R002";
-            dm.Maps["map_" + id] = ConfigMap.Build(coast);
+            dm.Maps["map_" + id] = ConfigMap.Build(coast, id == "R001L02");
+            // The tutorial's quests give the coins their lessons spend (R001L01 a Knight, its upgrade,
+            // an Archer and a Knight again; R001L02 the rock and the drawn hero, put in its place and
+            // once more; R001L03 a Knight and an Archer), and a hero coin for its draws (R001L01 the
+            // tutorial's, R001L03 the store's), as R001L05 does for the post-tutorial's.
             dm.Quests[id] = new Quest
             {
                 Id = id, MapId = "map_" + id, RegionId = quests[q][1], Prerequisite = quests[q][2], PrincessId = "princess1",
-                MusicBackgroundId = "music_battle", SoundBackgroundId = "ambient_forest", InitialCoins = 100, Seq = coast ? 1 : q + 1, HasHeroCoin = q == 0,
+                MusicBackgroundId = "music_battle", SoundBackgroundId = "ambient_forest", InitialCoins = new[] { 450, 410, 300, 100, 100, 100 }[q], Seq = coast ? 1 : q + 1, HasHeroCoin = q % 2 == 0,
                 Spells = new List<string> { StickyBomb, Mine, Frenzy }, PrincessLookAt = 1,
                 Trophies = new List<ItemTrophy> { new ItemTrophy { Id = "bronze", Condition = 0 }, new ItemTrophy { Id = "silver", Condition = 50 }, new ItemTrophy { Id = "gold", Condition = 90 } },
                 Comics = q == 0 ? new Dictionary<string, string> { { "c1", "comic1" } } : null,
             };
-            for (int w = 1; w <= 2; w++)
+            // The first quest's lessons last three waves: the third's coming moves Quest16 on.
+            for (int w = 1; w <= (q == 0 ? 3 : 2); w++)
             {
                 string waveId = id + "_W" + w;
                 dm.Waves[waveId] = new Wave
@@ -370,10 +377,10 @@ public static class Config
     static void BuildStore(DataModel dm)
     {
         dm.Items = new Dictionary<string, Item>();
-        foreach (string[] i in new[] { new[] { ItemAp, "AP" }, new[] { ItemHeart, "Heart" }, new[] { ItemContinue, "Continue" }, new[] { ItemGachaCoin, "Gacha coin" }, new[] { ItemXp, "XP" },
+        foreach (string[] i in new[] { new[] { ItemAp, "AP" }, new[] { ItemHeart, "Heart" }, new[] { ItemContinue, "Continue" }, new[] { ItemGachaCoin, "Gacha coin" }, new[] { ItemHeroCoin, "Hero coin" }, new[] { ItemXp, "XP" },
             new[] { StickyBomb, "Sticky bomb" }, new[] { Mine, "Mine" }, new[] { Frenzy, "Frenzy" } })
         {
-            dm.Items[i[0]] = new Item { Type = EarnedReward.SIMPLE_REWARD, SpriteName = "item_" + i[0], Name = i[1], Description = i[1], ComicValue = false, RegionValueOnList = 0 };
+            dm.Items[i[0]] = new Item { Type = i[0] == ItemHeroCoin ? EarnedReward.SPECIAL_REWARD : EarnedReward.SIMPLE_REWARD, SpriteName = "item_" + i[0], Name = i[1], Description = i[1], ComicValue = false, RegionValueOnList = 0 };
         }
         dm.Spells = new Dictionary<string, Spell>
         {

@@ -20,7 +20,8 @@ public static class ConfigMap
         "..........",
     };
 
-    public static Map Build(bool withKraken)
+    // The rock lesson's map (the tutorial's second quest) has its rock where that lesson takes it.
+    public static Map Build(bool withKraken, bool rockLesson)
     {
         List<long> terrain = new List<long>();
         foreach (string row in Terrain)
@@ -36,7 +37,7 @@ public static class ConfigMap
                 Layer("REMOVABLE", 4, 3, Marker),
                 Layer("ENVIRONMENTPOWERS", 3, 2, Power),
                 Layer("INTERACTIVE", 5, 3, Tnt),
-                Layer("INTERACTIVE", 1, 3, RockObject),
+                Layer("INTERACTIVE", rockLesson ? 6 : 1, rockLesson ? 4 : 3, RockObject),
                 Layer("INTERACTIVE", 9, 5, CannonLeft),
                 Layer("NPCENEMY", 9, 4, withKraken ? Kraken : 0),
                 Layer("SPAWNPOINT1", 0, 1, Marker),

@@ -140,8 +140,9 @@ public static class Endpoints
     }
 
     // A won quest earns every trophy whose condition the princess's final HP exceeds; a trophy
-    // earned for the first time on this quest gives its rewards. The xp goes to the user and,
-    // shared out, to the heroes of the deck used.
+    // earned for the first time on this quest gives its rewards, and the first win pays the quest's
+    // hero coin, if it has one. The xp goes to the user and, shared out, to the heroes of the deck
+    // used.
     static JsonData QuestEnd(Call call)
     {
         JsonData user = call.user;
@@ -154,13 +155,21 @@ public static class Endpoints
 
         float finalHp = float.Parse(call.Field("finalHpPrincess") ?? "0", CultureInfo.InvariantCulture);
         JsonData progress = Json.Find(p["questsProgress"], "_id", questId);
+        JsonData shown = Json.List();
         if (progress == null)
         {
+            if (dm.Quests[questId].HasHeroCoin)
+            {
+                UserState.AddItem(user, Config.ItemHeroCoin, 1);
+                JsonData coin = new JsonData();
+                coin["item"] = Config.ItemHeroCoin;
+                coin["amount"] = 1;
+                shown.Add(coin);
+            }
             progress = Record(questId);
             progress["earnTrophies"] = Json.List();
             p["questsProgress"].Add(progress);
         }
-        JsonData shown = Json.List();
         bool newTrophy = false;
         foreach (ItemTrophy trophy in dm.Quests[questId].Trophies)
         {
@@ -232,7 +241,7 @@ public static class Endpoints
     }
 
     // The tutorial's draw is made once; asked again (the game restarted on that step) it answers the
-    // same hero.
+    // same hero. The hero joins the first deck's first free slot, as the tutorial's next battle has it.
     static JsonData GachaTutorial(JsonData user)
     {
         JsonData hero = Json.Find(user["profile"]["heroes"], "_id", (string)user["tutorialHeroId"]);
@@ -241,6 +250,13 @@ public static class Endpoints
             if (UserState.Balance(user, Config.ItemGachaCoin) > 0) UserState.AddGachaCoins(user, Config.RegularGacha, -1);
             hero = UserState.NewHero(user, UserState.Draw(Config.TutorialGacha));
             user["tutorialHeroId"] = hero["_id"];
+            JsonData slots = user["profile"]["decks"][0]["heroes"];
+            for (int i = 0; i < slots.Count; i++)
+            {
+                if (slots[i] != null) continue;
+                slots[i] = hero["_id"];
+                break;
+            }
         }
         return GachaAnswer(user, hero, Config.RegularGacha);
     }

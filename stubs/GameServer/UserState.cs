@@ -46,7 +46,8 @@ public static class UserState
                 RefillHearts(user);
                 p["turns"] = Math.Min(int.Parse(Param("maxHearts")), Json.Int(p["turns"]) + amount);
                 return;
-            case Config.ItemGachaCoin: AddGachaCoins(user, Config.RegularGacha, amount); return;
+            case Config.ItemGachaCoin:
+            case Config.ItemHeroCoin: AddGachaCoins(user, Config.RegularGacha, amount); return;
         }
         if (dm.Heroes.ContainsKey(itemId))
         {

@@ -6,9 +6,9 @@ using Xunit;
 
 // The battle's jobs, played frame by frame on quest R001L01 of the backend's configuration: a 10x8
 // map whose road runs from SPAWNPOINT1 (0,6) east along z=6, down x=7 and west along z=2 to the
-// princess at (2,2); two waves of two subwaves of three enemies (Goblin: 30 HP, 10 coins, 10 damage
-// to the princess); 100 starting coins; the player's deck holds the Knight (100 coins) and the
-// Archer (200).
+// princess at (2,2); three waves of two subwaves of three enemies (Goblin: 30 HP, 10 coins, 10
+// damage to the princess); 450 starting coins (what the tutorial's lessons spend); the player's deck
+// holds the Knight (100 coins) and the Archer (200).
 public class BattleTests
 {
 	static EnemyEntity FirstEnemy()
@@ -29,7 +29,7 @@ public class BattleTests
 		Assert.Equal(new Vector2(2.5f, 2.5f), path[path.Count - 1]);
 		Assert.Equal(16, path.Count);
 		Assert.Equal(100f, EntityFactory.instance.princessEntity.currentHp);
-		Assert.Equal(100, Wallet.instance.coins);
+		Assert.Equal(450, Wallet.instance.coins);
 		Assert.Equal(new[] { Config.Knight, Config.Archer }, TowerButtonsUI.instance.buttons.ConvertAll(b => b.tdef.templateId));
 		EnemyEntity enemy = FirstEnemy();
 		Assert.Equal(spawn.x, enemy.positionPoint.x);
@@ -47,7 +47,7 @@ public class BattleTests
 		PrincessEntity princess = EntityFactory.instance.princessEntity;
 		BattleWorld.Until(() => princess.currentHp < 100, 1800);
 		Assert.Equal(90f, princess.currentHp);
-		Assert.True(enemy == null && Wallet.instance.coins == 100);
+		Assert.True(enemy == null && Wallet.instance.coins == 450);
 		BattleWorld.Until(() => MinigameManager.instance.playerLost, 3000);
 		Assert.Equal(0f, princess.currentHp);
 	}
@@ -57,11 +57,11 @@ public class BattleTests
 	{
 		BattleWorld.Battle();
 		Assert.Null(BattleWorld.Place(4, 6, 0));
-		Assert.Equal(100, Wallet.instance.coins);
+		Assert.Equal(450, Wallet.instance.coins);
 		TowerEntity knight = BattleWorld.Place(6, 5, 0);
-		Assert.Equal(0, Wallet.instance.coins);
+		Assert.Equal(350, Wallet.instance.coins);
 		Assert.Same(knight, Scenario.instance.GetTile(new Point(6, 5)).occupantEntity);
-		Wallet.instance.Deposit(99);
+		Wallet.instance.Withdraw(251);
 		Assert.Null(BattleWorld.Place(5, 5, 0));
 		Assert.Equal(99, Wallet.instance.coins);
 	}
@@ -87,7 +87,7 @@ public class BattleTests
 		}, 3000);
 		Assert.Equal(30f, lost[killed]);
 		Assert.Same(knight, killed.attacker);
-		Assert.Equal(10 * MinigameManager.instance.nKills, Wallet.instance.coins);
+		Assert.Equal(350 + 10 * MinigameManager.instance.nKills, Wallet.instance.coins);
 	}
 
 	[Fact]
@@ -100,12 +100,12 @@ public class BattleTests
 		InputManager.instance.selectedEntity = knight;
 		UIManager.instance.OnUpgradeTower();
 		Assert.Equal(1, knight.actualStage);
-		Assert.Equal(50, Wallet.instance.coins);
+		Assert.Equal(400, Wallet.instance.coins);
 		Assert.True(knight.hp > hp);
 		Assert.Equal(knight.hp, knight.currentHp);
 		InputManager.instance.selectedEntity = knight;
 		UIManager.instance.OnSellTower();
-		Assert.Equal(50 + 75, Wallet.instance.coins);
+		Assert.Equal(400 + 75, Wallet.instance.coins);
 		BattleWorld.Seconds(0.1f);
 		Assert.True(knight == null);
 		Assert.True(Scenario.instance.GetTile(new Point(6, 5)).isFree);
@@ -133,7 +133,7 @@ public class BattleTests
 		else marker.ForceSpawnWave();
 		// The wave's 100 coins scaled by the 3 s marker time left, called at once, paid once for its two
 		// markers.
-		Assert.InRange(Wallet.instance.coins, 100 + 97, 100 + 100);
+		Assert.InRange(Wallet.instance.coins, 450 + 97, 450 + 100);
 		BattleWorld.Until(() => Level.instance.currentWaveNum == 2, 60);
 	}
 
@@ -185,7 +185,7 @@ public class BattleTests
 		LitJson.JsonData progress = BattleWorld.ServerUser["profile"]["questsProgress"][0];
 		Assert.Equal("R001L01", (string)progress["_id"]);
 		Assert.Equal("[\"bronze\",\"silver\",\"gold\"]", progress["earnTrophies"].ToJson());
-		Assert.Equal(12, MinigameManager.instance.nKills);
+		Assert.Equal(18, MinigameManager.instance.nKills);
 	}
 
 	[Fact]

@@ -14,22 +14,81 @@ public class PathTests
 	static Dictionary<string, Action> layouts;
 	static int built;
 	static DialogsPopupController dialog;
+	static List<string> read;
 
-	// The game started by the signed-in player from its first scene; the scenes named get their
-	// objects as they load.
-	static void Start(Dictionary<string, Action> scenes)
+	static RegionSelectionSceneController regions;
+	static MainMenuSceneController map;
+	static ComicSceneController comic;
+	static PreBattleEnemiesController preBattle;
+	static TeamManagementController team;
+	static IntroAnimationSceneController intro;
+	static VictoryRewardsController victory;
+	static BaseRewardsController reward;
+	static Action notNow;
+	static HeroCoinsRewardController coins;
+	static GachaResultsController reveal;
+	static NewGachaStoreSceneController store;
+
+	// The game started by the signed-in player from its first scene: each scene it opens gets its
+	// objects as it loads (the loading overlays, the screens of the paths below, and the scenes
+	// named, in their place).
+	static void Start(Dictionary<string, Action> scenes = null)
 	{
 		GameWorld.Reset();
-		layouts = scenes;
+		layouts = new Dictionary<string, Action>
+		{
+			["IntroAnimationFinalScene"] = () =>
+			{
+				intro = Screen<IntroAnimationSceneController>();
+				intro.anim1.clip = new AnimationClip { length = 3 };
+				Child(intro.gameObject, "PostIntro").AddComponent<TutorialElementController>().step = TutorialState.Step.PostIntro;
+			},
+			["LoadingABPopUPScene"] = () =>
+			{
+				var overlay = new GameObject("LoadingABPopUPScene");
+				overlay.AddComponent<LoadingPopupController>();
+				Wire(overlay.AddComponent<LoadingABPopUPManager>(), 0);
+			},
+			["LoadingPopUPScene"] = () => new GameObject("LoadingPopUPScene").AddComponent<LoadingPopupController>(),
+			["RegionSelectionScene"] = () => regions = Screen<RegionSelectionSceneController>(c => c.regionsList = List<ScrollableList>(c, Prefab(null, typeof(RegionController)).transform)),
+			["MainMenuScene"] = () =>
+			{
+				map = MapScene();
+				foreach (TutorialState.Step step in new[] { TutorialState.Step.MainMenu1, TutorialState.Step.MainMenu2 }) Child(map.gameObject, step.ToString()).AddComponent<TutorialElementController>().step = step;
+			},
+			["DialogScene"] = Dialog,
+			["ComicScene"] = () => comic = Screen<ComicSceneController>(),
+			["PreBattleEnemiesScene"] = () => preBattle = PreBattleScene(),
+			["TeamManagementScene"] = () => team = TeamScene(),
+			["MiniGameScene"] = Battle,
+			["AchievementsUnlocked"] = () => Screen<AchievementsUnlockedPopupController>(),
+			["VictoryRewardsScene"] = () => victory = VictoryScene(),
+			["DefaultReward"] = () => reward = Screen<BaseRewardsController>(),
+			["RateUS"] = () => notNow = Screen<RateUsController>().OnNotNow,
+			["LikePopup"] = () => notNow = Screen<LikeUsController>().OnNotNow,
+			["HeroCoinsReward"] = () => reward = coins = Screen<HeroCoinsRewardController>(),
+			["GachaResultsScene"] = () => reveal = StoreWorld.Reveal(),
+			["NewGachaStoreScene"] = () =>
+			{
+				GameObject card = StoreWorld.Card("REGULAR").gameObject;
+				StandIn.RegisterPrefab("Test/GachaElement", card);
+				store = GameWorld.Screen<NewGachaStoreSceneController>();
+				store.gachaElement = card;
+			},
+		};
+		foreach (var scene in scenes ?? new Dictionary<string, Action>()) layouts[scene.Key] = scene.Value;
 		built = 0;
-		// The tutorial's art: its hands and text panels.
+		read = new List<string>();
+		// The tutorial's art (its hands and text panels) and the characters'.
 		foreach (string hand in new[] { "TutorialHand", "TutorialHandTap", "TutorialHandDrag", "TutorialHandDragRelease" }) Prefab(hand, typeof(TutorialHandsController));
 		Prefab("PanelTop", typeof(PanelTextController));
 		Prefab("PanelBottom", typeof(PanelTextController), typeof(UIAnchor));
+		Art();
 		new GameObject("SplashScene").AddComponent<SplashSceneController>();
 	}
 
-	// Frames until done, each scene loaded meanwhile built.
+	// Frames until done, each scene loaded meanwhile built; the player reads each dialog shown and
+	// taps it away.
 	static bool Play(Func<bool> done)
 	{
 		return GameWorld.Until(() =>
@@ -38,13 +97,24 @@ public class PathTests
 			{
 				if (layouts.TryGetValue(StandIn.LoadedScenes[built], out build)) build();
 			}
+			if (Input.GetMouseButton(0))
+			{
+				Input.SetKey(KeyCode.Mouse0, false);
+				return false;
+			}
+			if (dialog != null && dialog.counterOfMessages > 0 && PopupManager.PopupCount > 0)
+			{
+				if (!read.Contains(dialog.leftDialogTextLabel.text)) read.Add(dialog.leftDialogTextLabel.text);
+				Input.SetKey(KeyCode.Mouse0, true);
+				return false;
+			}
 			return done();
 		});
 	}
 
 	static bool Free
 	{
-		get { return !CurrentGame.instance.LoadingLock && !CurrentGame.instance.longLock; }
+		get { return !CurrentGame.instance.LoadingLock && !CurrentGame.instance.longLock && PopupManager.PopupCount == 0; }
 	}
 
 	// The dialog popup: on each side a character, bubble, text and gradient, each animated.
@@ -62,72 +132,177 @@ public class PathTests
 		});
 	}
 
-	// The player taps the screen until the dialog shown closes; its text.
-	static string CloseDialog()
+	// The battle scene with the tutorial's elements (Quest1_2 for step Quest12) for each step the
+	// scene handles; the map seen from above, the HUD along the top of the screen.
+	static void Battle()
 	{
-		Assert.True(Play(() => dialog != null && dialog.counterOfMessages > 0));
-		DialogsPopupController shown = dialog;
-		string text = shown.leftDialogTextLabel.text;
-		Assert.True(Play(() =>
+		BattleWorld.Layout();
+		foreach (TutorialState.Step step in Enum.GetValues(typeof(TutorialState.Step)))
 		{
-			Input.SetKey(KeyCode.Mouse0, true);
-			GameWorld.Frames(1);
-			Input.SetKey(KeyCode.Mouse0, false);
-			return shown == null;
-		}));
-		return text;
+			string name = TutorialState.Name(step);
+			if (typeof(MiniGameSceneController).GetMethod("On" + name) == null) continue;
+			new GameObject(System.Text.RegularExpressions.Regex.Replace(name, @"^Quest(\d)(\d)", "Quest$1_$2")).AddComponent<TutorialElementController>().step = step;
+		}
+		Camera camera = InputManager.instance.mainCamera = Director.instance.mainCamera;
+		camera.transform.position = new Vector3(5, 20, 4);
+		camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+		camera.orthographicSize = 6;
+		InputManager.instance.uiCamera.transform.position = new Vector3(1000, 0, 0);
+		GameObject hud = Child(InputManager.instance.uiCamera.gameObject, "HUD");
+		hud.AddComponent<BoxCollider>().size = new Vector3(20, 1, 1);
+		hud.transform.localPosition = new Vector3(0, 4.5f, 0);
 	}
 
-	// A new guest from the intro, played to its end or skipped (its scene and the loading overlay's
-	// built as they load), to the first battle.
-	static IntroAnimationSceneController NewPlayer()
+	// The player's finger on the battle map: down over the tile, or over the tile below the hero or
+	// spell it drags, then lifted.
+	static void Touch(int x, int z, bool dragging = false)
 	{
-		IntroAnimationSceneController intro = null;
+		Input.mousePosition = InputManager.instance.mainCamera.WorldToScreenPoint(Grid.TileCoordToWorldPos(x, z)) - (dragging ? new Vector3(0, 0.16f * UnityEngine.Screen.height, 0) : Vector3.zero);
+		Input.SetKey(KeyCode.Mouse0, true);
+		GameWorld.Frames(2);
+		Input.SetKey(KeyCode.Mouse0, false);
+		GameWorld.Frames(2);
+	}
+
+	// The finger pressed on a button of the battle's HUD, which NGUI tells the button of.
+	static void PressOn(GameObject button)
+	{
+		Assert.True(button.activeInHierarchy && (button.GetComponent<UIButton>() == null || button.GetComponent<UIButton>().enabled));
+		Input.mousePosition = InputManager.instance.uiCamera.WorldToScreenPoint(InputManager.instance.uiCamera.transform.Find("HUD").position);
+		Input.SetKey(KeyCode.Mouse0, true);
+		UICamera.Notify(button, "OnPress", true);
+		GameWorld.Frames(2);
+	}
+
+	// A tap on a button of the battle's HUD; then what the button calls.
+	static void Press(GameObject button, Action onClick)
+	{
+		PressOn(button);
+		Input.SetKey(KeyCode.Mouse0, false);
+		UICamera.Notify(button, "OnPress", false);
+		UICamera.Notify(button, "OnClick", null);
+		onClick();
+		GameWorld.Frames(2);
+	}
+
+	// The hero or spell of the button dragged onto the tile: the finger pressed on the button,
+	// moved off it (NGUI tells the button it is let go) to the tile, and lifted.
+	static void Drag(GameObject button, int x, int z)
+	{
+		PressOn(button);
+		UICamera.Notify(button, "OnPress", false);
+		Touch(x, z, true);
+	}
+
+	static GameObject Hero(int button)
+	{
+		return TowerButtonsUI.instance.buttons[button].gameObject;
+	}
+
+	static TutorialState.Step CurrentStep
+	{
+		get { return TutorialState.CurrentStep; }
+	}
+
+	// A new guest at the intro.
+	static void NewPlayer()
+	{
 		GameWorld.Login();
-		Start(new Dictionary<string, Action>
-		{
-			["IntroAnimationFinalScene"] = () =>
-			{
-				intro = Screen<IntroAnimationSceneController>();
-				intro.anim1.clip = new AnimationClip { length = 3 };
-				Child(intro.gameObject, "PostIntro").AddComponent<TutorialElementController>().step = TutorialState.Step.PostIntro;
-			},
-			["LoadingPopUPScene"] = () => new GameObject("LoadingPopUPScene").AddComponent<LoadingPopupController>(),
-			["MiniGameScene"] = () =>
-			{
-				BattleWorld.Layout();
-				new GameObject("Quest1").AddComponent<TutorialElementController>().step = TutorialState.Step.Quest1;
-			},
-			["DialogScene"] = Dialog,
-		});
+		Start();
 		Assert.True(Play(() => intro != null && intro.anim1.isPlaying));
-		return intro;
 	}
 
-	// A new guest: the intro's end opens the first battle, whose tutorial begins with the princess
-	// calling for help; once the player closes her dialog the first wave comes.
+	// A new guest plays the tutorial to its end with presses only: the intro, then the first
+	// battle's lessons, its hero coin spent on the tutorial's draw, the map's hand to the second
+	// quest (a rock broken, the drawn hero put in its place), the third (a land mine laid), and the
+	// store's first draw.
 	[Fact]
-	public void ANewPlayerGoesFromTheIntroIntoTheFirstBattle()
+	public void ANewPlayerPlaysTheTutorialToItsEnd()
 	{
 		NewPlayer();
-		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), CloseDialog());
-		Assert.True(Play(() => Level.instance.currentWaveNum == 1));
+		// Quest1-Quest12: the princess's call for help, then the first hero dragged to its tile.
+		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest11 && Free));
+		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), read[0]);
 		Assert.Equal("R001L01", CurrentGame.instance.currentLevelDefinition.id);
+		Drag(Hero(0), 5, 3);
+		Assert.Equal(TutorialState.Step.Quest13, CurrentStep);
+		// Quest14-Quest16: the hero tapped and upgraded, which closes its panel.
+		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest14 && Free));
+		Touch(5, 3);
+		Assert.Equal(TutorialState.Step.Quest15, CurrentStep);
+		Press(UIManager.instance.tapTowerPanel.buttonUpgrade, UIManager.instance.OnUpgradeTower);
+		Assert.Equal(TutorialState.Step.Quest16, CurrentStep);
+		// Quest17-Quest112: the hero shot down; the wizard put beside it, healing it.
+		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest19 && Free));
+		Drag(Hero(1), 6, 3);
+		Assert.Equal(TutorialState.Step.Quest111, CurrentStep);
+		// Quest113-Quest116: another hero placed, every enemy beaten.
+		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest113 && Free));
+		Drag(Hero(0), 4, 3);
+		Assert.Equal(TutorialState.Step.Quest114, CurrentStep);
+		// The victory's hero coin spent on the tutorial's draw, whose hero the crane brings.
+		Assert.True(Play(() => victory != null && victory.mainVictoryPanel.activeSelf));
+		Assert.Equal(TutorialState.Step.Quest116, CurrentStep);
+		victory.NextScene();
+		Assert.True(Play(() => coins != null));
+		coins.UseCoins();
+		Assert.True(Play(() => reveal != null && reveal.animator.GetBool("heroCreated")));
+		StoreWorld.LowerCrane(reveal);
+		reveal.OnContinueButton();
+		// MainMenu1-Quest24: the next quest's flag, its pre-battle screen, a rock to tap in battle.
+		GoToMiniGameSceneButtonController[] flags = Flags();
+		Assert.Equal(TutorialState.Step.MainMenu1, CurrentStep);
+		flags.Single(f => f.name == "Level_2").OnClick();
+		Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
+		preBattle.NextScene();
+		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest24 && Free));
+		InteractiveEntity rock = BattleWorld.Interactive("Rock");
+		Touch(rock.tile.point.x, rock.tile.point.z);
+		Assert.Equal(TutorialState.Step.Quest25, CurrentStep);
+		Press(UIManager.instance.tapInteractiveObjectPanel.buttonUse, UIManager.instance.tapInteractiveObjectPanel.tap);
+		// Quest26-Quest27: the drawn hero, the deck's last, put where the rock stood, and once more
+		// beside it to hold the road.
+		BuyTowerButtonBehaviour drawn = TowerButtonsUI.instance.buttons.Last();
+		Assert.Equal((string)GameWorld.ServerUser()["tutorialHeroId"], drawn.tdef.id);
+		Assert.True(Play(() => drawn.enabled));
+		Drag(drawn.gameObject, rock.tile.point.x, rock.tile.point.z);
+		Assert.Equal(TutorialState.Step.Quest27, CurrentStep);
+		Assert.True(Play(() => Free));
+		Drag(drawn.gameObject, 4, 3);
+		// MainMenu2-Quest323: the battle won, the third quest's flag, a land mine laid on the road,
+		// then the heroes the lesson asks for.
+		flags = Rewards();
+		Assert.Equal(TutorialState.Step.Quest3, CurrentStep);
+		flags.Single(f => f.name == "Level_3").OnClick();
+		Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
+		preBattle.NextScene();
+		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest321 && Free));
+		Drag(SpecialPowerUI.instance.spells[0], 7, 4);
+		Assert.Equal(TutorialState.Step.Quest323, CurrentStep);
+		Drag(Hero(0), 6, 3);
+		Drag(Hero(1), 4, 3);
+		// Gasha1: the battle won, its hero coin spent on the store's first draw.
+		Assert.True(Play(() => victory != null && victory.mainVictoryPanel.activeSelf));
+		Assert.Equal(TutorialState.Step.Gasha1, CurrentStep);
+		victory.NextScene();
+		Assert.True(Play(() => coins != null));
+		coins.UseCoins();
+		GachaElement regular = null;
+		Assert.True(Play(() => store != null && (regular = store.grid.GetComponentsInChildren<GachaElement>().FirstOrDefault(e => e.gachaItem.Type == "REGULAR")) != null && Free));
+		regular.clickOnRegular();
+		Assert.True(Play(() => reveal != null && reveal.animator.GetBool("heroCreated")));
+		Assert.Equal("tutorialDone", (string)ServerProfile["tutorialStep"]);
+		Assert.Equal(UserProfile.TutorialState.tutorialDone, Profile.tutorialState);
 	}
 
 	// The intro's skip button leaves no loading overlay over the first battle's dialog.
 	[Fact]
 	public void ANewPlayerWhoSkipsTheIntroReachesTheFirstBattlesDialog()
 	{
-		NewPlayer().skipAnimation();
-		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), CloseDialog());
+		NewPlayer();
+		intro.skipAnimation();
+		Assert.True(Play(() => read.Contains(Localization.instance.Get("dialog_Tutorial1Start"))));
 	}
-
-	static RegionSelectionSceneController regions;
-	static MainMenuSceneController map;
-	static ComicSceneController comic;
-	static PreBattleEnemiesController preBattle;
-	static TeamManagementController team;
 
 	// A player just past the tutorial.
 	static void PastTheTutorial()
@@ -138,38 +313,36 @@ public class PathTests
 		Assert.True(GameWorld.Until(() => saved));
 	}
 
-	// The game started by the player on the region list: its screens, the loading overlays and the
-	// scenes named get their objects as they load.
-	static void Regions(Dictionary<string, Action> scenes = null)
-	{
-		scenes = scenes ?? new Dictionary<string, Action>();
-		scenes["LoadingABPopUPScene"] = () =>
-		{
-			var overlay = new GameObject("LoadingABPopUPScene");
-			overlay.AddComponent<LoadingPopupController>();
-			Wire(overlay.AddComponent<LoadingABPopUPManager>(), 0);
-		};
-		scenes["LoadingPopUPScene"] = () => new GameObject("LoadingPopUPScene").AddComponent<LoadingPopupController>();
-		scenes["RegionSelectionScene"] = () => regions = Screen<RegionSelectionSceneController>(c => c.regionsList = List<ScrollableList>(c, Prefab(null, typeof(RegionController)).transform));
-		scenes["MainMenuScene"] = () => map = MapScene();
-		scenes["DialogScene"] = Dialog;
-		scenes["ComicScene"] = () => comic = Screen<ComicSceneController>();
-		scenes["PreBattleEnemiesScene"] = () => preBattle = PreBattleScene();
-		scenes["TeamManagementScene"] = () => team = TeamScene();
-		scenes["MiniGameScene"] = BattleWorld.Layout;
-		Start(scenes);
-		Art();
-	}
-
-	// The player taps the first region (closing its start dialog the first time); the map's flags.
-	static GoToMiniGameSceneButtonController[] Region(bool first)
+	// The player taps the first region; the map's flags.
+	static GoToMiniGameSceneButtonController[] Region()
 	{
 		Assert.True(Play(() => regions != null && regions.GetComponentsInChildren<RegionController>().Length > 0 && Free));
 		regions.GetComponentsInChildren<RegionController>()[0].onClick();
-		if (first) CloseDialog();
+		return Flags();
+	}
+
+	// The region map's flags, once the player can tap them: each reward's popup passed on the way
+	// when pressing, and "not now" answered when asked to rate or like the game.
+	static GoToMiniGameSceneButtonController[] Flags(bool pressing = false)
+	{
 		GoToMiniGameSceneButtonController[] flags = null;
-		Assert.True(Play(() => map != null && (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 2 && Free));
+		Assert.True(Play(() =>
+		{
+			if (pressing && reward != null) reward.NextScene();
+			notNow?.Invoke();
+			reward = null;
+			notNow = null;
+			return map != null && (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 3 && Free;
+		}));
 		return flags;
+	}
+
+	// Next on the victory popup and on each reward's popup, back to the map; its flags.
+	static GoToMiniGameSceneButtonController[] Rewards()
+	{
+		Assert.True(Play(() => victory != null && victory.mainVictoryPanel.activeSelf));
+		victory.NextScene();
+		return Flags(true);
 	}
 
 	// The player taps the quest's flag and passes its comic and pre-battle screen.
@@ -210,8 +383,8 @@ public class PathTests
 	public void APlayerJustPastTheTutorialStartsABattleFromTeamManagement()
 	{
 		PastTheTutorial();
-		Regions();
-		GoToMiniGameSceneButtonController[] flags = Region(true);
+		Start();
+		GoToMiniGameSceneButtonController[] flags = Region();
 		Assert.Equal(new[] { "Level_1" }, flags.Where(f => f.enabled).Select(f => f.name));
 		Quest(flags.First(f => f.enabled));
 		Lesson();
@@ -228,14 +401,14 @@ public class PathTests
 	{
 		PastTheTutorial();
 		DeckManagementController deck = null;
-		Regions(new Dictionary<string, Action> { ["DeckManagementScene"] = () => deck = DeckScene() });
-		Region(true);
+		Start(new Dictionary<string, Action> { ["DeckManagementScene"] = () => deck = DeckScene() });
+		Region();
 		SceneTransitionManager.PushToScene(SceneRegistry.Scene.DeckManagementScene);
 		Assert.True(Play(() => deck != null && deck.decksList.GetRowInstances().Count > 0 && Free));
 		Back();
-		Assert.True(Play(() => map != null && map.GetComponentsInChildren<GoToMiniGameSceneButtonController>().Length == 2 && Free));
+		Flags();
 		Back();
-		Region(false);
+		Region();
 	}
 
 	// A player without hearts who taps a quest's flag is offered more lives.
@@ -244,8 +417,8 @@ public class PathTests
 	{
 		PastTheTutorial();
 		for (int i = 0; i < 5; i++) SocialWorld.SpendHeart();
-		Regions();
-		Region(true).First(f => f.enabled).OnClick();
+		Start();
+		Region().First(f => f.enabled).OnClick();
 		Assert.True(Play(() => Scene == "GetMoreLifesScene"));
 	}
 
@@ -254,32 +427,16 @@ public class PathTests
 	public void AQuestWonAndReplayedFromItsFlagHasItsWaves()
 	{
 		PastTheTutorial();
-		VictoryRewardsController victory = null;
-		BaseRewardsController reward = null;
-		Regions(new Dictionary<string, Action>
-		{
-			["AchievementsUnlocked"] = () => Screen<AchievementsUnlockedPopupController>(),
-			["VictoryRewardsScene"] = () => victory = VictoryScene(),
-			["DefaultReward"] = () => reward = Screen<BaseRewardsController>(),
-		});
-		Quest(Region(true).First(f => f.enabled));
+		Start();
+		Quest(Region().First(f => f.enabled));
 		Lesson();
 		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
-		CloseDialog();
 		Assert.True(Play(() =>
 		{
 			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>()) e.ApplyDamage(e.currentHp);
 			return victory != null && victory.mainVictoryPanel.activeSelf;
 		}));
-		// Next on the victory popup and on each reward's popup leads back to the map.
-		victory.NextScene();
-		GoToMiniGameSceneButtonController[] flags = null;
-		Assert.True(Play(() =>
-		{
-			if (reward != null) reward.NextScene();
-			reward = null;
-			return map != null && (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 2 && Free;
-		}));
+		GoToMiniGameSceneButtonController[] flags = Rewards();
 		Quest(flags.Single(f => f.name == "Level_1"));
 		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
 		team.OnStartButton();

@@ -17,21 +17,14 @@ public class RevealTests
 		Card("REGULAR").clickOnRegular();
 		Assert.True(GameWorld.Until(() => SceneModel<GachaResultsController.Model>() != null));
 		string cardId = SceneModel<GachaResultsController.Model>().cardId;
-		var reveal = GameWorld.Screen<GachaResultsController>(null, false);
-		reveal.factorZ = 1;
-		reveal.sceneCamera.gameObject.AddComponent<Camera>();
-		ScreensWorld.Picture(reveal.hero.AddComponent<RenderCharacterController>());
-		reveal.gameObject.SetActive(true);
+		var reveal = Reveal();
 		Assert.True(GameWorld.Until(() => reveal.animator.GetBool("heroCreated")));
 		TowerEntityDefinition card = Profile.ownedHeroCards[cardId];
 		Assert.True(HasHero(cardId));
 		Assert.Equal(Localization.instance.Get(card.localizedName), reveal.cardNameLabel.text);
 		Assert.Equal("icon_" + DataModel.current.Heroes[card.templateId].SkillId, reveal.SkillSprite.spriteName);
 		Assert.False(reveal.hero.activeSelf);
-		// The crane lowers the rope and lets the hero go.
-		reveal.ropeKrane.transform.localPosition = new Vector3(0, 0.5f, -1);
-		reveal.kraneAnimationPath.transform.localPosition = new Vector3(0, -0.05f, 0);
-		GameWorld.Frames(2);
+		LowerCrane(reveal);
 		Assert.True(reveal.hero.activeSelf);
 		Assert.Equal("Continue", reveal.buttonLabel.text);
 		Assert.StartsWith(DataModel.current.Heroes[card.templateId].AssetName, reveal.hero.GetComponentInChildren<CharacterAssetController>().name);

@@ -481,7 +481,6 @@ public class ScreensTests
 			return PopupManager.CurrentPopupDM?.scene == SceneRegistry.Scene.VictoryRewardsScene;
 		}, 3000, 1);
 		List<EarnedReward> rewards = MinigameManager.instance.listEarnedRewards;
-		rewards.Insert(0, new EarnedReward { type = EarnedReward.SPECIAL_REWARD, itemId = "gachaCoin", amount = 1 });
 		rewards.Add(new EarnedReward { type = EarnedReward.COMING_SOON, itemId = "gachaCoin" });
 		rewards.Add(new EarnedReward { type = EarnedReward.THANKS_FOR_PLAY, itemId = "gachaCoin" });
 		var victory = VictoryScene();

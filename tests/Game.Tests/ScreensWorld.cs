@@ -110,6 +110,7 @@ static class ScreensWorld
 		GameObject marks = Child(map, "Levels");
 		Child(marks, "Level_1");
 		Child(marks, "Level_2");
+		Child(marks, "Level_3");
 		Transform flag = Prefab(null, typeof(GoToMiniGameSceneButtonController)).transform;
 		FlagMarkerController marker = flag.GetComponent<GoToMiniGameSceneButtonController>().flagMarker;
 		marker.flagPassed.AddComponent<Animator>();

@@ -81,8 +81,7 @@ public class ObjectAndNpcTests
 		Battle();
 		Assert.Null(Place(1, 4, 0));
 		Use(Interactive("Rock"));
-		Assert.Equal(90, Wallet.instance.coins);
-		Wallet.instance.Deposit(10);
+		Assert.Equal(440, Wallet.instance.coins);
 		Seconds(1.1f);
 		Assert.NotNull(Place(1, 4, 0));
 	}
@@ -94,7 +93,7 @@ public class ObjectAndNpcTests
 		EnemyEntity near = Enemy(Config.Goblin, 5, 5), far = Enemy(Config.Goblin, 5, 1);
 		Seconds(0.1f);
 		Use(Interactive("TNT"));
-		Assert.Equal(80, Wallet.instance.coins);
+		Assert.Equal(430, Wallet.instance.coins);
 		Assert.True(Scenario.instance.GetTile(new Point(5, 4)).isFree);
 		Seconds(1);
 		Assert.Equal(20f, near.currentHp);
@@ -108,7 +107,7 @@ public class ObjectAndNpcTests
 		EnemyEntity goblin = Enemy(Config.Goblin, 6, 2);
 		InteractiveEntity cannon = Interactive("CannonLeft");
 		Use(cannon);
-		Assert.Equal(85, Wallet.instance.coins);
+		Assert.Equal(435, Wallet.instance.coins);
 		Seconds(1);
 		Assert.Equal(20f, goblin.currentHp);
 		UIManager.instance.onInteractiveObjectTapped(cannon);

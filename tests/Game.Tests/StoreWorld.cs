@@ -51,6 +51,25 @@ static class StoreWorld
 		return card;
 	}
 
+	// The gacha results scene's objects: the crane's camera and the drawn hero's picture.
+	public static GachaResultsController Reveal()
+	{
+		var reveal = GameWorld.Screen<GachaResultsController>(null, false);
+		reveal.factorZ = 1;
+		reveal.sceneCamera.gameObject.AddComponent<Camera>();
+		ScreensWorld.Picture(reveal.hero.AddComponent<RenderCharacterController>());
+		reveal.gameObject.SetActive(true);
+		return reveal;
+	}
+
+	// The crane's animation: it lowers the rope and lets the hero go.
+	public static void LowerCrane(GachaResultsController reveal)
+	{
+		reveal.ropeKrane.transform.localPosition = new Vector3(0, 0.5f, -1);
+		reveal.kraneAnimationPath.transform.localPosition = new Vector3(0, -0.05f, 0);
+		GameWorld.Frames(2);
+	}
+
 	public static T SceneModel<T>() where T : SceneModel
 	{
 		return SceneTransitionManager.CurrentSceneDM as T;
