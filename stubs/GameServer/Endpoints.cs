@@ -156,16 +156,18 @@ public static class Endpoints
         float finalHp = float.Parse(call.Field("finalHpPrincess") ?? "0", CultureInfo.InvariantCulture);
         JsonData progress = Json.Find(p["questsProgress"], "_id", questId);
         JsonData shown = Json.List();
+        // An item given to the user and shown to the player.
+        void Pay(string itemId, int amount)
+        {
+            UserState.AddItem(user, itemId, amount);
+            JsonData item = new JsonData();
+            item["item"] = itemId;
+            item["amount"] = amount;
+            shown.Add(item);
+        }
         if (progress == null)
         {
-            if (dm.Quests[questId].HasHeroCoin)
-            {
-                UserState.AddItem(user, Config.ItemHeroCoin, 1);
-                JsonData coin = new JsonData();
-                coin["item"] = Config.ItemHeroCoin;
-                coin["amount"] = 1;
-                shown.Add(coin);
-            }
+            if (dm.Quests[questId].HasHeroCoin) Pay(Config.ItemHeroCoin, 1);
             progress = Record(questId);
             progress["earnTrophies"] = Json.List();
             p["questsProgress"].Add(progress);
@@ -193,11 +195,7 @@ public static class Endpoints
             }
             foreach (ItemPackContent reward in Config.TrophyRewards[trophy.Id])
             {
-                UserState.AddItem(user, reward.Id, reward.Amount);
-                JsonData item = new JsonData();
-                item["item"] = reward.Id;
-                item["amount"] = reward.Amount;
-                shown.Add(item);
+                Pay(reward.Id, reward.Amount);
                 JsonData kept = Json.Find(rewards["items"], "_id", reward.Id);
                 if (kept == null)
                 {
