@@ -136,6 +136,9 @@ public class EntityPool : Singleton<EntityPool>
 
         if (entities.ContainsKey(charDef.templateId))
         {
+            // A queue emptied earlier in this frame is refilled now, before its scheduled refill.
+            if (entities[charDef.templateId].Count == 0)
+                CreateEntity(def, Level.instance.characterContainer, new Point(999999, 999999), null, true);
             // The body returns on its first pass, so this hands out the head of the queue when one
             // exists.
             for (int i = 0; i < entities[charDef.templateId].Count; i++)

@@ -323,7 +323,7 @@ public class MiniGameSceneController : SceneController {
             string text = Localization.instance.Get("retreat_message");
 
             // The game is paused before the retreat prompt; "no" unpauses it, and "yes" finishes
-            // the game as a retreat and returns to the main menu.
+            // the game as a retreat, puts the clock back and returns to the main menu.
             StartCoroutine(DisposableSingleton<MinigameManager>.instance.ForcePauseMinigame(true));
             PopupManager.ShowPopup(StandardPopupDataModel.NoYes(title, text,
                 () => { OnCancelMissionButtonConfirmation(); },
@@ -335,6 +335,7 @@ public class MiniGameSceneController : SceneController {
     void OnCancelMissionButtonConfirmation()
     {
         DisposableSingleton<MinigameManager>.instance.OnGameFinished(true);
+        Singleton<MiniGameRealTime>.instance._factor = 1;
         SceneTransitionManager.PopToScene(SceneRegistry.Scene.MainMenuScene);
     }
 

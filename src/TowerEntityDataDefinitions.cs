@@ -174,6 +174,9 @@ public class TowerEntityDefinition : CharacterEntityDefinition {
 		if (definition.Contains("xp")) {
 			xp = definition["xp"].GetInt();
 		}
+		if (definition.Contains("level")) {
+			level = definition["level"].GetInt();
+		}
 		if (definition.Contains("salePrice")) {
 			salePrice = definition["salePrice"].GetInt();
 		}

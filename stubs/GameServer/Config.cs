@@ -214,11 +214,13 @@ public static class Config
 
         dm.Heroes = new Dictionary<string, Hero>();
         dm.HeroSounds = new Dictionary<string, HeroSound>();
+        // The last column is the deck cost: a level-1 player's capacity (15) holds the tutorial's
+        // team and one more hero, not a full team of the dearer heroes.
         object[][] heroes =
         {
-            new object[] { Knight, "Knight", "1", "1", "MELEE", 1, "sk_target", 120, 100 },
-            new object[] { Archer, "Archer", "2", "2", "RANGE", 2, "sk_last", 80, 200 },
-            new object[] { Mage, "Mage", "3", "3", "RANGE", 3, "sk_chain", 70, 400 },
+            new object[] { Knight, "Knight", "1", "1", "MELEE", 1, "sk_target", 120, 100, 3 },
+            new object[] { Archer, "Archer", "2", "2", "RANGE", 2, "sk_last", 80, 200, 4 },
+            new object[] { Mage, "Mage", "3", "3", "RANGE", 3, "sk_chain", 70, 400, 4 },
         };
         foreach (object[] h in heroes)
         {
@@ -227,7 +229,7 @@ public static class Config
             {
                 Id = id, Name = (string)h[1], Description = (string)h[1] + " hero", AssetName = "Entities/Heroes/" + h[1] + "/" + h[1], SpriteName = "hero_" + h[1],
                 RarityId = (string)h[2], AffinityId = (string)h[3], AttackType = (string)h[4], RoleId = (int)h[5], SkillId = (string)h[6],
-                Hp = (int)h[7], BasePrice = (int)h[8], DeckCost = 1, AssetBundleId = 0, ParticlesId = "heroParticles",
+                Hp = (int)h[7], BasePrice = (int)h[8], DeckCost = (int)h[9], AssetBundleId = 0, ParticlesId = "heroParticles",
                 EntityRadius = 0.4f, Scale = 1, AttackDuration = 0.5f, StunTime = 1, HpRegen = 1, CharacterCooldown = 5, CriticalChance = 0.1f,
                 BlockAmount = 2, BlockChance = 0.1f, DodgeChance = 0.05f, SkillTimer = 10, SkillPower = 1,
                 EvoCost = new Dictionary<string, int> { { "1", 50 }, { "2", 100 }, { "3", 150 }, { "4", 0 } },
@@ -420,12 +422,12 @@ public static class Config
         {
             new GachaMenuItem { Id = "1", Type = "REGULAR", CostSpriteName = "gacha_coin", Cost = 1, AssetBundleIds = new List<int> { 1 }, PinatasAmount = 1, GachaSceneTextKey = "gacha_regular" },
             new GachaMenuItem { Id = "2", Type = "PREMIUM", CostSpriteName = "mobacoin", Cost = 300, AssetBundleIds = new List<int> { 2 }, PinatasAmount = 1, GachaSceneTextKey = "gacha_premium" },
-            new GachaMenuItem { Id = "3", Type = "FREE", CostSpriteName = "free", Cost = 0, DailyGachaId = "daily", AssetBundleIds = new List<int> { 3 }, PinatasAmount = 3, GachaSceneTextKey = "gacha_daily" },
+            new GachaMenuItem { Id = "3", Type = "FREE", CostSpriteName = "free", Cost = 0, DailyGachaId = "basic_pinata_gacha", AssetBundleIds = new List<int> { 3 }, PinatasAmount = 3, GachaSceneTextKey = "gacha_daily" },
         };
         dm.DailyGachaPacks = new Dictionary<string, DailyGachaPack>
         {
-            { "daily_1", new DailyGachaPack { Content = new List<DailyGachaContent> { new DailyGachaContent { ItemId = ItemAp, Amount = 5 }, new DailyGachaContent { ItemId = ItemHeart, Amount = 1 }, new DailyGachaContent { ItemId = ItemGachaCoin, Amount = 1 } } } },
-            { "daily_2", new DailyGachaPack { Content = new List<DailyGachaContent> { new DailyGachaContent { ItemId = Mine, Amount = 2 }, new DailyGachaContent { ItemId = ItemContinue, Amount = 1 }, new DailyGachaContent { ItemId = ItemAp, Amount = 3 } } } },
+            { "basic_pinata_gacha_1", new DailyGachaPack { Content = new List<DailyGachaContent> { new DailyGachaContent { ItemId = ItemAp, Amount = 5 }, new DailyGachaContent { ItemId = ItemHeart, Amount = 1 }, new DailyGachaContent { ItemId = ItemGachaCoin, Amount = 1 } } } },
+            { "basic_pinata_gacha_2", new DailyGachaPack { Content = new List<DailyGachaContent> { new DailyGachaContent { ItemId = Mine, Amount = 2 }, new DailyGachaContent { ItemId = ItemContinue, Amount = 1 }, new DailyGachaContent { ItemId = ItemAp, Amount = 3 } } } },
         };
         dm.Gifts = new Dictionary<string, Gift>
         {

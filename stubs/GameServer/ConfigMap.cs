@@ -34,7 +34,7 @@ public static class ConfigMap
             Layers = new List<LevelLayer>
             {
                 new LevelLayer { Type = "tilelayer", Name = "TERRAIN", Data = terrain },
-                Layer("REMOVABLE", 4, 3, Marker),
+                Layer("REMOVABLE", 0, 0, Marker),
                 Layer("ENVIRONMENTPOWERS", 3, 2, Power),
                 Layer("INTERACTIVE", 5, 3, Tnt),
                 Layer("INTERACTIVE", rockLesson ? 6 : 1, rockLesson ? 4 : 3, RockObject),

@@ -36,6 +36,18 @@ public class BattleTests
 		Assert.Equal(spawn.z, enemy.positionPoint.z);
 	}
 
+	// Enemies of one kind asked of the pool in one frame, as a subwave's spawns may be, are all
+	// handed out: a queue emptied by one take is filled again for the next.
+	[Fact]
+	public void ThePoolHandsOutEveryEnemyAskedForInOneFrame()
+	{
+		BattleWorld.Battle();
+		EntityDefinition goblin = Singleton<EntityDefinitionFactory>.instance.entityDefinitions[Config.Goblin];
+		var taken = new HashSet<Entity>();
+		for (int i = 0; i < 20; i++) taken.Add(EntityPool.instance.GetEntity(goblin, Level.instance.characterContainer, Scenario.instance.spawnPoints["SPAWNPOINT1"]));
+		Assert.Equal(20, taken.Count);
+	}
+
 	[Fact]
 	public void EnemiesWalkToThePrincessHurtHerAndTheBattleIsLost()
 	{

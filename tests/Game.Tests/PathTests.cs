@@ -332,7 +332,7 @@ public class PathTests
 			notNow?.Invoke();
 			reward = null;
 			notNow = null;
-			return map != null && (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 3 && Free;
+			return map != null && (flags = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>()).Length == 5 && Free;
 		}));
 		return flags;
 	}
@@ -422,6 +422,31 @@ public class PathTests
 		Assert.True(Play(() => Scene == "GetMoreLifesScene"));
 	}
 
+	// The battle's first wave come, then every enemy beaten as it comes, until the victory popup.
+	static void Win()
+	{
+		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
+		Assert.True(Play(() =>
+		{
+			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>()) e.ApplyDamage(e.currentHp);
+			return victory != null && victory.mainVictoryPanel.activeSelf;
+		}));
+	}
+
+	// The quest's flag tapped (a quest without a comic) and its pre-battle screen passed, then team
+	// management's Start pressed for its battle, once the team is shown.
+	static void Fight(GoToMiniGameSceneButtonController flag = null)
+	{
+		if (flag != null)
+		{
+			flag.OnClick();
+			Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
+			preBattle.NextScene();
+		}
+		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
+		team.OnStartButton();
+	}
+
 	// A quest won, then replayed from its flag in the same session, comes with its waves again.
 	[Fact]
 	public void AQuestWonAndReplayedFromItsFlagHasItsWaves()
@@ -430,16 +455,94 @@ public class PathTests
 		Start();
 		Quest(Region().First(f => f.enabled));
 		Lesson();
-		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
-		Assert.True(Play(() =>
-		{
-			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>()) e.ApplyDamage(e.currentHp);
-			return victory != null && victory.mainVictoryPanel.activeSelf;
-		}));
+		Win();
 		GoToMiniGameSceneButtonController[] flags = Rewards();
 		Quest(flags.Single(f => f.name == "Level_1"));
-		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
-		team.OnStartButton();
+		Fight();
 		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
+	}
+
+	// A hero's level, raised by the xp of the battles it fought (the first quest won, then won again
+	// by the Knight alone), shows on its profile, opened from its card on the deck screen. (The map's
+	// deck button shows from quest R001L05 on; the deck screen is opened here as that button opens it.)
+	[Fact]
+	public void AHerosLevelShowsOnItsProfile()
+	{
+		PastTheTutorial();
+		DeckManagementController decks = null;
+		HeroProfileSceneController profile = null;
+		Start(new Dictionary<string, Action> { ["DeckManagementScene"] = () => decks = DeckScene(), ["HeroProfileScene"] = () => profile = HeroProfileScene() });
+		Quest(Region().First(f => f.enabled));
+		Lesson();
+		Win();
+		Quest(Rewards().Single(f => f.name == "Level_1"));
+		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
+		team.currentTeam.GetComponentsInChildren<TeamMemberController>()[1].OnClickHero();
+		Fight();
+		Win();
+		Rewards();
+		SceneTransitionManager.PushToScene(SceneRegistry.Scene.DeckManagementScene);
+		DeckHeroItemController card = null;
+		Assert.True(Play(() => decks != null && (card = decks.GetComponentsInChildren<DeckHeroItemController>().FirstOrDefault(c => c.mainPanel.activeSelf && c.nameLabel.text == Localization.instance.Get(Config.Knight + "_name"))) != null && Free));
+		card.EditHero();
+		HeroProfileItemController item = null;
+		Assert.True(Play(() => profile != null && (item = profile.GetComponentsInChildren<HeroProfileItemController>().FirstOrDefault(i => i.hero != null && i.hero.templateId == Config.Knight)) != null));
+		LitJson.JsonData knight = GameWorld.ServerUser()["profile"]["heroes"].Cast<LitJson.JsonData>().Single(h => (string)h["_id"] == item.hero.id);
+		Assert.True((int)knight["level"] > 0);
+		Assert.Equal(knight["level"].ToString(), item.levelLabel.text);
+	}
+
+	// A player who wins the region's fifth quest and spends its hero coin is taken through the gacha
+	// lesson: a draw from the regular card, then the hand on the daily card, whose press moves the
+	// lesson on.
+	[Fact]
+	public void TheFifthQuestsHeroCoinLeadsTheGachaLessonToTheDailyCard()
+	{
+		PastTheTutorial();
+		Start();
+		Quest(Region().First(f => f.enabled));
+		Lesson();
+		for (int level = 2; level <= 5; level++)
+		{
+			Win();
+			Fight(Rewards().Single(f => f.name == "Level_" + level));
+		}
+		coins = null;
+		Win();
+		victory.NextScene();
+		Assert.True(Play(() => coins != null));
+		coins.UseCoins();
+		GachaElement card = null;
+		Assert.True(Play(() => store != null && (card = store.grid.GetComponentsInChildren<GachaElement>().FirstOrDefault(e => e.gachaItem.Type == "REGULAR")) != null && Free));
+		card.clickOnRegular();
+		Assert.True(Play(() => reveal != null && reveal.animator.GetBool("heroCreated")));
+		StoreWorld.LowerCrane(reveal);
+		reveal.OnContinueButton();
+		Assert.True(Play(() => GachaPostTutorialState.CurrentStep == GachaPostTutorialState.Step.GachaPostTutorial3 && store != null && (card = store.grid.GetComponentsInChildren<GachaElement>().FirstOrDefault(e => e.gachaItem.Type == "FREE")) != null && UnityEngine.Object.FindObjectOfType<TutorialHandsController>() != null && Free));
+		Assert.Equal(card.freeButtonObj, UnityEngine.Object.FindObjectOfType<TutorialHandsController>().target);
+		card.clickOnFreeGacha();
+		Assert.True(Play(() => (string)ServerProfile["gachaPostTutorialStep"] == "GachaPostTutorial4"));
+	}
+
+	// A battle left through the back key's retreat prompt leaves the game's clock running: the next
+	// battle's first wave comes. (The first quest is won, then replayed and left, so that the map
+	// shows no dialog, whose close would set the clock going again; the second quest opens with none.)
+	[Fact]
+	public void AfterARetreatTheNextBattlesFirstWaveComes()
+	{
+		PastTheTutorial();
+		StandardPopupController prompt = null;
+		Start(new Dictionary<string, Action> { ["StandardPopupScene"] = () => prompt = Screen<StandardPopupController>() });
+		Quest(Region().First(f => f.enabled));
+		Lesson();
+		Win();
+		Quest(Rewards().Single(f => f.name == "Level_1"));
+		Fight();
+		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1 && Free));
+		Back();
+		Assert.True(Play(() => prompt != null && prompt.titleLabel.text == Localization.instance.Get("retreat_title")));
+		prompt.OnRightButton();
+		Fight(Flags().Single(f => f.name == "Level_2"));
+		Assert.True(Play(() => Level.instance != null && Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>().Length > 0));
 	}
 }

@@ -53,29 +53,41 @@ public class ScreensTests
 		string knight = members[0].hero.id, archer = members[1].hero.id;
 		members[1].OnClickHero();
 		ListItem(team, archer).OnClickHero();
-		Assert.Equal("2/15", team.meter.text);
+		Assert.Equal("7/15", team.meter.text);
 		members[0].OnClickHero();
-		Assert.Equal("1/15", team.meter.text);
+		Assert.Equal("4/15", team.meter.text);
 		team.OnStartButton();
 		Assert.True(GameWorld.Until(() => Scene == "MiniGameScene"));
 		var saved = ServerProfile["decks"][0]["heroes"];
 		Assert.Equal(new[] { archer }, Enumerable.Range(0, saved.Count).Where(i => saved[i] != null).Select(i => (string)saved[i]));
 	}
 
-	// J7 mistake: a hero over the deck-cost capacity is refused with a popup.
+	// J7 mistake: a hero over the deck-cost capacity is refused with a popup. Beside the new
+	// player's Knight and Archer, three heroes bought through the bank: a level-1 team holds two.
 	[Fact]
 	public void TeamOverCapacity()
 	{
 		Online();
-		DataModel.current.UserLevels["1"].HeroCapacity = 1;
+		ItemPack pack = DataModel.current.ItemPacks.Values.First(p => p.Type == "HEROPack");
+		Mobage.BankDebit.StandInPayForTests = true;
+		for (int i = 0; i < 3; i++)
+		{
+			bool bought = false;
+			IAPManager.PurchaseItem(pack.BankId, r => Singleton<SessionManager>.instance.buyItem(pack.Id, b => bought = b.error == null));
+			Assert.True(GameWorld.Until(() => bought));
+		}
+		Mobage.BankDebit.StandInPayForTests = false;
 		var team = Team();
-		var members = team.currentTeam.GetComponentsInChildren<TeamMemberController>();
-		string archer = members[1].hero.id;
-		members[1].OnClickHero();
-		ListItem(team, archer).OnClickHero();
-		ListItem(team, archer).OnClickHero();
+		string[] bought3 = Profile.ownedHeroCards.Keys.Except(Profile.currentDeck.heroCardIds).ToArray();
+		Assert.Equal(3, bought3.Length);
+		ListItem(team, bought3[0]).OnClickHero();
+		ListItem(team, bought3[1]).OnClickHero();
+		string meter = team.meter.text;
+		ListItem(team, bought3[2]).OnClickHero();
+		ListItem(team, bought3[2]).OnClickHero();
 		Assert.Equal(Localization.instance.Get("ok_heroCapacity_title"), PopupTitle);
-		Assert.Equal("1/1", team.meter.text);
+		Assert.Equal(meter, team.meter.text);
+		Assert.Equal(4, Profile.currentDeck.heroCardIds.Count);
 	}
 
 	// The hero training screen entered, as its scene would be, for the deck's hero in the slot.
@@ -401,21 +413,9 @@ public class ScreensTests
 		string id = Profile.currentDeck.heroCardIds[0];
 		SceneTransitionManager.PushToScene(SceneRegistry.Scene.HeroProfileScene, new HeroProfileSceneController.Model { heroId = id, deck = Profile.currentDeck, towerDefinition = Profile.ownedHeroCards[id] });
 		GameWorld.Frames(2);
-		var item = Prefab(null, typeof(HeroProfileItemController)).GetComponent<HeroProfileItemController>();
-		foreach (GameObject button in new[] { item.strengthButton, item.agilityButton, item.intelligenceButton })
-		{
-			button.AddComponent<UIButton>();
-			Wire(button.AddComponent<AddAPButton>(), 0);
-			button.GetComponent<AddAPButton>().controllerHero = item;
-			button.GetComponent<AddAPButton>().apType = (AddAPButton.APType)Array.IndexOf(new[] { item.strengthButton, item.agilityButton }, button);
-		}
-		foreach (ArrayScriptHeroProfile bar in new[] { item.strengthArray, item.agilityArray, item.LuckArray })
-		{
-			bar.SpriteList = Enumerable.Range(0, 5).Select(i => Child(bar.gameObject, "point" + i).AddComponent<UISprite>()).ToArray();
-		}
-		var screen = Screen<HeroProfileSceneController>(c => c.list = List<ScrollableList>(c, item.transform));
+		var screen = HeroProfileScene();
 		GameWorld.Frames(3);
-		item = screen.GetComponentInChildren<HeroProfileItemController>();
+		var item = screen.GetComponentInChildren<HeroProfileItemController>();
 		Assert.Equal(Profile.ownedHeroCards[id].level.ToString(), item.levelLabel.text);
 		Assert.Equal("62", item.hpLabel.text);
 		var strength = item.strengthButton.GetComponent<AddAPButton>();

@@ -108,9 +108,7 @@ static class ScreensWorld
 	{
 		GameObject map = Prefab("Maps/R001");
 		GameObject marks = Child(map, "Levels");
-		Child(marks, "Level_1");
-		Child(marks, "Level_2");
-		Child(marks, "Level_3");
+		for (int level = 1; level <= 5; level++) Child(marks, "Level_" + level);
 		Transform flag = Prefab(null, typeof(GoToMiniGameSceneButtonController)).transform;
 		FlagMarkerController marker = flag.GetComponent<GoToMiniGameSceneButtonController>().flagMarker;
 		marker.flagPassed.AddComponent<Animator>();
@@ -147,6 +145,25 @@ static class ScreensWorld
 		// The lesson's hero is the one it picks from the list.
 		team.tutorialHeroListItem = null;
 		return team;
+	}
+
+	// The hero profile scene's objects: the list of the deck's heroes, each item with its stat
+	// buttons and bars.
+	public static HeroProfileSceneController HeroProfileScene()
+	{
+		var item = Prefab(null, typeof(HeroProfileItemController)).GetComponent<HeroProfileItemController>();
+		foreach (GameObject button in new[] { item.strengthButton, item.agilityButton, item.intelligenceButton })
+		{
+			button.AddComponent<UIButton>();
+			Wire(button.AddComponent<AddAPButton>(), 0);
+			button.GetComponent<AddAPButton>().controllerHero = item;
+			button.GetComponent<AddAPButton>().apType = (AddAPButton.APType)Array.IndexOf(new[] { item.strengthButton, item.agilityButton }, button);
+		}
+		foreach (ArrayScriptHeroProfile bar in new[] { item.strengthArray, item.agilityArray, item.LuckArray })
+		{
+			bar.SpriteList = Enumerable.Range(0, 5).Select(i => Child(bar.gameObject, "point" + i).AddComponent<UISprite>()).ToArray();
+		}
+		return Screen<HeroProfileSceneController>(c => c.list = List<ScrollableList>(c, item.transform));
 	}
 
 	// The deck management scene's objects: the deck list, its rows and their hero slots.

@@ -381,11 +381,11 @@ public class SocialScreensTests
 		map.tileMapId = "map_R001L01";
 		new GameObject().AddComponent<TileMapTestSceneController>().tileMap = map;
 		var layer = (TiledImporter.TileLayer)map.tileMapData.layerList.Single(l => l.name == "REMOVABLE");
-		Assert.True(layer.tileList[34].visible);
+		Assert.True(layer.tileList[0].visible);
 		Input.SetKey(KeyCode.Z, true);
 		GameWorld.Frames(2);
 		Input.SetKey(KeyCode.Z, false);
-		Assert.False(layer.tileList[34].visible);
+		Assert.False(layer.tileList[0].visible);
 	}
 
 	[Fact]
