@@ -284,15 +284,29 @@ public class PathTests
 		// Gasha1: the battle won, its hero coin spent on the store's first draw.
 		Assert.True(Play(() => victory != null && victory.mainVictoryPanel.activeSelf));
 		Assert.Equal(TutorialState.Step.Gasha1, CurrentStep);
+		SpendTheHeroCoin();
+		Assert.Equal("tutorialDone", (string)ServerProfile["tutorialStep"]);
+		Assert.Equal(UserProfile.TutorialState.tutorialDone, Profile.tutorialState);
+	}
+
+	// Next on the victory popup, then "Use coins" on its hero coin, spent in the store on a draw from
+	// the regular card, until the crane brings the drawn hero.
+	static void SpendTheHeroCoin()
+	{
+		coins = null;
 		victory.NextScene();
 		Assert.True(Play(() => coins != null));
 		coins.UseCoins();
 		GachaElement regular = null;
-		Assert.True(Play(() => store != null && (regular = store.grid.GetComponentsInChildren<GachaElement>().FirstOrDefault(e => e.gachaItem.Type == "REGULAR")) != null && Free));
+		Assert.True(Play(() => store != null && (regular = StoreCard("REGULAR")) != null && Free));
 		regular.clickOnRegular();
 		Assert.True(Play(() => reveal != null && reveal.animator.GetBool("heroCreated")));
-		Assert.Equal("tutorialDone", (string)ServerProfile["tutorialStep"]);
-		Assert.Equal(UserProfile.TutorialState.tutorialDone, Profile.tutorialState);
+	}
+
+	// The store's card of the gacha menu item of the type.
+	static GachaElement StoreCard(string type)
+	{
+		return store.grid.GetComponentsInChildren<GachaElement>().FirstOrDefault(e => e.gachaItem.Type == type);
 	}
 
 	// The intro's skip button leaves no loading overlay over the first battle's dialog.
@@ -507,18 +521,12 @@ public class PathTests
 			Win();
 			Fight(Rewards().Single(f => f.name == "Level_" + level));
 		}
-		coins = null;
 		Win();
-		victory.NextScene();
-		Assert.True(Play(() => coins != null));
-		coins.UseCoins();
-		GachaElement card = null;
-		Assert.True(Play(() => store != null && (card = store.grid.GetComponentsInChildren<GachaElement>().FirstOrDefault(e => e.gachaItem.Type == "REGULAR")) != null && Free));
-		card.clickOnRegular();
-		Assert.True(Play(() => reveal != null && reveal.animator.GetBool("heroCreated")));
+		SpendTheHeroCoin();
 		StoreWorld.LowerCrane(reveal);
 		reveal.OnContinueButton();
-		Assert.True(Play(() => GachaPostTutorialState.CurrentStep == GachaPostTutorialState.Step.GachaPostTutorial3 && store != null && (card = store.grid.GetComponentsInChildren<GachaElement>().FirstOrDefault(e => e.gachaItem.Type == "FREE")) != null && UnityEngine.Object.FindObjectOfType<TutorialHandsController>() != null && Free));
+		GachaElement card = null;
+		Assert.True(Play(() => GachaPostTutorialState.CurrentStep == GachaPostTutorialState.Step.GachaPostTutorial3 && store != null && (card = StoreCard("FREE")) != null && UnityEngine.Object.FindObjectOfType<TutorialHandsController>() != null && Free));
 		Assert.Equal(card.freeButtonObj, UnityEngine.Object.FindObjectOfType<TutorialHandsController>().target);
 		card.clickOnFreeGacha();
 		Assert.True(Play(() => (string)ServerProfile["gachaPostTutorialStep"] == "GachaPostTutorial4"));

@@ -78,13 +78,13 @@ public class ScreensTests
 		}
 		Mobage.BankDebit.StandInPayForTests = false;
 		var team = Team();
-		string[] bought3 = Profile.ownedHeroCards.Keys.Except(Profile.currentDeck.heroCardIds).ToArray();
-		Assert.Equal(3, bought3.Length);
-		ListItem(team, bought3[0]).OnClickHero();
-		ListItem(team, bought3[1]).OnClickHero();
+		string[] boughtHeroes = Profile.ownedHeroCards.Keys.Except(Profile.currentDeck.heroCardIds).ToArray();
+		Assert.Equal(3, boughtHeroes.Length);
+		ListItem(team, boughtHeroes[0]).OnClickHero();
+		ListItem(team, boughtHeroes[1]).OnClickHero();
 		string meter = team.meter.text;
-		ListItem(team, bought3[2]).OnClickHero();
-		ListItem(team, bought3[2]).OnClickHero();
+		ListItem(team, boughtHeroes[2]).OnClickHero();
+		ListItem(team, boughtHeroes[2]).OnClickHero();
 		Assert.Equal(Localization.instance.Get("ok_heroCapacity_title"), PopupTitle);
 		Assert.Equal(meter, team.meter.text);
 		Assert.Equal(4, Profile.currentDeck.heroCardIds.Count);
