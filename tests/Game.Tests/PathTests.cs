@@ -253,8 +253,7 @@ public class PathTests
 		GoToMiniGameSceneButtonController[] flags = Flags();
 		Assert.Equal(TutorialState.Step.MainMenu1, CurrentStep);
 		flags.Single(f => f.name == "Level_2").OnClick();
-		Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
-		preBattle.NextScene();
+		PreBattle();
 		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest24 && Free));
 		InteractiveEntity rock = BattleWorld.Interactive("Rock");
 		Touch(rock.tile.point.x, rock.tile.point.z);
@@ -274,8 +273,7 @@ public class PathTests
 		flags = Rewards();
 		Assert.Equal(TutorialState.Step.Quest3, CurrentStep);
 		flags.Single(f => f.name == "Level_3").OnClick();
-		Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
-		preBattle.NextScene();
+		PreBattle();
 		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest321 && Free));
 		Drag(SpecialPowerUI.instance.spells[0], 7, 4);
 		Assert.Equal(TutorialState.Step.Quest323, CurrentStep);
@@ -359,14 +357,20 @@ public class PathTests
 		return Flags(true);
 	}
 
+	// Next on the quest's pre-battle screen, once it shows the quest.
+	static void PreBattle()
+	{
+		Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
+		preBattle.NextScene();
+	}
+
 	// The player taps the quest's flag and passes its comic and pre-battle screen.
 	static void Quest(GoToMiniGameSceneButtonController flag)
 	{
 		flag.OnClick();
 		Assert.True(Play(() => comic != null && comic.container.transform.childCount > 0));
 		comic.onClickNext();
-		Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
-		preBattle.NextScene();
+		PreBattle();
 	}
 
 	// Team management's lesson: pick a hero, pick the one shown, press Start.
@@ -436,7 +440,7 @@ public class PathTests
 		Assert.True(Play(() => Scene == "GetMoreLifesScene"));
 	}
 
-	// The battle's first wave come, then every enemy beaten as it comes, until the victory popup.
+	// The battle's first wave comes, then every enemy is beaten as it comes, until the victory popup.
 	static void Win()
 	{
 		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1));
@@ -454,8 +458,7 @@ public class PathTests
 		if (flag != null)
 		{
 			flag.OnClick();
-			Assert.True(Play(() => preBattle != null && preBattle.questName.text != "" && Free));
-			preBattle.NextScene();
+			PreBattle();
 		}
 		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
 		team.OnStartButton();
