@@ -615,8 +615,10 @@ public class MinigameManager : DisposableSingleton<MinigameManager>
         // Analytics run only after the server has answered, so that on a win earnRewards holds the
         // server's rewards.
         sendStageEndAnalytics();
-        // The final isFastForward assignment resets the clock factor to 1 unless the game is
-        // paused.
+        // A retreat, from the back key, the pause popup or the defeat screen, leaves the game
+        // paused; it is unpaused so the next battle's clock runs. The final isFastForward
+        // assignment resets the clock factor to 1 unless the game is paused.
+        if (_playerLost) isPaused = false;
         isFastForward = false;
     }
 

@@ -10,7 +10,9 @@ public class PlayerDisplay : MonoBehaviour
 	public CharacterEntity target;
 	public List<PlayerDisplayItem> items = new List<PlayerDisplayItem>();
 
-	void Start()
+	// Called by PlayerDisplayFactory as it sets the target, so the display hears what the character
+	// does in the frame it is placed.
+	public void Listen()
 	{
 		target.onModifiedHp += HandleonModifiedHp;
 		target.onSkillCooldown += HandleonSkillCooldown;

@@ -49,6 +49,7 @@ public class PlayerDisplayFactory : DisposableSingleton<PlayerDisplayFactory> {
 		
 		var pd = go.AddComponent<PlayerDisplay>();
 		pd.target = ce;
+		pd.Listen();
 		
 		AddPlayerDisplayItem(pd, PlayerDisplayItem.TYPES.HPBAR);
         if (ce.team == Entity.TEAM.ENEMY)

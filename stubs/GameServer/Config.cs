@@ -139,7 +139,7 @@ public static class Config
             dm.HeroUpgrades[id] = new HeroUpgradeDataModel { Id = id };
         }
         dm.UserLevels = new Dictionary<string, UserLevel>();
-        for (int l = 0; l < 5; l++) dm.UserLevels["" + l] = new UserLevel { Id = "" + l, Xp = 100 * (l + 1) * (l + 1), HeroCapacity = 10 + 5 * l };
+        for (int l = 0; l < 5; l++) dm.UserLevels["" + l] = new UserLevel { Id = "" + l, Xp = 100 * (l + 1) * (l + 1), HeroCapacity = 5 + 5 * l };
 
         BuildSkills(dm);
         BuildCharacters(dm);
@@ -214,8 +214,8 @@ public static class Config
 
         dm.Heroes = new Dictionary<string, Hero>();
         dm.HeroSounds = new Dictionary<string, HeroSound>();
-        // The last column is the deck cost: a level-1 player's capacity (15) holds the tutorial's
-        // team and one more hero, not a full team of the dearer heroes.
+        // The last column is the deck cost: the capacity at level 2, where the tutorial leaves a
+        // player (15), holds the tutorial's team and the team lesson's hero, not a full team of five.
         object[][] heroes =
         {
             new object[] { Knight, "Knight", "1", "1", "MELEE", 1, "sk_target", 120, 100, 3 },

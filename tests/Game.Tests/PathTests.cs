@@ -205,10 +205,10 @@ public class PathTests
 	}
 
 	// A new guest at the intro.
-	static void NewPlayer()
+	static void NewPlayer(Dictionary<string, Action> scenes = null)
 	{
 		GameWorld.Login();
-		Start();
+		Start(scenes);
 		Assert.True(Play(() => intro != null && intro.anim1.isPlaying));
 	}
 
@@ -220,6 +220,14 @@ public class PathTests
 	public void ANewPlayerPlaysTheTutorialToItsEnd()
 	{
 		NewPlayer();
+		Tutorial();
+		Assert.Equal("tutorialDone", (string)ServerProfile["tutorialStep"]);
+		Assert.Equal(UserProfile.TutorialState.tutorialDone, Profile.tutorialState);
+	}
+
+	// The tutorial played from the intro to the crane bringing the store's first drawn hero.
+	static void Tutorial()
+	{
 		// Quest1-Quest12: the princess's call for help, then the first hero dragged to its tile.
 		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest11 && Free));
 		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), read[0]);
@@ -283,8 +291,6 @@ public class PathTests
 		Assert.True(Play(() => victory != null && victory.mainVictoryPanel.activeSelf));
 		Assert.Equal(TutorialState.Step.Gasha1, CurrentStep);
 		SpendTheHeroCoin();
-		Assert.Equal("tutorialDone", (string)ServerProfile["tutorialStep"]);
-		Assert.Equal(UserProfile.TutorialState.tutorialDone, Profile.tutorialState);
 	}
 
 	// Next on the victory popup, then "Use coins" on its hero coin, spent in the store on a draw from
@@ -535,25 +541,132 @@ public class PathTests
 		Assert.True(Play(() => (string)ServerProfile["gachaPostTutorialStep"] == "GachaPostTutorial4"));
 	}
 
-	// A battle left through the back key's retreat prompt leaves the game's clock running: the next
-	// battle's first wave comes. (The first quest is won, then replayed and left, so that the map
-	// shows no dialog, whose close would set the clock going again; the second quest opens with none.)
-	[Fact]
-	public void AfterARetreatTheNextBattlesFirstWaveComes()
+	// A battle left by a retreat leaves the game's clock running: the next battle's first wave
+	// comes. The retreat's prompt is opened by the back key, by the pause popup's Retreat, or by the
+	// defeat screen's once the princess has fallen, and answered Yes. (The first quest is won, then
+	// replayed and left, so that the map shows no dialog, whose close would set the clock going
+	// again; the second quest opens with none.)
+	[Theory]
+	[InlineData("back key")]
+	[InlineData("pause popup")]
+	[InlineData("defeat screen")]
+	public void AfterARetreatTheNextBattlesFirstWaveComes(string retreat)
 	{
 		PastTheTutorial();
 		StandardPopupController prompt = null;
-		Start(new Dictionary<string, Action> { ["StandardPopupScene"] = () => prompt = Screen<StandardPopupController>() });
+		PauseSceneController pause = null;
+		DefeatContinueScreenController defeat = null;
+		Start(new Dictionary<string, Action>
+		{
+			["StandardPopupScene"] = () => prompt = Screen<StandardPopupController>(),
+			["PauseScene"] = () => pause = Screen<PauseSceneController>(),
+			["DefeatContinueScreen"] = () => defeat = Screen<DefeatContinueScreenController>(c => Picture((c.princess = Child(c.gameObject, "princess")).AddComponent<RenderCharacterController>())),
+		});
 		Quest(Region().First(f => f.enabled));
 		Lesson();
 		Win();
 		Quest(Rewards().Single(f => f.name == "Level_1"));
 		Fight();
 		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1 && Free));
-		Back();
+		if (retreat == "back key")
+		{
+			Back();
+		}
+		else if (retreat == "pause popup")
+		{
+			UIManager.instance.OnSettingsButton();
+			Assert.True(Play(() => pause != null && MinigameManager.instance.isPaused));
+			pause.OnRetreatButton();
+		}
+		else
+		{
+			EntityFactory.instance.princessEntity.ApplyDamage(1000);
+			Assert.True(Play(() => defeat != null && MinigameManager.instance.isPaused));
+			defeat.OnRetreatButton();
+		}
 		Assert.True(Play(() => prompt != null && prompt.titleLabel.text == Localization.instance.Get("retreat_title")));
 		prompt.OnRightButton();
 		Fight(Flags().Single(f => f.name == "Level_2"));
 		Assert.True(Play(() => Level.instance != null && Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>().Length > 0));
+	}
+
+	// A hero dropped beside an enemy, whose first blow is its skill, throws nothing: its display
+	// listens from the frame it is placed. (The skill comes on one blow in ten, so with the game
+	// paused a hero is dropped beside a goblin standing on the road, and sold, until its first blow
+	// is the skill; the coins a sale loses are given back.)
+	[Fact]
+	public void AHeroDroppedBesideAnEnemyUsesItsSkillInTheFrameItIsPlaced()
+	{
+		PastTheTutorial();
+		Start();
+		Quest(Region().First(f => f.enabled));
+		Lesson();
+		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1 && Free));
+		Press(UIManager.instance.playPauseSprite.gameObject, UIManager.instance.OnPauseButton);
+		BattleWorld.Enemy(Config.Goblin, 6, 6);
+		OnHitTriggerSkillComponent skill = null;
+		string log = Log(() =>
+		{
+			for (int drop = 0; drop < 300; drop++)
+			{
+				int coins = Wallet.instance.coins;
+				BuyTowerButtonBehaviour ready = null;
+				Assert.True(Play(() => (ready = TowerButtonsUI.instance.buttons.FirstOrDefault(b => b.enabled)) != null));
+				Drag(ready.gameObject, 6, 5);
+				skill = ((TowerEntity)Scenario.instance.GetTile(new Point(6, 5)).occupantEntity).skills.GetComponentInChildren<OnHitTriggerSkillComponent>();
+				if (skill.target != null) break;
+				Touch(6, 5);
+				Press(UIManager.instance.tapTowerPanel.buttonSell, UIManager.instance.OnSellTower);
+				Wallet.instance.Deposit(coins - Wallet.instance.coins);
+			}
+		}, "");
+		Assert.NotNull(skill.target);
+		Assert.DoesNotContain("resetSkillCooldown", log);
+	}
+
+	// A player at the level the tutorial leaves them can't field five heroes: after the team lesson
+	// adds the store's first drawn hero, a hero bought in the store is refused as too costly.
+	[Fact]
+	public void AtTheLevelTheTutorialLeavesAFullTeamIsTooCostly()
+	{
+		BuyPremiumGachaController buy = null;
+		StandardPopupController prompt = null;
+		NewPlayer(new Dictionary<string, Action> { ["BuyPremiumGacha"] = () => buy = Screen<BuyPremiumGachaController>(), ["StandardPopupScene"] = () => prompt = Screen<StandardPopupController>() });
+		Tutorial();
+		StoreWorld.LowerCrane(reveal);
+		reveal.OnContinueButton();
+		GachaElement premium = null;
+		Assert.True(Play(() => store != null && (premium = StoreCard("PREMIUM")) != null && Free));
+		premium.clickOnRegular();
+		Assert.True(Play(() => buy != null));
+		reveal = null;
+		Mobage.BankDebit.StandInPayForTests = true;
+		buy.onPurchaseButtonClick();
+		Assert.True(Play(() => reveal != null && reveal.animator.GetBool("heroCreated")));
+		Mobage.BankDebit.StandInPayForTests = false;
+		StoreWorld.LowerCrane(reveal);
+		reveal.OnContinueButton();
+		Assert.True(Play(() => Free));
+		Back();
+		// The next quest's team lesson, its battle left by a retreat, then the quest's team again.
+		GoToMiniGameSceneButtonController flag = Flags().Single(f => f.name == "Level_4");
+		flag.OnClick();
+		PreBattle();
+		Lesson();
+		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1 && Free));
+		Back();
+		Assert.True(Play(() => prompt != null && prompt.titleLabel.text == Localization.instance.Get("retreat_title")));
+		prompt.OnRightButton();
+		team = null;
+		Flags().Single(f => f.name == "Level_4").OnClick();
+		PreBattle();
+		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
+		HeroListItem bought = team.deckList.GetComponentsInChildren<HeroListItem>().Single(h => h.heroDef != null && !Profile.currentDeck.heroCardIds.Contains(h.heroDef.id));
+		string meter = team.meter.text;
+		bought.OnClickHero();
+		bought.OnClickHero();
+		Assert.Equal(Localization.instance.Get("ok_heroCapacity_title"), PopupTitle);
+		Assert.Equal(meter, team.meter.text);
+		Assert.Equal(4, Profile.currentDeck.heroCardIds.Count);
 	}
 }

@@ -53,41 +53,13 @@ public class ScreensTests
 		string knight = members[0].hero.id, archer = members[1].hero.id;
 		members[1].OnClickHero();
 		ListItem(team, archer).OnClickHero();
-		Assert.Equal("7/15", team.meter.text);
+		Assert.Equal("7/10", team.meter.text);
 		members[0].OnClickHero();
-		Assert.Equal("4/15", team.meter.text);
+		Assert.Equal("4/10", team.meter.text);
 		team.OnStartButton();
 		Assert.True(GameWorld.Until(() => Scene == "MiniGameScene"));
 		var saved = ServerProfile["decks"][0]["heroes"];
 		Assert.Equal(new[] { archer }, Enumerable.Range(0, saved.Count).Where(i => saved[i] != null).Select(i => (string)saved[i]));
-	}
-
-	// J7 mistake: a hero over the deck-cost capacity is refused with a popup. Beside the new
-	// player's Knight and Archer, three heroes bought through the bank: a level-1 team holds two.
-	[Fact]
-	public void TeamOverCapacity()
-	{
-		Online();
-		ItemPack pack = DataModel.current.ItemPacks.Values.First(p => p.Type == "HEROPack");
-		Mobage.BankDebit.StandInPayForTests = true;
-		for (int i = 0; i < 3; i++)
-		{
-			bool bought = false;
-			IAPManager.PurchaseItem(pack.BankId, r => Singleton<SessionManager>.instance.buyItem(pack.Id, b => bought = b.error == null));
-			Assert.True(GameWorld.Until(() => bought));
-		}
-		Mobage.BankDebit.StandInPayForTests = false;
-		var team = Team();
-		string[] boughtHeroes = Profile.ownedHeroCards.Keys.Except(Profile.currentDeck.heroCardIds).ToArray();
-		Assert.Equal(3, boughtHeroes.Length);
-		ListItem(team, boughtHeroes[0]).OnClickHero();
-		ListItem(team, boughtHeroes[1]).OnClickHero();
-		string meter = team.meter.text;
-		ListItem(team, boughtHeroes[2]).OnClickHero();
-		ListItem(team, boughtHeroes[2]).OnClickHero();
-		Assert.Equal(Localization.instance.Get("ok_heroCapacity_title"), PopupTitle);
-		Assert.Equal(meter, team.meter.text);
-		Assert.Equal(4, Profile.currentDeck.heroCardIds.Count);
 	}
 
 	// The hero training screen entered, as its scene would be, for the deck's hero in the slot.
