@@ -649,15 +649,13 @@ public class PathTests
 		Assert.True(Play(() => Free));
 		Back();
 		// The next quest's team lesson, its battle left by a retreat, then the quest's team again.
-		GoToMiniGameSceneButtonController flag = Flags().Single(f => f.name == "Level_4");
-		flag.OnClick();
+		Flags().Single(f => f.name == "Level_4").OnClick();
 		PreBattle();
 		Lesson();
 		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1 && Free));
 		Back();
 		Assert.True(Play(() => prompt != null && prompt.titleLabel.text == Localization.instance.Get("retreat_title")));
 		prompt.OnRightButton();
-		team = null;
 		Flags().Single(f => f.name == "Level_4").OnClick();
 		PreBattle();
 		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
