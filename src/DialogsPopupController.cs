@@ -76,6 +76,13 @@ public class DialogsPopupController : PopupController
 		return severalDialogs;
 	}
 
+	// A dialog whose objects a scene load takes gives the clock back, as its own close paths do.
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		Singleton<MiniGameRealTime>.instance._factor = 1.0f;
+	}
+
 	/// <summary>
 	/// Pauses the mini game by setting its factor to 0. Every path that destroys this popup sets it
 	/// back to 1.

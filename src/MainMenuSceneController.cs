@@ -103,12 +103,6 @@ public class MainMenuSceneController: SceneController {
 		
 		Singleton<UserProfileManager>.instance.userProfile.updateUserMobacoins();
 		StartCoroutine(SetLevelsCoroutine());
-		
-		if(Singleton<UserProfileManager>.instance.userProfile.tutorialState == UserProfile.TutorialState.tutorialDone&&
-		   facebookProfile.IsLoggedIn)
-		{
-			FriendsProgress();
-		}
 		Singleton<AudioManager>.instance.PlayMusic(bgMusic);
 		
 		// These feed Update's resize check; until panelViewport is set here Update leaves the clip
@@ -404,6 +398,12 @@ public class MainMenuSceneController: SceneController {
 		
 		GameObject.DestroyObject(levels.gameObject);
 		levels=realLevels.transform;
+		// The friends' pictures go on the flags, so they are asked for once the flags exist.
+		if(Singleton<UserProfileManager>.instance.userProfile.tutorialState == UserProfile.TutorialState.tutorialDone&&
+		   facebookProfile.IsLoggedIn)
+		{
+			FriendsProgress();
+		}
 		yield return new WaitForEndOfFrame();
 	}
 	

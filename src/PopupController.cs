@@ -40,6 +40,13 @@ public class PopupController : MonoBehaviour
 		PopupManager.DestroyPopup(popupModel);
 	}
 
+	// A popup whose objects go by other means (a single scene load) is closed too, so it no longer
+	// counts.
+	protected virtual void OnDestroy()
+	{
+		PopupManager.DestroyPopup(popupModel);
+	}
+
 	/// <summary>
 	/// Each popup id takes two camera depth steps above 55 and moves one unit nearer the camera,
 	/// so newer popups draw in front.

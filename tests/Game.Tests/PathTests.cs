@@ -435,6 +435,24 @@ public class PathTests
 		Region();
 	}
 
+	// A Facebook friend who has won the first quest shows, with his picture, on its flag. (The
+	// Facebook session, kept across starts, is taken up again as the game starts.)
+	[Fact]
+	public void AFriendShowsOnTheFlagOfHisFurthestQuest()
+	{
+		SocialWorld.Online("1001");
+		SocialWorld.LinkFacebook();
+		SocialWorld.Call(SocialWorld.Friend("1001"), "/quest/end", "questId=R001L01&questCompleted=true");
+		bool saved = false;
+		Singleton<SessionManager>.instance.NextStepTutorial(UserProfile.TutorialState.tutorialDone.ToString(), r => saved = true);
+		Assert.True(GameWorld.Until(() => saved));
+		Start();
+		FB.Login();
+		GoToMiniGameSceneButtonController flag = Region().Single(f => f.name == "Level_1");
+		Assert.True(Play(() => flag.friendMarker.gameObject.activeSelf));
+		Assert.NotNull(flag.friendMarker.friendPicture.mainTexture);
+	}
+
 	// A player without hearts who taps a quest's flag is offered more lives.
 	[Fact]
 	public void AFlagTappedWithoutHeartsOffersMoreLives()
@@ -537,6 +555,7 @@ public class PathTests
 		GachaElement card = null;
 		Assert.True(Play(() => GachaPostTutorialState.CurrentStep == GachaPostTutorialState.Step.GachaPostTutorial3 && store != null && (card = StoreCard("FREE")) != null && UnityEngine.Object.FindObjectOfType<TutorialHandsController>() != null && Free));
 		Assert.Equal(card.freeButtonObj, UnityEngine.Object.FindObjectOfType<TutorialHandsController>().target);
+		Assert.True(card.freeButton.enabled);
 		card.clickOnFreeGacha();
 		Assert.True(Play(() => (string)ServerProfile["gachaPostTutorialStep"] == "GachaPostTutorial4"));
 	}
@@ -588,6 +607,37 @@ public class PathTests
 		prompt.OnRightButton();
 		Fight(Flags().Single(f => f.name == "Level_2"));
 		Assert.True(Play(() => Level.instance != null && Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>().Length > 0));
+	}
+
+	// A dialog the map opens as its flag is tapped leaves with the map: the pre-battle screen, the
+	// team and the battle that follow take the player's presses, the battle's first enemy moves and
+	// the back key brings the retreat prompt.
+	[Fact]
+	public void ADialogOpenedAsAFlagIsTappedLeavesWithTheMap()
+	{
+		PastTheTutorial();
+		StandardPopupController prompt = null;
+		Start(new Dictionary<string, Action> { ["StandardPopupScene"] = () => prompt = Screen<StandardPopupController>() });
+		Quest(Region().First(f => f.enabled));
+		Lesson();
+		Win();
+		victory.NextScene();
+		GoToMiniGameSceneButtonController flag = null;
+		Assert.True(Play(() =>
+		{
+			if (reward != null) reward.NextScene();
+			reward = null;
+			return map != null && (flag = map.GetComponentsInChildren<GoToMiniGameSceneButtonController>().FirstOrDefault(f => f.name == "Level_2")) != null && PopupManager.CurrentPopupDM?.scene == SceneRegistry.Scene.DialogScene && !CurrentGame.instance.LoadingLock;
+		}));
+		flag.OnClick();
+		PreBattle();
+		Fight();
+		EnemyEntity enemy = null;
+		Assert.True(Play(() => Level.instance != null && (enemy = Level.instance.characterContainer.GetComponentInChildren<EnemyEntity>()) != null));
+		Vector3 from = enemy.transform.position;
+		Assert.True(Play(() => enemy.transform.position != from));
+		Back();
+		Assert.True(Play(() => prompt != null && prompt.titleLabel.text == Localization.instance.Get("retreat_title")));
 	}
 
 	// A hero dropped beside an enemy, whose first blow is its skill, throws nothing: its display

@@ -34,12 +34,17 @@ namespace UnityEngine
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += dt;
-			foreach (MonoBehaviour mb in behaviours.ToArray())
+			// Behaviours made during a Start start in this pass too, before the frame's Update.
+			for (bool more = true; more; )
 			{
-				if (mb.live && !mb.started)
+				more = false;
+				foreach (MonoBehaviour mb in behaviours.ToArray())
 				{
-					mb.started = true;
-					Call(mb, "Start");
+					if (mb.live && !mb.started)
+					{
+						mb.started = more = true;
+						Call(mb, "Start");
+					}
 				}
 			}
 			Each("Update");
