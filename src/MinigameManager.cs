@@ -439,7 +439,7 @@ public class MinigameManager : DisposableSingleton<MinigameManager>
 
         // If every enemy was already dead and no waves are pending when the continue finishes, the
         // battle ends at once as a win.
-        if((DisposableSingleton<Level>.instance.currentLevelDeadEnemies >= Singleton<CurrentGame>.instance.currentLevelDefinition.getLevelEnemyAmount()) && !DisposableSingleton<Level>.instance.HasPendingWaves()){
+        if((DisposableSingleton<Level>.instance.currentLevelDeadEnemies >= DisposableSingleton<Level>.instance.getEnemyAmount()) && !DisposableSingleton<Level>.instance.HasPendingWaves()){
             OnGameFinished(false);
         }
     }

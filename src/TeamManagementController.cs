@@ -218,12 +218,12 @@ public class TeamManagementController : SceneController
 	}
 
 	/// <summary>
-	/// Levels at or past the end of the table fall back to the last entry. With 10 entries, level
-	/// 12 uses key "9".
+	/// The table row with Id level-1 holds the level's capacity; rows past the end of the table
+	/// fall back to the last entry. With 10 entries, level 12 uses key "9".
 	/// </summary>
 	void CaculateMeter()
 	{
-		int level = userProfile.level;
+		int level = userProfile.level - 1;
 
 		if(level >=  DataModel.current.UserLevels.Count)
 		{

@@ -139,7 +139,7 @@ public static class Config
             dm.HeroUpgrades[id] = new HeroUpgradeDataModel { Id = id };
         }
         dm.UserLevels = new Dictionary<string, UserLevel>();
-        for (int l = 0; l < 5; l++) dm.UserLevels["" + l] = new UserLevel { Id = "" + l, Xp = 100 * (l + 1) * (l + 1), HeroCapacity = 5 + 5 * l };
+        for (int l = 0; l < 5; l++) dm.UserLevels["" + l] = new UserLevel { Id = "" + l, Xp = 100 * (l + 1) * (l + 1), HeroCapacity = 10 + 5 * l };
 
         BuildSkills(dm);
         BuildCharacters(dm);

@@ -73,7 +73,8 @@ public static class Endpoints
             case "/dialog/checkDialogAndSave":
                 string dialog = call.Field("questId") + "/" + call.Field("dialogType");
                 JsonData shown = Program.Success(user);
-                shown["showDialogs"] = Json.Find(user["dialogsSeen"], "_id", dialog) == null;
+                // A quest's "completed" dialog waits for the quest's first win.
+                shown["showDialogs"] = Json.Find(user["dialogsSeen"], "_id", dialog) == null && (call.Field("dialogType") != "questCompleted" || Json.Find(p["questsProgress"], "_id", call.Field("questId")) != null);
                 if ((bool)shown["showDialogs"]) user["dialogsSeen"].Add(Record(dialog));
                 return shown;
             case "/debug/giveGachas":

@@ -169,6 +169,8 @@ public static class Program
         answer["success"] = true;
         if (user != null)
         {
+            // Every profile sent carries the hearts the time passed has given back.
+            UserState.RefillHearts(user);
             answer["user"] = user["profile"];
         }
         return answer;

@@ -200,10 +200,23 @@ public class BattleTests
 		Assert.Equal(18, MinigameManager.instance.nKills);
 	}
 
-	[Fact]
-	public void ALostBattleContinuesWithAnItem()
+	// A lost battle goes on after a continue; in R002L01, lost once the Kraken is dead and the
+	// infinite wave's last pass has come, its enemies are still to beat.
+	[Theory]
+	[InlineData("R001L01")]
+	[InlineData("R002L01")]
+	public void ALostBattleContinuesWithAnItem(string questId)
 	{
-		BattleWorld.Battle();
+		BattleWorld.Battle(questId);
+		BattleWorld.Until(() =>
+		{
+			if (questId == "R001L01" || !Level.instance.HasPendingWaves()) return true;
+			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>())
+			{
+				if (!(e is NPCEnemyEntity) || Level.instance.currentLevelDeadEnemies > 12) e.ApplyDamage(e.currentHp);
+			}
+			return false;
+		}, 3000);
 		PrincessEntity princess = EntityFactory.instance.princessEntity;
 		princess.ApplyDamage(1000);
 		Assert.True(MinigameManager.instance.playerLost);
@@ -213,6 +226,7 @@ public class BattleTests
 		BattleWorld.ClosePopups();
 		BattleWorld.Until(() => MinigameManager.instance.isContinue, 600, 1);
 		Assert.False(MinigameManager.instance.playerLost);
+		Assert.False(MinigameManager.instance.isGameFinished);
 		Assert.Equal(100f, princess.currentHp);
 		BattleWorld.Until(() => (int)BattleWorld.ServerUser["profile"]["continueItems"] == 0, 2000, 5);
 	}

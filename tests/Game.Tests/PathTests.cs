@@ -640,6 +640,30 @@ public class PathTests
 		Assert.True(Play(() => prompt != null && prompt.titleLabel.text == Localization.instance.Get("retreat_title")));
 	}
 
+	// A quest's "completed" dialog waits for its first win: the map shows none after a retreat from
+	// the quest, and shows it after the win.
+	[Fact]
+	public void AQuestsCompletedDialogComesAfterItsWinNotAfterARetreat()
+	{
+		PastTheTutorial();
+		StandardPopupController prompt = null;
+		Start(new Dictionary<string, Action> { ["StandardPopupScene"] = () => prompt = Screen<StandardPopupController>() });
+		Quest(Region().First(f => f.enabled));
+		Lesson();
+		Assert.True(Play(() => Level.instance != null && Level.instance.currentWaveNum == 1 && Free));
+		Back();
+		Assert.True(Play(() => prompt != null && prompt.titleLabel.text == Localization.instance.Get("retreat_title")));
+		int scenes = StandIn.LoadedScenes.Count;
+		prompt.OnRightButton();
+		Quest(Flags().Single(f => f.name == "Level_1"));
+		Assert.DoesNotContain("DialogScene", StandIn.LoadedScenes.Skip(scenes));
+		Fight();
+		Win();
+		scenes = StandIn.LoadedScenes.Count;
+		Rewards();
+		Assert.True(Play(() => StandIn.LoadedScenes.Skip(scenes).Contains("DialogScene")));
+	}
+
 	// A hero dropped beside an enemy, whose first blow is its skill, throws nothing: its display
 	// listens from the frame it is placed. (The skill comes on one blow in ten, so with the game
 	// paused a hero is dropped beside a goblin standing on the road, and sold, until its first blow
