@@ -149,6 +149,15 @@ public class BattleTests
 		BattleWorld.Until(() => Level.instance.currentWaveNum == 2, 60);
 	}
 
+	// Every enemy on the map beaten; R002L01's Kraken only once more than its 12 counted are dead.
+	static void BeatTheEnemiesTheKrakenPast12()
+	{
+		foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>())
+		{
+			if (!(e is NPCEnemyEntity) || Level.instance.currentLevelDeadEnemies > 12) e.ApplyDamage(e.currentHp);
+		}
+	}
+
 	// R002L01's last wave is infinite: it comes again past the 12 enemies pooled for both waves, as
 	// long as the Kraken lives; killed then, the quest is won once the enemies counted are dead.
 	[Fact]
@@ -157,10 +166,7 @@ public class BattleTests
 		BattleWorld.Battle("R002L01");
 		BattleWorld.Until(() =>
 		{
-			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>())
-			{
-				if (!(e is NPCEnemyEntity) || Level.instance.currentLevelDeadEnemies > 12) e.ApplyDamage(e.currentHp);
-			}
+			BeatTheEnemiesTheKrakenPast12();
 			return MinigameManager.instance.playerWon;
 		}, 3000);
 		// The first wave and four passes of the infinite one: the Kraken died during the second.
@@ -211,10 +217,7 @@ public class BattleTests
 		BattleWorld.Until(() =>
 		{
 			if (questId == "R001L01" || !Level.instance.HasPendingWaves()) return true;
-			foreach (EnemyEntity e in Level.instance.characterContainer.GetComponentsInChildren<EnemyEntity>())
-			{
-				if (!(e is NPCEnemyEntity) || Level.instance.currentLevelDeadEnemies > 12) e.ApplyDamage(e.currentHp);
-			}
+			BeatTheEnemiesTheKrakenPast12();
 			return false;
 		}, 3000);
 		PrincessEntity princess = EntityFactory.instance.princessEntity;

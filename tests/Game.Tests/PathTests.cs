@@ -441,11 +441,9 @@ public class PathTests
 	public void AFriendShowsOnTheFlagOfHisFurthestQuest()
 	{
 		SocialWorld.Online("1001");
+		PastTheTutorial();
 		SocialWorld.LinkFacebook();
 		SocialWorld.Call(SocialWorld.Friend("1001"), "/quest/end", "questId=R001L01&questCompleted=true");
-		bool saved = false;
-		Singleton<SessionManager>.instance.NextStepTutorial(UserProfile.TutorialState.tutorialDone.ToString(), r => saved = true);
-		Assert.True(GameWorld.Until(() => saved));
 		Start();
 		FB.Login();
 		GoToMiniGameSceneButtonController flag = Region().Single(f => f.name == "Level_1");
