@@ -117,6 +117,13 @@ public class PathTests
 		get { return !CurrentGame.instance.LoadingLock && !CurrentGame.instance.longLock && PopupManager.PopupCount == 0; }
 	}
 
+	// The team screen as the player sees it ready: its Start has shown the meter and, once the deck
+	// and list are loaded, turned the Start button back on (a new screen's button is on until then).
+	static bool TeamShown
+	{
+		get { return team != null && team.meter.text != "" && team.applyButton.enabled && Free; }
+	}
+
 	// The dialog popup: on each side a character, bubble, text and gradient, each animated.
 	static void Dialog()
 	{
@@ -482,7 +489,7 @@ public class PathTests
 			flag.OnClick();
 			PreBattle();
 		}
-		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
+		Assert.True(Play(() => TeamShown));
 		team.OnStartButton();
 	}
 
@@ -515,7 +522,7 @@ public class PathTests
 		Lesson();
 		Win();
 		Quest(Rewards().Single(f => f.name == "Level_1"));
-		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
+		Assert.True(Play(() => TeamShown));
 		team.currentTeam.GetComponentsInChildren<TeamMemberController>()[1].OnClickHero();
 		Fight();
 		Win();
@@ -730,7 +737,7 @@ public class PathTests
 		prompt.OnRightButton();
 		Flags().Single(f => f.name == "Level_4").OnClick();
 		PreBattle();
-		Assert.True(Play(() => team != null && team.applyButton.enabled && Free));
+		Assert.True(Play(() => TeamShown));
 		HeroListItem bought = team.deckList.GetComponentsInChildren<HeroListItem>().Single(h => h.heroDef != null && !Profile.currentDeck.heroCardIds.Contains(h.heroDef.id));
 		string meter = team.meter.text;
 		bought.OnClickHero();
