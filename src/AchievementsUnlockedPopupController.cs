@@ -38,10 +38,16 @@ public class AchievementsUnlockedPopupController : PopupController
 		}
 		playSound("AchievementUnlockedSceneAppears");
 		yield return new WaitForSeconds(2.5f);
-		// Undoes the +1 from Awake; both must stay paired or the notification count drifts.
+		Close();
+	}
+
+	// Undoes what Awake raised, once, whether the popup closes itself or a scene load takes it; the
+	// +1 and -1 must stay paired or the notification count drifts.
+	protected override void OnDestroy()
+	{
 		PopupManager.ModifyNotificationCount(-1);
 		Singleton<AchievementsListener>.instance.isAchievementPopUp = false;
-		Close();
+		base.OnDestroy();
 	}
 
 	/// <summary>

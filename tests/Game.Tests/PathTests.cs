@@ -399,14 +399,6 @@ public class PathTests
 		team.OnStartButton();
 	}
 
-	// The player presses the back key.
-	static void Back()
-	{
-		Input.SetKey(KeyCode.Escape, true);
-		GameWorld.Frames(1);
-		Input.SetKey(KeyCode.Escape, false);
-	}
-
 	// A player just past the tutorial: the region list, the region map (its start dialog closed,
 	// only the first quest's flag open), the quest's comic and pre-battle screen, then team
 	// management's lesson (pick a hero, pick the one shown, press Start) into the battle.

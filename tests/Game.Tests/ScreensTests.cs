@@ -296,7 +296,8 @@ public class ScreensTests
 	}
 
 	// J26: achievements count from the start: training a hero three times unlocks the training
-	// trophy before any battle is won.
+	// trophy before any battle is won. The back key, pressed while its popup shows, leaves with the
+	// popup; the region list then takes the back key, and the next trophy's popup shows.
 	[Fact]
 	public void TrainingUnlocksATrophyBeforeAnyWin()
 	{
@@ -310,6 +311,15 @@ public class ScreensTests
 		}
 		Assert.True(GameWorld.Until(() => PopupManager.CurrentPopupDM is AchievementsUnlockedPopupDataModel));
 		Assert.Equal(1, Profile.unlockedAchievements["ach_training"].status);
+		Screen<AchievementsUnlockedPopupController>();
+		Back();
+		Assert.True(GameWorld.Until(() => Scene == "RegionSelectionScene"));
+		Assert.Equal(0, PopupManager.PopupCount);
+		Screen<RegionSelectionSceneController>();
+		Back();
+		Assert.Equal(Localization.instance.Get("confirmation"), PopupTitle);
+		Singleton<AchievementsListener>.instance.AddEventAchievementTostack(new StackEventAchievement("R001L01", "quest", "R001", "R001L01", new Dictionary<string, int> { { "questPassed", 1 } }));
+		Assert.True(GameWorld.Until(() => PopupManager.CurrentPopupDM is AchievementsUnlockedPopupDataModel));
 	}
 
 	// J12: the collection counts the heroes not yet looked at; looking at one shows its details,

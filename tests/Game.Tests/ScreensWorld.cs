@@ -27,6 +27,14 @@ static class ScreensWorld
 		get { return StandIn.LoadedScenes.LastOrDefault(); }
 	}
 
+	// The player presses the back key.
+	public static void Back()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		GameWorld.Frames(1);
+		Input.SetKey(KeyCode.Escape, false);
+	}
+
 	public static void Online()
 	{
 		GameWorld.Login();

@@ -178,6 +178,7 @@ public class SocialScreensTests
 		Assert.Equal(DataModel.current.Achievements["ach_first"].Name, popup.titleAchievement.text);
 		Assert.Equal(1, Profile.unlockedAchievements["ach_first"].status);
 		Until(() => popup == null);
+		Assert.Equal(0, PopupManager.PopupCount);
 		// Stopped, the listener saves the region trophy's progress too.
 		listener.ClearListener();
 		Until(() => Profile.unlockedAchievements.ContainsKey("ach_quests"));
