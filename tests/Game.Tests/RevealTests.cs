@@ -80,9 +80,7 @@ public class RevealTests
 		GameWorld.Frames(2);
 		Assert.Equal("x2", coins.rewardAmount.text);
 		// The back key leaves the choice on screen.
-		Input.SetKey(KeyCode.Escape, true);
-		GameWorld.Frames(1);
-		Input.SetKey(KeyCode.Escape, false);
+		ScreensWorld.Back();
 		Assert.Equal(SceneRegistry.Scene.HeroCoinsReward, PopupManager.CurrentPopupDM.scene);
 		coins.UseCoins();
 		Assert.True(GameWorld.Until(() => ScreensWorld.Scene == "NewGachaStoreScene"));
