@@ -43,9 +43,9 @@ public class InitializationManager : Singleton<InitializationManager>
         if (connectedState == SessionManager.ConnectedState.Connected)
         {
             Singleton<EntityDefinitionFactory>.instance.Initialize();
-            // Achievements are listened for from the first connection on; a reconnection keeps
-            // the listener already running.
-            if (Singleton<AchievementsListener>.instance.isAllEventProcess) Singleton<AchievementsListener>.instance.InitListener();
+            // Achievements are listened for from the first connection on; a new connection (after
+            // a logout) waits for the listener to end, then starts it on the new player's trophies.
+            Singleton<AchievementsListener>.instance.WaitUntilListenerEndCorrutine(Singleton<AchievementsListener>.instance.InitListener);
             SetState(State.OnlineReady);
             Singleton<FacebookManager>.instance.Initialize();
         }

@@ -55,9 +55,11 @@ namespace Vellarix.Helper
         }
 
         // Signs out of Mobage and Facebook and starts a new connection, which sends the player to
-        // the login screen.
+        // the login screen. The profile's level goes back to 0: the next player's profile is merged
+        // into this one, and a profile answer never lowers the level.
         public void Logout()
         {
+            Singleton<UserProfileManager>.instance.userProfile.level = 0;
             Mobage.Auth.logout();
             Singleton<FacebookManager>.instance.Logout();
             Singleton<SessionManager>.instance.Init();

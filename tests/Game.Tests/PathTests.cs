@@ -232,12 +232,11 @@ public class PathTests
 		Assert.Equal(UserProfile.TutorialState.tutorialDone, Profile.tutorialState);
 	}
 
-	// The tutorial played from the intro to the crane bringing the store's first drawn hero.
-	static void Tutorial()
+	// The tutorial's first quest played from the intro to its victory popup's panel.
+	static void FirstQuest()
 	{
 		// Quest1-Quest12: the princess's call for help, then the first hero dragged to its tile.
 		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest11 && Free));
-		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), read[0]);
 		Assert.Equal("R001L01", CurrentGame.instance.currentLevelDefinition.id);
 		Drag(Hero(0), 5, 3);
 		Assert.Equal(TutorialState.Step.Quest13, CurrentStep);
@@ -255,8 +254,15 @@ public class PathTests
 		Assert.True(Play(() => CurrentStep == TutorialState.Step.Quest113 && Free));
 		Drag(Hero(0), 4, 3);
 		Assert.Equal(TutorialState.Step.Quest114, CurrentStep);
-		// The victory's hero coin spent on the tutorial's draw, whose hero the crane brings.
 		Assert.True(Play(() => victory != null && victory.mainVictoryPanel.activeSelf));
+	}
+
+	// The tutorial played from the intro to the crane bringing the store's first drawn hero.
+	static void Tutorial()
+	{
+		FirstQuest();
+		Assert.Equal(Localization.instance.Get("dialog_Tutorial1Start"), read[0]);
+		// The victory's hero coin spent on the tutorial's draw, whose hero the crane brings.
 		Assert.Equal(TutorialState.Step.Quest116, CurrentStep);
 		victory.NextScene();
 		Assert.True(Play(() => coins != null));
@@ -737,5 +743,43 @@ public class PathTests
 		Assert.Equal(Localization.instance.Get("ok_heroCapacity_title"), PopupTitle);
 		Assert.Equal(meter, team.meter.text);
 		Assert.Equal(4, Profile.currentDeck.heroCardIds.Count);
+	}
+
+	// A player at level 2 with the three trophies logs out from the settings the map's bar opens.
+	// A new guest made on the login screen starts at his own level, 1, and wins the tutorial's first
+	// quest: its victory popup's panel shows, and his 'First Victory' is saved, with its popup.
+	[Fact]
+	public void AfterALogOutTheNextGuestStartsFromHisOwnLevelAndTrophies()
+	{
+		PastTheTutorial();
+		int saved = 0;
+		Singleton<SessionManager>.instance.QuestEnd("R001L01", true, 100, "", 100, r => saved++);
+		Singleton<SessionManager>.instance.AddNewAchievementStatusInformation("#ach_first#&1&$1$#ach_quests#&1&$2$#ach_training#&1&$3$&2&$1$", r => saved++);
+		Assert.True(GameWorld.Until(() => saved == 2));
+		TrophiesLivesController bar = null;
+		SettingsSceneController settings = null;
+		LoginSceneController login = null;
+		AchievementsUnlockedPopupController unlocked = null;
+		Start(new Dictionary<string, Action>
+		{
+			["SettingsScene"] = () => settings = Screen<SettingsSceneController>(),
+			["LoginScene"] = () => login = Screen<LoginSceneController>(),
+			["SplashScene"] = () => new GameObject("SplashScene").AddComponent<SplashSceneController>(),
+			["AchievementsUnlocked"] = () => unlocked = Screen<AchievementsUnlockedPopupController>(),
+		});
+		Action mapLayout = layouts["MainMenuScene"];
+		layouts["MainMenuScene"] = () => { mapLayout(); bar = Screen<TrophiesLivesController>(); };
+		Region();
+		Assert.Equal(2, Profile.level);
+		bar.onSettingsButtonClick();
+		Assert.True(Play(() => settings != null && settings.mobageLogoutButton.gameObject.activeSelf));
+		settings.mobageLogout();
+		Assert.True(Play(() => login != null));
+		login.guestLogin();
+		Assert.True(Play(() => intro != null && intro.anim1.isPlaying));
+		Assert.Equal(1, Profile.level);
+		FirstQuest();
+		Assert.Equal(1, (int)Json.Find(ServerProfile["achievements"], "_id", "ach_first")["status"]);
+		Assert.Equal(DataModel.current.Achievements["ach_first"].Name, unlocked.titleAchievement.text);
 	}
 }
