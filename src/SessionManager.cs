@@ -195,6 +195,14 @@ public class SessionManager : Singleton<SessionManager>
 
         // fourth: initiating the login (create user if not present)
         Log.Info("SessionManager.Login");
+        // A profile already held gets its level back to 0 before the login's profile is merged in,
+        // since a profile answer never lowers it: after a log out that profile is the next
+        // player's. The queue sends one request at a time, so the last session's answers, its
+        // achievement save among them, have all come in before the token's.
+        if (Singleton<UserProfileManager>.instance.userProfile != null)
+        {
+            Singleton<UserProfileManager>.instance.userProfile.level = 0;
+        }
         requestDone = false;
 
         // Login is done only once the response has arrived and the profile update event has fired;

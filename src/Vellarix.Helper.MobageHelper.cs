@@ -54,12 +54,12 @@ namespace Vellarix.Helper
             });
         }
 
-        // Signs out of Mobage and Facebook and starts a new connection, which sends the player to
-        // the login screen. The profile's level goes back to 0: the next player's profile is merged
-        // into this one, and a profile answer never lowers the level.
+        // Stops the achievement listener, which saves what it has counted under the leaving
+        // player's session, then signs out of Mobage and Facebook and starts a new connection,
+        // which sends the player to the login screen.
         public void Logout()
         {
-            Singleton<UserProfileManager>.instance.userProfile.level = 0;
+            Singleton<AchievementsListener>.instance.ClearListener();
             Mobage.Auth.logout();
             Singleton<FacebookManager>.instance.Logout();
             Singleton<SessionManager>.instance.Init();

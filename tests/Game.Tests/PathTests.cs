@@ -745,23 +745,27 @@ public class PathTests
 		Assert.Equal(4, Profile.currentDeck.heroCardIds.Count);
 	}
 
-	// A player at level 2 with the three trophies logs out from the settings the map's bar opens.
-	// A new guest made on the login screen starts at his own level, 1, and wins the tutorial's first
-	// quest: its victory popup's panel shows, and his 'First Victory' is saved, with its popup.
+	// A player at level 2, 'Trainer' not yet won, trains his deck's first hero twice, then logs out
+	// from the settings the map's bar opens: his trainings are saved to his own account. A
+	// new guest made on the login screen starts at his own level, 1, with no training counted, and
+	// wins the tutorial's first quest: its victory popup's panel shows, and his 'First Victory' is
+	// saved, with its popup.
 	[Fact]
 	public void AfterALogOutTheNextGuestStartsFromHisOwnLevelAndTrophies()
 	{
 		PastTheTutorial();
 		int saved = 0;
 		Singleton<SessionManager>.instance.QuestEnd("R001L01", true, 100, "", 100, r => saved++);
-		Singleton<SessionManager>.instance.AddNewAchievementStatusInformation("#ach_first#&1&$1$#ach_quests#&1&$2$#ach_training#&1&$3$&2&$1$", r => saved++);
+		Singleton<SessionManager>.instance.AddNewAchievementStatusInformation("#ach_first#&1&$1$#ach_quests#&1&$2$", r => saved++);
 		Assert.True(GameWorld.Until(() => saved == 2));
 		TrophiesLivesController bar = null;
 		SettingsSceneController settings = null;
 		LoginSceneController login = null;
 		AchievementsUnlockedPopupController unlocked = null;
+		HeroTrainingPointsController training = null;
 		Start(new Dictionary<string, Action>
 		{
+			["HeroTrainingPointsScene"] = () => training = Screen<HeroTrainingPointsController>(c => c.heroPreviewPrefab = Prefab(null, typeof(RenderCharacterController)).transform),
 			["SettingsScene"] = () => settings = Screen<SettingsSceneController>(),
 			["LoginScene"] = () => login = Screen<LoginSceneController>(),
 			["SplashScene"] = () => new GameObject("SplashScene").AddComponent<SplashSceneController>(),
@@ -771,6 +775,17 @@ public class PathTests
 		layouts["MainMenuScene"] = () => { mapLayout(); bar = Screen<TrophiesLivesController>(); };
 		Region();
 		Assert.Equal(2, Profile.level);
+		string first = Mobage.Auth.currentUser.uid;
+		SceneTransitionManager.PushToScene(SceneRegistry.Scene.HeroTrainingPointsScene, new HeroTrainingPointsController.Model { cardId = Profile.currentDeck.heroCardIds[0] });
+		for (int i = 0; i < 2; i++)
+		{
+			string ap = null;
+			Assert.True(Play(() => training != null && !string.IsNullOrEmpty(ap = training.ApCoins.text) && Free));
+			training.OnTrainingButton();
+			Assert.True(Play(() => training.ApCoins.text != ap));
+		}
+		Back();
+		Assert.True(Play(() => Scene == "MainMenuScene" && Free));
 		bar.onSettingsButtonClick();
 		Assert.True(Play(() => settings != null && settings.mobageLogoutButton.gameObject.activeSelf));
 		settings.mobageLogout();
@@ -781,5 +796,13 @@ public class PathTests
 		FirstQuest();
 		Assert.Equal(1, (int)Json.Find(ServerProfile["achievements"], "_id", "ach_first")["status"]);
 		Assert.Equal(DataModel.current.Achievements["ach_first"].Name, unlocked.titleAchievement.text);
+		// The trainings a profile's 'Trainer' record counts (its heroAp condition), 0 with no record.
+		Func<LitJson.JsonData, int> trainings = profile =>
+		{
+			LitJson.JsonData trainer = Json.Find(profile["achievements"], "_id", "ach_training");
+			return trainer == null ? 0 : (int)Json.Find(trainer["conditions"], "_id", "1")["currentAmount"];
+		};
+		Assert.Equal(2, trainings(GameWorld.Users()[first]["profile"]));
+		Assert.Equal(0, trainings(ServerProfile));
 	}
 }
