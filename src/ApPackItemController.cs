@@ -162,9 +162,15 @@ public class ApPackItemController : MonoBehaviour
 			assetBundle = ab;
 			error = err;			
 			
+			if (error != null || assetBundle == null) {
+				Log.Error("asset bundle load error " + error);
+				waiting = false;
+				return;
+			}
+			
 			GameObject assetLoaded = assetBundle.Load(assetName, typeof(GameObject)) as GameObject;
-			// Dictionary.Add throws if this bundle id is already in heroesPrefabs.
-			Singleton<CurrentGame>.instance.heroesPrefabs.Add(assetBundleId,assetLoaded);
+			// An entry already in heroesPrefabs for this bundle id is replaced.
+			Singleton<CurrentGame>.instance.heroesPrefabs[assetBundleId] = assetLoaded;
 			
 			waiting = false;
 		});
