@@ -10,8 +10,8 @@ public class AttackEffectStatusComponent : EffectStatusComponent
 
     public override void Excecute()
     {
-		// Saved for OnDestroy. If two attack statuses overlap, the one destroyed last restores
-		// whatever factor it captured.
+		// Saved for OnDestroy. A PERCENTAGE status divides its value back out so overlapping
+		// statuses can end in any order; QUANTITY restores the factor it captured.
 		previousFactor = characterEntity.attackFactor;
 
         if(status.definition.amountDefinition.Type == statusAmountType.PERCENTAGE)
@@ -41,7 +41,10 @@ public class AttackEffectStatusComponent : EffectStatusComponent
         // OnDestroy has to branch the same way Excecute did to undo exactly what was set.
         if (status.definition.amountDefinition.Type == statusAmountType.PERCENTAGE)
         {
-			characterEntity.attackFactor = previousFactor;
+			if (status.definition.amountDefinition.Value != 0f)
+				characterEntity.attackFactor /= status.definition.amountDefinition.Value;
+			else
+				characterEntity.attackFactor = previousFactor;
         }else if(status.definition.amountDefinition.Type == statusAmountType.QUANTITY)
         {
 			characterEntity.attackFactor = previousFactor;
