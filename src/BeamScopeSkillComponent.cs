@@ -120,7 +120,7 @@ public class BeamScopeSkillComponent : ScopeSkillComponent
 					finalPoint = new Vector3(deltaX, 0, Screen.height);
 				}else
 				{
-					finalPoint = new Vector3(0, 0, Screen.height);
+					finalPoint = new Vector3(deltaX, 0, 0);
 				}
 			}
 			
