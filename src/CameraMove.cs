@@ -43,7 +43,7 @@ public class CameraMove : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A negative duration falls back to moveTime. The iTween calls are not given the duration, and
+	/// A negative duration falls back to moveTime. The iTween calls are given the duration, but
 	/// onCameraMoveEnded is not fired from here.
 	/// </summary>
 	public void PlayMove(float duration = -1f, POSITION targetPosition = POSITION.END) {
@@ -56,8 +56,8 @@ public class CameraMove : MonoBehaviour {
 		// The box is re-parented first, so the tween to local zero lands exactly on the target
 		// anchor.
 		targetCameraBox.transform.parent = targetParent;
-		iTween.MoveTo(targetCameraBox, iTween.Hash("position", Vector3.zero, "isLocal", true));
-		iTween.RotateTo(targetCameraBox, iTween.Hash("rotation", Vector3.zero, "isLocal", true));
+		iTween.MoveTo(targetCameraBox, iTween.Hash("position", Vector3.zero, "isLocal", true, "time", duration));
+		iTween.RotateTo(targetCameraBox, iTween.Hash("rotation", Vector3.zero, "isLocal", true, "time", duration));
 	}
 
 	private void FireEvent(POSITION _position, float _duration) {
