@@ -60,6 +60,9 @@ public class CameraShowFullGrid : DirectorAssist
 	
 	public void ChangeZoom(bool zoomIn)
 	{
+		if (!isActive)
+			return;
+		
 		StartCoroutine(ChangeZoomCoroutine(zoomIn));
 	}
 	
