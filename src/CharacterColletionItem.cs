@@ -72,8 +72,8 @@ public class CharacterColletionItem : MonoBehaviour
             nameLabel.text = Localization.instance.Get(characterDef.templateId + "_name");
             // Throws if the affinity id has no entry in the affinities table.
             affinityIcon.spriteName = DataModel.current.Affinities[characterDef.affinityId.ToString()].Type.ToString();
-            // Rarity is set only for heroes, so an enemy slot keeps the rarity sprite left by
-            // whatever it showed before.
+            // Rarity is set only for heroes; other slots hide the rarity sprite.
+            rarity.enabled = _characterDef.isHero();
             if (_characterDef.isHero())
             {
                 var rarityId = DataModel.current.Heroes[characterDef.templateId].RarityId;
