@@ -137,8 +137,8 @@ public class ComicSceneController : SceneController {
 				}
 				yield return 0;
 			}
-			// Next shows once the index is past the comic count and every step of that comic has
-			// been shown.
+			// Next shows once the index is past the last comic, or the last comic has shown every
+			// step.
 			showNext = IstheLastOne();
 		}
 		blockComic = true;
@@ -159,9 +159,10 @@ public class ComicSceneController : SceneController {
 	{
 		string sequenceKey = "c" + comicIndex;
 		bool b = DataModel.current.Quests[model.levelId].Comics != null 
-		         && DataModel.current.Quests[model.levelId].Comics.Count <= comicIndex 
+		         && (DataModel.current.Quests[model.levelId].Comics.Count < comicIndex 
+		         || (DataModel.current.Quests[model.levelId].Comics.Count <= comicIndex 
 		         && DataModel.current.Quests[model.levelId].Comics.ContainsKey(sequenceKey) 
-		         && DataModel.current.Comics [DataModel.current.Quests[model.levelId].Comics [sequenceKey]].ComicSequence.Count < secuenceIndex;
+		         && DataModel.current.Comics [DataModel.current.Quests[model.levelId].Comics [sequenceKey]].ComicSequence.Count < secuenceIndex));
 		return b;
 	}
 
@@ -180,7 +181,7 @@ public class ComicSceneController : SceneController {
 			if(-1!=sequence[sequenceKey]){
 				comic = Singleton<CurrentGame> .instance.comicsPrefab [sequence [sequenceKey]];
 			} else {
-				comic = (GameObject)Instantiate(Resources.Load("comic_"+sequence[sequenceKey]));
+				comic = (GameObject)Resources.Load("comic_"+sequence[sequenceKey]);
 			}
 			GameObject newComic =  (GameObject)Instantiate(comic);
 			newComic.transform.parent = container.transform;
