@@ -36,9 +36,9 @@ public class EffectSkillComponent : SkillComponent {
 				ExcecuteScopeTarget(skill.scope.entityList);
 				return;
 			}
-			// This iterates the effect's own target list. The base class returns null, so a
-			// subclass without an override would throw here.
-			foreach(Entity entity in skill.effect.getTargetList()) {
+			// This iterates the effect's own target list. The base class returns null, in which
+			// case the scope list is used instead.
+			foreach(Entity entity in skill.effect.getTargetList() ?? skill.scope.entityList) {
 				CharacterEntity characterEntity2 = entity as CharacterEntity;
 				CharacterEntity characterEntity3 = skill.executerEntity as CharacterEntity;
 				if(entity is PrincessEntity) {
