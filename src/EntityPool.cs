@@ -92,6 +92,7 @@ public class EntityPool : Singleton<EntityPool>
         if (charDef == null)
         {
             Log.Warning ("Trying to instantiate a wrong type of entity with entity pool");
+            return;
         }
 
         if (!EntityPool.instance.entities.ContainsKey(charDef.templateId))
@@ -132,6 +133,7 @@ public class EntityPool : Singleton<EntityPool>
         if (charDef == null)
         {
             Log.Warning("Trying to get a wrong type of entity from entity pool");
+            return null;
         }
 
         if (entities.ContainsKey(charDef.templateId))
