@@ -11,7 +11,7 @@ public class FrenzyEffectStatusComponent : EffectStatusComponent
     public override void Excecute()
     {
 		// Parsing fails if the game parameter is missing or not a valid float.
-		characterEntity.setAndUseTemporalAttackSpeedFactor(float.Parse(DataModel.current.GameParameters["FrenzySpellAttackRate"].Value));
+		characterEntity.setAndUseTemporalAttackSpeedFactor(float.Parse(DataModel.current.GameParameters["FrenzySpellAttackRate"].Value, System.Globalization.CultureInfo.InvariantCulture));
 		characterEntity.setAndUseTemporalSizeFactor(1.5f);
 		characterEntity.setAndUseTemporalColorFactor();
 		characterEntity.setAndUseTemporalHpFactor(1.5f);
