@@ -120,6 +120,8 @@ public class GachaElement : MonoBehaviour
 			{
 				if(gachaItem != null && gachaItem.Type != null && gachaItem.Type.Equals("REGULAR"))
 				{
+					regularButton.GetComponent<BoxCollider>().enabled = true;
+					regularButton.enabled = true;
 					TutorialUIManager.ShowHand(TutorialUIManager.handType.tap,
 						TutorialUIManager.handOrientation.east, regularButtonObj, 150, false);				
 				}
