@@ -205,8 +205,11 @@ public class HeroCoinsRewardController : BaseRewardsController
             {
                 assetBundle = ab;
                 error = err;
-                prefab = assetBundle.Load(assetName, typeof (GameObject)) as GameObject;
-                Singleton<CurrentGame>.instance.heroesPrefabs.Add(assetBundleId, prefab);
+                if (assetBundle != null)
+                {
+                    prefab = assetBundle.Load(assetName, typeof (GameObject)) as GameObject;
+                    Singleton<CurrentGame>.instance.heroesPrefabs[assetBundleId] = prefab;
+                }
 
                 waiting = false;
             });
