@@ -92,11 +92,10 @@ public class HeroProfileSceneController : SceneController {
 		
 		//GIVE NEW HERO ID TO SCROLLABLE LIST AND GO TO THAT HERO
 		int heroIndex=0;
-		// heroIndex is a position in deck.heroCardIds but is passed to GotoRow, which takes list
-		// rows. The two match only when every deck id produced a row. If the id is absent,
-		// heroIndex stays 0; with duplicates, the last match wins.
-		for(int i=0; i<deck.heroCardIds.Count;i++){
-			if(deck.heroCardIds[i] == heroId){
+		// heroIndex is a position in heroUpdateObjects, matching the list rows that GotoRow takes.
+		// If the id is absent, heroIndex stays 0; with duplicates, the last match wins.
+		for(int i=0; i<heroUpdateObjects.Count;i++){
+			if(heroUpdateObjects[i].heroId == heroId){
 				heroIndex = i;
 			}
 		}
@@ -117,9 +116,8 @@ public class HeroProfileSceneController : SceneController {
 		
 		hero.scene = this;
 		
-		// The first and last flags compare against the deck size, not the row count, so a skipped
-		// id can leave no row flagged as last.
-		hero.Configure(heroObject, (i==0), (i==model.deck.heroCardIds.Count-1));
+		// The first and last flags compare against the row count.
+		hero.Configure(heroObject, (i==0), (i==heroUpdateObjects.Count-1));
 
 		//configure buttons
 		hero.strengthButton.GetComponent<AddAPButton>().controller = this;
