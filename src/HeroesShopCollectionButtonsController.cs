@@ -70,6 +70,11 @@ public class HeroesShopCollectionButtonsController : MonoBehaviour {
 		Singleton<AssetBundleManager>.instance.GetAssetBundle(assetBundleId,	delegate(string err, AssetBundle ab, AssetBundleDataModel m) {
 			assetBundle = ab;
 			error = err;
+			if (assetBundle == null) {
+				Log.Error("HeroesShopCollectionButtonsController.GetEntityPrefabFromAssetBundle --> GetAssetBundle: " + error);
+				waiting = false;
+				return;
+			}
 			
 			// Runs inside the load callback and loads straight from the bundle given. The prefab
 			// is cached by bundle id.
