@@ -380,8 +380,8 @@ public class InboxSceneController : SceneController {
                 var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
                 object requestId, toId;
 
-                // If "request" or "to" is missing, or "to" is empty, waiting is never cleared, the
-                // coroutine spins forever and longLock stays set.
+                // If "request" or "to" is missing, or "to" is empty, waiting is cleared and no
+                // social message is sent.
                 if (dict.TryGetValue("request", out requestId) && dict.TryGetValue("to", out toId)) {
 
                     List<object> toIds = (List<object>)toId;
@@ -401,7 +401,11 @@ public class InboxSceneController : SceneController {
                             PopupManager.ShowPopup (StandardPopupDataModel.Ok (title, text, delegate {})); 
                             waiting = false;
                         });
+                    } else {
+                        waiting = false;
                     }
+                } else {
+                    waiting = false;
                 }
             }
         });
