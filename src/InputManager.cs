@@ -351,11 +351,12 @@ public class InputManager : DisposableSingleton<InputManager>
 		}
 		else if (!touchStartedOnMap || _isDragging)
 		{
+			bool wasDragging = _isDragging;
 			_isDragging = false;
 			
 			touchStartedOnMap = false;
 
-			if (!_isDragging) {
+			if (!wasDragging) {
 				theTutorialWillBeReversed();
 			}
 		}
@@ -502,7 +503,7 @@ public class InputManager : DisposableSingleton<InputManager>
 			}
 		}
 		
-		if( Reporting.GetLastStep() == Reporting.TUT_STEP_24 ) 
+		if( Reporting.GetLastStep() == Reporting.TUT_STEP_24 && draggedTower.tile != null ) 
 		{
 			if (draggedTower.tile.point.x == 4 && draggedTower.tile.point.z == 3)
 			{
@@ -555,7 +556,7 @@ public class InputManager : DisposableSingleton<InputManager>
 			}
 		}
 		
-		if( Reporting.GetLastStep() == Reporting.TUT_STEP_24 ) 
+		if( Reporting.GetLastStep() == Reporting.TUT_STEP_24 && clickedTower.tile != null ) 
 		{
 			if (clickedTower.tile.point.x == 4 && clickedTower.tile.point.z == 3)
 			{
@@ -598,22 +599,25 @@ public class InputManager : DisposableSingleton<InputManager>
 		if (!Arsenal.instance.BuyTower(clickedTower))
 		{
 			Destroy(clickedTower.gameObject);
+			clickedTower = null;
+			_towerWasOnOccupableTileAtLeastOneTime = false;
+			return;
 		}
+
+		// The tower-count achievement is sent for every bought hero.
+		Dictionary<string, int> actionsCount = new Dictionary<string, int>();
+		actionsCount.Add(InformationAchievementElement.distinctiveElement.countTower.ToString(), 1);
+
+		StackEventAchievement eventSucces = new StackEventAchievement(clickedTower.characterDefinition.templateId,
+		                                                              InformationAchievementElement.posibleTargetType.hero.ToString(),
+		                                                              Singleton<CurrentGame>.instance.currentRegionDefinition.id,
+		                                                              Level.instance.getLevelId(),
+		                                                              actionsCount);
+		Singleton<AchievementsListener>.instance.AddEventAchievementTostack(eventSucces);
 
 		string environmentPowerID = clickedTower.tile.environmentPowerID;
 		if(!string.IsNullOrEmpty(environmentPowerID))
 		{
-			// Here the tower-count achievement is sent only when the tile carries an environment
-			// power.
-			Dictionary<string, int> actionsCount = new Dictionary<string, int>();
-			actionsCount.Add(InformationAchievementElement.distinctiveElement.countTower.ToString(), 1);
-
-			StackEventAchievement eventSucces = new StackEventAchievement(clickedTower.characterDefinition.templateId,
-			                                                              InformationAchievementElement.posibleTargetType.hero.ToString(),
-		                                                                  Singleton<CurrentGame>.instance.currentRegionDefinition.id,
-		                                                                  Level.instance.getLevelId(),
-		                                                                  actionsCount);
-			Singleton<AchievementsListener>.instance.AddEventAchievementTostack(eventSucces);
 			StatusFactory.instance.AddStatus(clickedTower, environmentPowerID);
 		}
 
