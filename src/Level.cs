@@ -335,9 +335,10 @@ public class Level: DisposableSingleton<Level>
 
 	IEnumerator triggerLastWaveMarkerAction(int spawnMarkerTime)
 	{
-		// Compares the clock to a duration in seconds rather than to time plus that duration, so
-		// once the clock has passed it the event fires on the first frame.
-		while (Singleton<MiniGameRealTime>.instance.time < spawnMarkerTime)
+		// Waits the marker duration in seconds on the mini-game clock before firing the event.
+		float lastWaveMarkerEndTime = Singleton<MiniGameRealTime>.instance.time + spawnMarkerTime;
+
+		while (Singleton<MiniGameRealTime>.instance.time < lastWaveMarkerEndTime)
 		{
 			yield return 0;
 		}
