@@ -64,6 +64,13 @@ public class LoginSceneController : SceneController
             MobageHelper.Instance.ExecuteLogin(MobageHelper.LoginType.facebook, status =>
             {
                 Debug.Log("Facebook login : " + "status - status: " + status);
+                if (status == Mobage.CancelableAPIStatus.CancelableAPIStatusCancel ||
+                    status == Mobage.CancelableAPIStatus.CancelableAPIStatusError)
+                {
+                    _isFBLoggedIn = false;
+                    changeStatusButtons(true);
+                    return;
+                }
                 Reporting.StepLogin(Reporting.TUT_STEP_0, Reporting.login_type.FACEBOOK);
                 SceneTransitionManager.PushToScene(SceneRegistry.Scene.SplashScene);
             });
