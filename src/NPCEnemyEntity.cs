@@ -269,14 +269,13 @@ public class NPCEnemyEntity : EnemyEntity
 		}
 		if(entityDefinition.id.Equals("2001010012"))
 		{
-			// The deadline advances by a random step between the min and max times, e.g. min 5,
-			// max 15, value 0.3 gives 8. If the clock has run far ahead, several steps are needed
-			// to catch up, so the toggle fires on consecutive frames.
+			// The deadline is set a random step between the min and max times after the current
+			// time, rounded up to a whole second, e.g. min 5, max 15, value 0.3 gives 8.
 			if(nextTimeBasedSkillTime < ((MiniGameRealTime)MiniGameRealTime.instance).time)
 			{
 				hideOrShow();
 				int nextTimeout = (int)(UnityEngine.Random.value * (maxRandomTimeBasedSkillTime - minRandomTimeBasedSkillTime)+minRandomTimeBasedSkillTime);
-				nextTimeBasedSkillTime += nextTimeout;
+				nextTimeBasedSkillTime = Mathf.CeilToInt(((MiniGameRealTime)MiniGameRealTime.instance).time) + nextTimeout;
 			}
 		}
 	}
