@@ -32,9 +32,8 @@ public class NPCEntityDefinition : TowerEntityDefinition
 	{
 		if(definition.Contains("attackDamage"))
 		{
-			// An explicit float cast on JsonData needs the stored value to be a double; an integer
-			// JSON value would fail here.
-			this.attackDamage = (float)definition["attackDamage"];
+			// GetFloat reads the stored value whether it is an integer or a double.
+			this.attackDamage = definition["attackDamage"].GetFloat();
 		}
 		if(definition.Contains("damageType"))
 		{
