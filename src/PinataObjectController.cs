@@ -120,7 +120,8 @@ public class PinataObjectController : MonoBehaviour {
 
         // The handler is removed so later animations do not keep changing the flag.
         skeletonAnimation.state.Complete -= onComplete;
-        _loopIddleAnimation();
+        if (!_pinataOpened)
+            _loopIddleAnimation();
 
         yield break;
     }
