@@ -63,6 +63,10 @@ public class PlayerProfileShare : MonoBehaviour {
     void ScreenshotCallback(FBResult result) {
         blocker.SetActive(false);
         FbDebug.Log("FACEBOOK: Publishing profile photo: " + result.Text);
+        if (!string.IsNullOrEmpty(result.Error)) {
+            PopupManager.ShowPopup(StandardPopupDataModel.Ok("Error", "Your profile could not be shared on Facebook"));
+            return;
+        }
         PopupManager.ShowPopup(
             StandardPopupDataModel.Ok(Localization.instance.Get("fb_profile_share_title"),
                                       Localization.instance.Get("fb_profile_share_text")));
