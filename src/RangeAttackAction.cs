@@ -46,7 +46,8 @@ public class RangeAttackAction : AttackAction
 		var t_pos = particles.transform.localPosition;
 		// The projectile is parented to the target, keeping the pooled local offset, and then
 		// placed at the shooter, so it follows a moving target.
-		particles.transform.parent = target.characterAssetController.particlesContainer;
+		// While the target can be interacted with; otherwise it flies unparented to the kept position.
+		particles.transform.parent = CanInteract(target) ? target.characterAssetController.particlesContainer : null;
 		particles.transform.localPosition = t_pos;
 		particles.transform.position = executioner.transform.position;
 		Vector3 initialPos = particles.transform.position;
@@ -57,16 +58,20 @@ public class RangeAttackAction : AttackAction
 		// Do not apply critical or special power graphics to particles
 		yield return StartCoroutine(MoveParticle(lifeTime, particles));
 
-		ParticlePool.DestroyParticle(particles);
+		if (particles != null)
+		{
+			ParticlePool.DestroyParticle(particles);
+		}
 	}
+
 	
 	private IEnumerator MoveParticle(float lifetime, GameObject particles)
 	{
 		float time = lifetime;
 		float dt = 0;
 		// Each frame it covers dt/lifetime of the remaining gap, so it slows as it nears and stops
-		// within 0.2 units of the target's container.
-		while (particles != null && Vector2.Distance(particles.transform.localPosition, Vector3.zero) > deltaDistance)
+		// within 0.2 units of the target's container, or of the kept target position once detached.
+		while (particles != null && Vector2.Distance(particles.transform.localPosition, particles.transform.parent != null ? Vector3.zero : initTargetPosition) > deltaDistance)
 		{
 			dt = Singleton<MiniGameRealTime>.instance.deltaTime;
 			time -= dt;
@@ -77,7 +82,8 @@ public class RangeAttackAction : AttackAction
             }
             else
             {
-                particles.transform.localPosition += (Vector3.zero - particles.transform.localPosition) / lifetime * dt;
+                Vector3 goal = particles.transform.parent != null ? Vector3.zero : initTargetPosition;
+                particles.transform.localPosition += (goal - particles.transform.localPosition) / lifetime * dt;
             }
 
 			yield return 0;
