@@ -364,7 +364,11 @@ public class ScrollableList : UIDraggableCamera {
         // floor(5/2) = 2 and last = ceil(15/2 + 2) = 10. The two extra rows beyond the view are
         // kept alive.
         Vector3 distXYZ = new Vector3(1 / (scaleXYZ.x), 1 / (scaleXYZ.y), 1 / (scaleXYZ.z)) * camera.orthographicSize;
-		if(_orientation == Orientation.Horizontal) distXYZ *= -1;
+		if(_orientation == Orientation.Horizontal)
+		{
+			distXYZ.x *= camera.aspect;
+			distXYZ *= -1;
+		}
 
 		Vector3 leftTop 		=  transform.localPosition - distXYZ;
 		Vector3 rightBottom 	=  transform.localPosition + distXYZ;
