@@ -177,6 +177,7 @@ public class SettingsSceneController : SceneController
 		// in.
 		if (facebookProfile.IsLoggedIn)
 		{
+			_loginTypeIsFacebook = true;
 			string title = Localization.instance.Get("upgrade_guest_fb_title");
 			string message = Localization.instance.Get("upgrade_guest_fb_msg");
 
