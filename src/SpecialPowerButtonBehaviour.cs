@@ -101,7 +101,7 @@ public class SpecialPowerButtonBehaviour : MonoBehaviour {
 		if (isOnCooldown)
 		{
 			// On cooldown a click only opens the store, and only when the stock is empty.
-			if (_def.quantity <= 0)
+			if (_quantity <= 0)
 			{
 				if (DisposableSingleton<MinigameManager>.instance != null && DisposableSingleton<MinigameManager>.instance.isPaused == false)
 				{
@@ -112,7 +112,7 @@ public class SpecialPowerButtonBehaviour : MonoBehaviour {
 			return ;
 		}
 		// The game is paused before the store opens so the battle does not go on behind it.
-		if (_def.quantity <= 0 && PopupManager.PopupCount == 0)
+		if (_quantity <= 0 && PopupManager.PopupCount == 0)
 		{
 			if (DisposableSingleton<MinigameManager>.instance != null && DisposableSingleton<MinigameManager>.instance.isPaused == false)
 			{
