@@ -159,9 +159,11 @@ public class SpellPackItemController : MonoBehaviour
 			assetBundle = ab;
 			error = err;			
 			
-			GameObject assetLoaded = assetBundle.Load(assetName, typeof(GameObject)) as GameObject;
-			// Throws if the bundle id is already a key of heroesPrefabs.
-			Singleton<CurrentGame>.instance.heroesPrefabs.Add(assetBundleId,assetLoaded);
+			if (assetBundle != null) {
+				GameObject assetLoaded = assetBundle.Load(assetName, typeof(GameObject)) as GameObject;
+				// Replaces any prefab already stored under the bundle id in heroesPrefabs.
+				Singleton<CurrentGame>.instance.heroesPrefabs[assetBundleId] = assetLoaded;
+			}
 			
 			waiting = false;
 		});
