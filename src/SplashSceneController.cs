@@ -29,14 +29,15 @@ public class SplashSceneController : SceneController {
 		
 		AssetBundle assetBundle;
 		
-		// The callback loads the prefab and fills heroesPrefabs keyed by bundle id; a second add
-		// for the same id throws.
+		// The callback loads the prefab and fills heroesPrefabs keyed by bundle id; a second load
+		// for the same id replaces the entry.
 		Singleton<AssetBundleManager>.instance.GetAssetBundle(assetBundleId, delegate(string err, AssetBundle ab, AssetBundleDataModel m) {
 			assetBundle = ab;
 			error = err;
+			if (assetBundle == null) { waiting = false; return; }
 			
 			GameObject gameObject = assetBundle.Load(assetName, typeof(GameObject)) as GameObject;
-			Singleton<CurrentGame>.instance.heroesPrefabs.Add(assetBundleId, gameObject);
+			Singleton<CurrentGame>.instance.heroesPrefabs[assetBundleId] = gameObject;
 
 			waiting = false;
 		});
