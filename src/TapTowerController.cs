@@ -42,6 +42,7 @@ public class TapTowerController : MonoBehaviour {
 	/// opens.
 	/// </summary>
 	public void ShowTapTowerPanel(TowerEntity tower) {        
+        buttonSell.SetActive(true);
         if (UserProfileManager.instance.userProfile.tutorialState != UserProfile.TutorialState.tutorialDone)
         {
             buttonSell.SetActive(false);
