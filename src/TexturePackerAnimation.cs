@@ -53,8 +53,10 @@ public class TexturePackerAnimation : TexturePackerSprite{
                 if(newFrame == actualFrame){
                     continue;
                 }
-                base.RenderFrame(actualFrame);
-                ++actualFrame; 
+                ++actualFrame;
+                if(actualFrame < dataObject.frameCount){
+                    base.RenderFrame(actualFrame);
+                }
             }
             // With both loop and destroyOnComplete set, the object is handed back to the pool at
             // the end of every pass while the coroutine keeps running.
