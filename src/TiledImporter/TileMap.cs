@@ -164,6 +164,9 @@ namespace TiledImporter
 						// The draw call is only looked up when the tileset differs from the
 						// previous tile's. Runs of tiles from the same tileset reuse it.
 						if (t.tileSet != currentTileSet) {
+							if (drawCall != null && !drawCalls.Contains(drawCall) && !drawCallsPerLayer.Contains(drawCall)) {
+								drawCalls.Add(drawCall);
+							}
 							currentTileSet = t.tileSet;
 							if(!tileSetDrawCallMap.TryGetValue(currentTileSet, out drawCall)) {
 								drawCall = new DrawCall();
@@ -237,8 +240,9 @@ namespace TiledImporter
 					ObjectLayer objectLayer = layer as ObjectLayer;
 					for(int i = 0; i < objectLayer.objects.Count; i++) {
 						ObjectItem obj = objectLayer.objects[i];						
-						// An object without a tileset keeps the current draw call. A new draw call
+						// An object without a tileset is skipped and keeps the current draw call. A new draw call
 						// is started when the tileset changes, and the replaced one is queued.
+						if (obj.tileSet == null) continue;
 						if (obj.tileSet != null && obj.tileSet != currentTileSet) {
 							if (drawCall != null && !drawCalls.Contains(drawCall)) {
 								drawCalls.Add(drawCall);
