@@ -46,6 +46,9 @@ namespace TiledImporter
 					List<ObjectItem> objects= new List<ObjectItem>();
 					for(int j = 0; j < layerData["objects"].Count; j++)
 					{
+						// Shape objects without a gid carry no tile and are skipped.
+						if(!layerData["objects"][j].Contains("gid"))
+							continue;
 						// Object x and y are taken from the file unchanged.
 						objects.Add(new ObjectItem() {x = (float)layerData["objects"][j]["x"], y = (float)layerData["objects"][j]["y"], globalID = (long)layerData["objects"][j]["gid"]});
 					}
