@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// A player-team hero placed on a tile; stats are the base values scaled by the definition's
@@ -87,7 +88,7 @@ public class TowerEntity : AttackerCharacterEntity {
 				columnValue += towerEntityDefinition.towerTemplate.evoCosts[i.ToString()];
 			}
 
-			int sellPrice = (int)(columnValue * float.Parse(DataModel.current.GameParameters["sellPriceFactor"].Value));
+			int sellPrice = (int)(columnValue * float.Parse(DataModel.current.GameParameters["sellPriceFactor"].Value, CultureInfo.InvariantCulture));
 			return sellPrice;
 		}
 	}
@@ -142,7 +143,7 @@ public class TowerEntity : AttackerCharacterEntity {
 		
 		// The parameter is in milliseconds; 2500 becomes a 2.5 second regen interval.
 		if(DataModel.current.GameParameters.ContainsKey("hpRegenTimer")){
-			reGenMaxTimeParameter = float.Parse(DataModel.current.GameParameters["hpRegenTimer"].Value) / 1000f;
+			reGenMaxTimeParameter = float.Parse(DataModel.current.GameParameters["hpRegenTimer"].Value, CultureInfo.InvariantCulture) / 1000f;
 		}else{
 			Log.Warning("Parameter 'hpRegenTimer' not found. Using default 2.5s");
 			reGenMaxTimeParameter = 2.5f;	
