@@ -83,6 +83,13 @@ public abstract class TriggerSkillComponent : SkillComponent {
 		if (skill.scope.entityList.Count > 0)
 			target = skill.scope.entityList[0] as EnemyEntity;
 
+		if (target == null) {
+			if (skill.executerEntity is CharacterEntity) {
+				(skill.executerEntity as CharacterEntity).isBusy = false;
+			}
+			yield break;
+		}
+
 	
 		finishedIn = false;
 		finishedGo = false;
