@@ -81,6 +81,11 @@ public class WaveMarkerDisplay : MonoBehaviour
 	{
 		UpdatePosition();
 	}
+
+	void OnDestroy()
+	{
+		waveMarkersList.Remove(this);
+	}
 	
 	void UpdatePosition()
 	{
