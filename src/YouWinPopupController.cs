@@ -82,6 +82,8 @@ public class YouWinPopupController : PopupController
     public void OnClickPublishScore()
     {
         playSound("shareProfileOnFBookButton");
+        if (currentTrophy == null)
+            return;
         
         FacebookShareMessage message = new FacebookShareMessage();
         message.link = "http://www.game-site.example";
