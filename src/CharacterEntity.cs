@@ -85,7 +85,7 @@ public class CharacterEntity : Entity {
 
     public virtual float blockAmount {
         get {
-            return float.Parse(DataModel.current.GameParameters["blockProportion"].Value);
+            return float.Parse(DataModel.current.GameParameters["blockProportion"].Value, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 
@@ -401,7 +401,7 @@ public class CharacterEntity : Entity {
 
             // Factors are stored as text such as "1.5x". The "x" is stripped before parsing. If
             // the victim affinity is not in "1" to "6", factor stays empty and float.Parse throws.
-            lastDamageFactor = float.Parse(factor.Replace("x",string.Empty) );
+            lastDamageFactor = float.Parse(factor.Replace("x",string.Empty), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // Affinity-scaled damage is floored and then raised to at least 1, so a hit never rounds
