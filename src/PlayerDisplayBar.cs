@@ -20,9 +20,9 @@ public class PlayerDisplayBar : PlayerDisplayItem
 	{
 		// Parsed once at start; a missing key or a non-numeric value throws here and leaves the
 		// bar at its prefab alpha.
-		alphaHpBarIddle = float.Parse(DataModel.current.GameParameters["alphaHpBarIddle"].Value);
-		timeHpBarFadeOutAfterDamage = float.Parse(DataModel.current.GameParameters["timeHpBarFadeOutAfterDamage"].Value);
-		alphaHpBarDamage = float.Parse(DataModel.current.GameParameters["alphaHpBarDamage"].Value);
+		alphaHpBarIddle = float.Parse(DataModel.current.GameParameters["alphaHpBarIddle"].Value, System.Globalization.CultureInfo.InvariantCulture);
+		timeHpBarFadeOutAfterDamage = float.Parse(DataModel.current.GameParameters["timeHpBarFadeOutAfterDamage"].Value, System.Globalization.CultureInfo.InvariantCulture);
+		alphaHpBarDamage = float.Parse(DataModel.current.GameParameters["alphaHpBarDamage"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
 		background.alpha = alphaHpBarIddle;
 		foreground.alpha = alphaHpBarIddle;
