@@ -388,7 +388,7 @@ public class VictoryRewardsController : PopupController
 
     private IEnumerator animateRankBar(float from, float to){
         float currentDistance = from;
-        float aTime = float.Parse(DataModel.current.GameParameters["timeHpBarFadeOutAfterDamage"].Value);
+        float aTime = float.Parse(DataModel.current.GameParameters["timeHpBarFadeOutAfterDamage"].Value, System.Globalization.CultureInfo.InvariantCulture);
         // Duration scales with the distance filled, so a full bar takes the whole parameter time.
         // A from equal to to gives zero duration, so t becomes infinite after one frame and the
         // loop ends.
