@@ -35,7 +35,7 @@ public sealed class TimeBasedTriggerSkillComponent : TriggerSkillComponent {
 			if (skill.executerEntity is CharacterEntity && (skill.executerEntity as CharacterEntity).isBusy)
 				return;
 			
-			if (skill.effect.getTargetList().Count > 0) {				
+			if ((skill.effect.getTargetList() ?? skill.scope.entityList).Count > 0) {				
 				timePassed = 0;
 				waitingForTarget = false;
 
