@@ -41,7 +41,11 @@ public class NavigationTests
 		RegionSelectionSceneController.IndicateHand hand = new RegionSelectionSceneController.IndicateHand { pointHand = 1, showHand = true };
 		SceneTransitionManager.PushToScene(SceneRegistry.Scene.ComicScene, new ComicSceneController.ComicModel { levelId = "R001L01", appearMoment = "end", makeAPop = true, nextScene = SceneRegistry.Scene.RegionSelectionScene, nextSceneModel = hand });
 		GameWorld.Frames(2);
-		GameWorld.Screen<ComicSceneController>().onClickNext();
+		ComicSceneController comic = GameWorld.Screen<ComicSceneController>();
+		// R001L01 has no end comic, so Next shows at once.
+		GameWorld.Frames(3);
+		Assert.True(comic.nextButton.activeSelf);
+		comic.onClickNext();
 		Assert.True(GameWorld.Until(() => Current == SceneRegistry.Scene.RegionSelectionScene));
 		Assert.Same(hand, SceneTransitionManager.CurrentSceneDM);
 		SceneTransitionManager.PopScene();
