@@ -287,6 +287,10 @@ public class SocialScreensTests
 		Assert.False(settings.mobageLogoutButton.gameObject.activeSelf);
 		Assert.Equal("facebook", Mobage.Auth.currentUser.accountType);
 		Until(() => ServerFbId() == Me);
+		// The button's Logout then logs the player out, once its tap lock has passed.
+		Until(() => !Singleton<CurrentGame>.instance.LoadingLock);
+		settings.OnFacebookLogoutClick();
+		Until(() => StandIn.LoadedScenes.Contains("LoginScene"));
 	}
 
 	[Fact]
