@@ -1,6 +1,7 @@
 namespace GameTests;
 
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -102,9 +103,14 @@ public class BattleTests
 		Assert.Equal(350 + 10 * MinigameManager.instance.nKills, Wallet.instance.coins);
 	}
 
+	// On a phone whose language writes decimals with a comma, as the stored "0.5" sell factor is not.
 	[Fact]
 	public void TowerIsUpgradedAndSold()
 	{
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
 		BattleWorld.Battle();
 		TowerEntity knight = BattleWorld.Place(6, 5, 0);
 		Wallet.instance.Deposit(100);
