@@ -9,7 +9,7 @@ using static ScreensWorld;
 
 public class ScreensTests
 {
-	// J4: the region map's flag markers show the next quest's red flag, none on a locked quest, and
+	// The region map's flag markers show the next quest's red flag, none on a locked quest, and
 	// a tap opens the quest.
 	[Fact]
 	public void MapFlagsAndQuestPick()
@@ -42,7 +42,7 @@ public class ScreensTests
 		return team.deckList.GetComponentsInChildren<HeroListItem>().First(h => h.heroDef.id == heroId);
 	}
 
-	// J7: heroes taken off and put in the team are saved on the server before the battle starts.
+	// Heroes taken off and put in the team are saved on the server before the battle starts.
 	[Fact]
 	public void TeamSavedThenBattle()
 	{
@@ -82,7 +82,7 @@ public class ScreensTests
 		if (right) popup.OnRightButton(); else popup.OnLeftButton();
 	}
 
-	// J10: training a stat spends its AP cost on the server.
+	// Training a stat spends its AP cost on the server.
 	[Fact]
 	public void TrainStatWithAp()
 	{
@@ -94,7 +94,7 @@ public class ScreensTests
 		Assert.Equal(10 - cost, (int)ServerProfile["apAmount"]);
 	}
 
-	// J10 mistake: too little AP opens the AP store instead of training.
+	// Too little AP opens the AP store instead of training.
 	[Fact]
 	public void TrainWithTooLittleAp()
 	{
@@ -107,7 +107,7 @@ public class ScreensTests
 		Assert.Equal(10, (int)ServerProfile["apAmount"]);
 	}
 
-	// J11: a sold hero leaves the user's heroes on the server, and the screen goes back.
+	// A sold hero leaves the user's heroes on the server, and the screen goes back.
 	[Fact]
 	public void SellHero()
 	{
@@ -121,7 +121,7 @@ public class ScreensTests
 		Assert.False(Profile.ownedHeroCards.ContainsKey(knight));
 	}
 
-	// J11 mistake: the deck's last hero cannot be sold.
+	// The deck's last hero cannot be sold.
 	[Fact]
 	public void SellLastHeroInDeck()
 	{
@@ -133,7 +133,7 @@ public class ScreensTests
 		Assert.Equal(2, ServerProfile["heroes"].Count);
 	}
 
-	// J1 (the guest login is StartTests'): the Mobage and Facebook buttons sign in with that
+	// The Mobage and Facebook buttons (the guest one is StartTests') sign in with that
 	// account type and go on to the splash; Facebook logs in to Facebook first.
 	[Theory]
 	[InlineData("mobage")]
@@ -149,7 +149,7 @@ public class ScreensTests
 		Assert.Equal(type == "facebook", FB.IsLoggedIn);
 	}
 
-	// J33: a required update sends the player to the store page and stays up; under maintenance
+	// A required update sends the player to the store page and stays up; under maintenance
 	// the backend's answer opens the maintenance popup with its message, whose button quits.
 	[Fact]
 	public void UpdateAndMaintenancePopups()
@@ -169,7 +169,7 @@ public class ScreensTests
 		Assert.Contains("Application.Quit", Log(Screen<MaintenanceController>().QuitGame, "Application.Quit"));
 	}
 
-	// J5: after the quest the rate-us parameter names, the map asks for a rating, which opens the
+	// After the quest the rate-us parameter names, the map asks for a rating, which opens the
 	// store page and is not asked again; the like-us prompt opens the Facebook page.
 	[Fact]
 	public void RateUsAndLikeUs()
@@ -188,7 +188,7 @@ public class ScreensTests
 		Assert.Contains("OpenURL http://127.0.0.1/like", Log(Screen<LikeUsController>(c => Child(c.gameObject, "Camera").AddComponent<Camera>()).GotToLikeUs, "OpenURL"));
 	}
 
-	// J3: the region list shows each region's progress, the locked region in black; a tap on the
+	// The region list shows each region's progress, the locked region in black; a tap on the
 	// open region opens its map.
 	[Fact]
 	public void PickARegion()
@@ -221,7 +221,7 @@ public class ScreensTests
 		return intro;
 	}
 
-	// J2: the intro plays its three clips in turn and then moves the tutorial on once, as skipping
+	// The intro plays its three clips in turn and then moves the tutorial on once, as skipping
 	// does; the comic shows its panel and its Next button goes on to the scene after it.
 	[Fact]
 	public void IntroAndComic()
@@ -253,7 +253,7 @@ public class ScreensTests
 		Assert.True(GameWorld.Until(() => Scene == "PreBattleEnemiesScene"));
 	}
 
-	// J6: the pre-battle screen shows the quest's name and enemies, opens the trophies popup and
+	// The pre-battle screen shows the quest's name and enemies, opens the trophies popup and
 	// goes on to team management.
 	[Fact]
 	public void PreBattleEnemiesThenTeam()
@@ -273,7 +273,7 @@ public class ScreensTests
 		Assert.True(GameWorld.Until(() => Scene == "TeamManagementScene"));
 	}
 
-	// J12: the map's collection button opens the collection.
+	// The map's collection button opens the collection.
 	[Fact]
 	public void CollectionButtonOpensCollection()
 	{
@@ -282,7 +282,7 @@ public class ScreensTests
 		Assert.True(GameWorld.Until(() => Scene == "CollectionScene"));
 	}
 
-	// J6: the pre-battle trophies popup lists the quest's trophy, past one of no quest before it.
+	// The pre-battle trophies popup lists the quest's trophy, past one of no quest before it.
 	[Fact]
 	public void PreBattleTrophiesOfTheQuest()
 	{
@@ -295,7 +295,7 @@ public class ScreensTests
 		Assert.Equal(new[] { "Complete your first quest." }, popup.TrophiesContainer.GetComponentsInChildren<TrophyPopupItemController>().Select(t => t.description.text));
 	}
 
-	// J26: achievements count from the start: training a hero three times unlocks the training
+	// Achievements count from the start: training a hero three times unlocks the training
 	// trophy before any battle is won. The back key, pressed while its popup shows, leaves with the
 	// popup; the region list then takes the back key, and the next trophy's popup shows.
 	[Fact]
@@ -322,7 +322,7 @@ public class ScreensTests
 		Assert.True(GameWorld.Until(() => PopupManager.CurrentPopupDM is AchievementsUnlockedPopupDataModel));
 	}
 
-	// J12: the collection counts the heroes not yet looked at; looking at one shows its details,
+	// The collection counts the heroes not yet looked at; looking at one shows its details,
 	// takes it off the count and marks it viewed on the server.
 	[Fact]
 	public void CollectionMarksHeroesViewed()
@@ -349,7 +349,7 @@ public class ScreensTests
 		Assert.True(GameWorld.Until(() => ServerProfile["collections"]["heroes"].ToJson().Contains("{\"_id\":\"" + hero + "\",\"viewed\":true}")));
 	}
 
-	// J8: a hero picked for an empty slot of the second deck fills it, and the decks are saved on
+	// A hero picked for an empty slot of the second deck fills it, and the decks are saved on
 	// the server when the player leaves the deck screen.
 	[Fact]
 	public void DeckSlotFilledAndSaved()
@@ -385,7 +385,7 @@ public class ScreensTests
 		Assert.Equal(archer, (string)ServerProfile["decks"][1]["heroes"][0]);
 	}
 
-	// J9: the hero profile's row shows the hero; a stat's add button first shows the next point's AP
+	// The hero profile's row shows the hero; a stat's add button first shows the next point's AP
 	// cost, then places the point: the AP counter drops here (the server keeps its AP: no request
 	// carries these points) and the stat bar grows; with too little AP the button offers the AP store.
 	[Fact]
@@ -417,7 +417,7 @@ public class ScreensTests
 		Assert.Equal(0, item.heroUpdateObject.agility);
 	}
 
-	// J32: after a defeat the defeat screen offers the continue item, whose use resumes the battle
+	// After a defeat the defeat screen offers the continue item, whose use resumes the battle
 	// and spends it on the server; at the next defeat, with none left, the continue popup offers to
 	// buy one, and the refused purchase grants nothing.
 	[Fact]
@@ -448,7 +448,7 @@ public class ScreensTests
 		Assert.Equal(0, (int)ServerProfile["continueItems"]);
 	}
 
-	// J13: after a won battle the victory screen shows the trophy and the rank bar rising to the
+	// After a won battle the victory screen shows the trophy and the rank bar rising to the
 	// rank the server gave, with its hero capacity; Next then walks the rewards' popups (hero coins,
 	// the default reward, coming soon, thanks for playing), which lead to the region list.
 	[Fact]

@@ -8,8 +8,8 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-// Issue 12's screens built in code as their scenes and prefabs hold them, for a fresh guest past
-// the tutorial.
+// The meta game's screens built in code as their scenes and prefabs hold them, for a fresh guest
+// past the tutorial.
 static class ScreensWorld
 {
 	public static UserProfile Profile

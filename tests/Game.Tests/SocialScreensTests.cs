@@ -11,7 +11,7 @@ using Xunit;
 using static SocialWorld;
 using Object = UnityEngine.Object;
 
-// Issue 14: inbox, gifts, lives, achievements, profile, sharing, settings, cheats, test scenes, analytics.
+// The social screens: inbox, gifts, lives, achievements, profile, sharing, settings, cheats, test scenes, analytics.
 public class SocialScreensTests
 {
 	static InboxSceneController Inbox()

@@ -9,7 +9,7 @@ using System.Text;
 using LitJson;
 using UnityEngine;
 
-// Issue 14's screens built in code as their scenes hold them, and friends who play on the backend
+// The social screens built in code as their scenes hold them, and friends who play on the backend
 // stand-in from their own phones (signed in over HTTP).
 static class SocialWorld
 {

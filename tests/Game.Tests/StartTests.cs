@@ -7,7 +7,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The start (issues 9, 17) and the sign-in through the game's own SessionManager (issues 7, 17): the
+// The start and the sign-in through the game's own SessionManager: the
 // host's first scene, SplashScene, routed by the player's progress, and the backend's refusals.
 public class StartTests
 {
