@@ -271,11 +271,11 @@ public class NPCEnemyEntity : EnemyEntity
 		{
 			// The deadline is set a random step between the min and max times after the current
 			// time, rounded up to a whole second, e.g. min 5, max 15, value 0.3 gives 8.
-			if(nextTimeBasedSkillTime < ((MiniGameRealTime)MiniGameRealTime.instance).time)
+			if(nextTimeBasedSkillTime < MiniGameRealTime.instance.time)
 			{
 				hideOrShow();
 				int nextTimeout = (int)(UnityEngine.Random.value * (maxRandomTimeBasedSkillTime - minRandomTimeBasedSkillTime)+minRandomTimeBasedSkillTime);
-				nextTimeBasedSkillTime = Mathf.CeilToInt(((MiniGameRealTime)MiniGameRealTime.instance).time) + nextTimeout;
+				nextTimeBasedSkillTime = Mathf.CeilToInt(MiniGameRealTime.instance.time) + nextTimeout;
 			}
 		}
 	}
