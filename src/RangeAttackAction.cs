@@ -45,8 +45,8 @@ public class RangeAttackAction : AttackAction
 		GameObject particles = Singleton<ParticlePool>.instance.GetParticle(DataModel.current.EntityParticles[executioner.characterAssetController.particlesId].Particles[8].ParticleId);
 		var t_pos = particles.transform.localPosition;
 		// The projectile is parented to the target, keeping the pooled local offset, and then
-		// placed at the shooter, so it follows a moving target.
-		// While the target can be interacted with; otherwise it flies unparented to the kept position.
+		// placed at the shooter, so it follows a moving target. A target that can no longer be
+		// interacted with is not followed: the projectile flies unparented to the kept position.
 		particles.transform.parent = CanInteract(target) ? target.characterAssetController.particlesContainer : null;
 		particles.transform.localPosition = t_pos;
 		particles.transform.position = executioner.transform.position;
@@ -63,7 +63,6 @@ public class RangeAttackAction : AttackAction
 			ParticlePool.DestroyParticle(particles);
 		}
 	}
-
 	
 	private IEnumerator MoveParticle(float lifetime, GameObject particles)
 	{

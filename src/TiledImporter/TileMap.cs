@@ -240,8 +240,8 @@ namespace TiledImporter
 					ObjectLayer objectLayer = layer as ObjectLayer;
 					for(int i = 0; i < objectLayer.objects.Count; i++) {
 						ObjectItem obj = objectLayer.objects[i];						
-						// An object without a tileset is skipped and keeps the current draw call. A new draw call
-						// is started when the tileset changes, and the replaced one is queued.
+						// An object without a tileset is skipped and keeps the current draw call. A new
+						// draw call is started when the tileset changes, and the replaced one is queued.
 						if (obj.tileSet == null) continue;
 						if (obj.tileSet != null && obj.tileSet != currentTileSet) {
 							if (drawCall != null && !drawCalls.Contains(drawCall)) {
