@@ -243,7 +243,7 @@ namespace TiledImporter
 						// An object without a tileset is skipped and keeps the current draw call. A new
 						// draw call is started when the tileset changes, and the replaced one is queued.
 						if (obj.tileSet == null) continue;
-						if (obj.tileSet != null && obj.tileSet != currentTileSet) {
+						if (obj.tileSet != currentTileSet) {
 							if (drawCall != null && !drawCalls.Contains(drawCall)) {
 								drawCalls.Add(drawCall);
 							}
