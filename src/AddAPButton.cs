@@ -66,14 +66,14 @@ public class AddAPButton : MonoBehaviour
             
                 this.addRenderer.SetActive(false);
             
-                // Free points come first. A paid point needs strictly more AP than its cost; at
-                // equal AP the button offers the store.
+                // Free points come first. A paid point needs at least its cost in AP; with less the
+                // button offers the store.
                 if (Maniac.Managers.Singleton<UserProfileManager>.instance.userProfile.freeAPpoints > 0)
                 {
                     this.freeRenderer.SetActive(true);
                     this.buttonStatus = ButtonStatus.free;
                 }
-                else if (controller.currentAP > controllerHero.GetNextAPPointCost(this.apType))
+                else if (controller.currentAP >= controllerHero.GetNextAPPointCost(this.apType))
                 {
                     this.costRenderer.SetActive(true);
                     this.buttonStatus = ButtonStatus.cost;

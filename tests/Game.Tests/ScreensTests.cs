@@ -387,7 +387,8 @@ public class ScreensTests
 
 	// The hero profile's row shows the hero; a stat's add button first shows the next point's AP
 	// cost, then places the point: the AP counter drops here (the server keeps its AP: no request
-	// carries these points) and the stat bar grows; with too little AP the button offers the AP store.
+	// carries these points) and the stat bar grows; exactly the point's cost in AP is enough, and with
+	// too little AP the button offers the AP store.
 	[Fact]
 	public void ProfilePointEditor()
 	{
@@ -409,12 +410,15 @@ public class ScreensTests
 		Assert.Equal(1, item.strengthArray.totalLvl());
 		Assert.Equal(1, item.heroUpdateObject.strength);
 		Assert.Equal(10, (int)ServerProfile["apAmount"]);
-		screen.currentAP = 0;
+		screen.currentAP = item.GetNextAPPointCost(AddAPButton.APType.agility);
 		var agility = item.agilityButton.GetComponent<AddAPButton>();
 		agility.HandleClick();
 		agility.HandleClick();
+		Assert.Equal("0", screen.apAmountLabel.text);
+		agility.HandleClick();
+		agility.HandleClick();
 		Assert.Equal(SceneRegistry.Scene.StoreApPointsPopup, PopupManager.CurrentPopupDM.scene);
-		Assert.Equal(0, item.heroUpdateObject.agility);
+		Assert.Equal(1, item.heroUpdateObject.agility);
 	}
 
 	// After a defeat the defeat screen offers the continue item, whose use resumes the battle
