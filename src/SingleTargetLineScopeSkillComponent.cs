@@ -75,7 +75,7 @@ public sealed class SingleTargetLineScopeSkillComponent : LastScopeSkillComponen
 							}
 						}
 						break;
-					case 3:
+					case 4:
 						if (Grid.WorldPosToTileCoord(enemy.transform.position).x == executerPosition.x){
 							if (enemy.transform.position.z > executerPosition.z){
 								if (hitEntity == null){
@@ -87,7 +87,7 @@ public sealed class SingleTargetLineScopeSkillComponent : LastScopeSkillComponen
 							}
 						}
 						break;
-					case 4:
+					case 3:
 						if (Grid.WorldPosToTileCoord(enemy.transform.position).x == executerPosition.x){
 							if (enemy.transform.position.z < executerPosition.z){
 								if (hitEntity == null){

@@ -167,12 +167,23 @@ public class SkillScopeTests
 		Assert.Equal(targets, Names(AddSkill(names[executer], skill, hit).scope.entityList, names));
 	}
 
+	// The cannon's ray (scope 1) looks left along its row; a ray of scope 3 looks back (lower z)
+	// along its column, and one of scope 4 forward.
 	[Fact]
 	public void RayHitsTheNearestEnemyInTheCannonsRow()
 	{
 		Battle();
-		var names = new Dictionary<string, Entity> { { "far", Enemy(Config.Goblin, 3, 2) }, { "near", Enemy(Config.Goblin, 6, 2) }, { "off", Enemy(Config.Goblin, 8, 1) } };
-		Assert.Equal("near", Names(Interactive("CannonLeft").skills.GetComponent<Skill>().scope.entityList, names));
+		var names = new Dictionary<string, Entity> { { "far", Enemy(Config.Goblin, 3, 2) }, { "near", Enemy(Config.Goblin, 6, 2) }, { "off", Enemy(Config.Goblin, 8, 1) }, { "back", Enemy(Config.Goblin, 9, 1) }, { "forward", Enemy(Config.Goblin, 9, 4) } };
+		InteractiveEntity cannon = Interactive("CannonLeft");
+		Assert.Equal("near", Names(cannon.skills.GetComponent<Skill>().scope.entityList, names));
+		SkillDataModel row = DataModel.current.Skills["sk_ray"];
+		foreach ((int scope, string target) in new[] { (3, "back"), (4, "forward") })
+		{
+			Skill ray = cannon.skills.AddComponent<Skill>();
+			ray.executerEntity = cannon;
+			ray.Init(new SkillDataModel { Trigger = row.Trigger, Effect = row.Effect, Amount = row.Amount, Asset = row.Asset, Scope = new SkillScopeDataModel { Type = SkillScopeDataModelType.RAY, Value = scope } });
+			Assert.Equal(target, Names(ray.scope.entityList, names));
+		}
 	}
 
 	[Fact]
