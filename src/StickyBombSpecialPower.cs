@@ -90,9 +90,6 @@ public class StickyBombSpecialPower : SpecialPower
             StatusFactory.instance.RemoveStatus(enemyEntity, charactersAffectedDictionary[enemyEntity]);
         }
         charactersAffectedDictionary.Remove(enemyEntity);
-        // Clearing the flag after the first exit stops later enters from applying the effect and
-        // stops later exits, including the loop in End, from removing the status from the rest.
-        isApplied = false;
     }
 
     public override void Apply()
@@ -137,6 +134,8 @@ public class StickyBombSpecialPower : SpecialPower
         {
             UnapplyEffect(e);
         }
+        // Cleared only once the bomb ends, so one enemy's exit does not stop it for the rest.
+        isApplied = false;
 
         foreach (GameObject go in particlesList)
         {

@@ -62,6 +62,12 @@ public class SpecialPowerTests
 		Assert.Equal(0.003f, inside.speedFactor, 5);
 		Assert.Equal(0.01f, outside.speedFactor);
 		StockIs(Config.StickyBomb, 1);
+		// One enemy leaving the radius does not end the bomb for one that walks in after it.
+		inside.position2D = VectorUtils.GetPosition2D(Grid.TileCoordToWorldPos(4, 8));
+		Seconds(0.1f);
+		outside.position2D = VectorUtils.GetPosition2D(Grid.TileCoordToWorldPos(4, 2));
+		Seconds(0.1f);
+		Assert.Equal(0.003f, outside.speedFactor, 5);
 	}
 }
 
