@@ -71,13 +71,12 @@ public class TNT : InteractiveEntity
         }
 		Singleton<AssetFactory>.instance.CreateAsset("AttackSkillEffectAnimationHit", this.transform);
 		
-		// Cleared before the wait, so another use in that second could fire again.
-		isOnUse = false;
-
 		tile.UnOccupy();
 
 		yield return new WaitForSeconds(1.0f);
 		GameObject.Destroy(interactiveObject);
+		// Cleared only after the wait, so no other use fires in that second.
+		isOnUse = false;
 	}
 
 	private void ConfigureRangeDetector()

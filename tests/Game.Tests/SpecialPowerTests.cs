@@ -99,6 +99,7 @@ public class ObjectAndNpcTests
 		EnemyEntity near = Enemy(Config.Goblin, 5, 5), far = Enemy(Config.Goblin, 5, 1);
 		Seconds(0.1f);
 		Use(Interactive("TNT"));
+		Use(Interactive("TNT"));
 		Assert.Equal(430, Wallet.instance.coins);
 		Assert.True(Scenario.instance.GetTile(new Point(5, 4)).isFree);
 		Seconds(1);
